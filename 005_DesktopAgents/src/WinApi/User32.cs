@@ -1,0 +1,29 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace DesktopAgents.WinApi
+{
+    class User32
+    {
+        // User32.dll API calls
+        [DllImport("user32.dll")]
+        internal static extern IntPtr DispatchMessage([In] ref MSG lpmsg);
+
+        /// <summary>
+        /// Blocks until a message arrives and returns false on WM_QUIT, which ends the loop.
+        /// </summary>
+        [DllImport("user32.dll")]
+        internal static extern Boolean GetMessage(out MSG lpMsg,
+          IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
+
+        /// <summary>
+        /// Posts to a thread's queue rather than a window, so the target thread must own a queue.
+        /// </summary>
+        [DllImport("user32.dll")]
+        internal static extern Boolean PostThreadMessage(uint idThread,
+          uint Msg, UIntPtr wParam, IntPtr lParam);
+
+        [DllImport("user32.dll")]
+        internal static extern Boolean TranslateMessage([In] ref MSG lpMsg);
+    }
+}

@@ -1,0 +1,147 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml;
+using System.Xml.Serialization;
+
+#pragma warning disable CA1050
+namespace Strongbox.QBW.Types
+{
+	/// <remarks/>
+	[GeneratedCode("xsd", "4.6.1590.0")]
+	[Serializable]
+	[DebuggerStepThrough]
+	[DesignerCategory("code")]
+	public class ItemInventoryQueryRsType : IQBMessageResponse
+	{
+		private ItemInventoryRet[] itemInventoryRetField;
+
+		private string requestIDField;
+
+		private string statusCodeField;
+
+		private string statusSeverityField;
+
+		private string statusMessageField;
+
+		private string retCountField;
+
+		private string iteratorRemainingCountField;
+
+		private string iteratorIDField;
+
+		/// <remarks/>
+		[XmlElement("ItemInventoryRet")]
+		public ItemInventoryRet[] ItemInventoryRet
+		{
+			get
+			{
+				return this.itemInventoryRetField;
+			}
+			set
+			{
+				this.itemInventoryRetField = value;
+			}
+		}
+
+		/// <remarks/>
+		[XmlAttribute]
+		public string requestID
+		{
+			get
+			{
+				return this.requestIDField;
+			}
+			set
+			{
+				this.requestIDField = value;
+			}
+		}
+
+		/// <remarks/>
+		[XmlAttribute(DataType = "integer")]
+		public string statusCode
+		{
+			get
+			{
+				return this.statusCodeField;
+			}
+			set
+			{
+				this.statusCodeField = value;
+			}
+		}
+
+		/// <remarks/>
+		[XmlAttribute]
+		public string statusSeverity
+		{
+			get
+			{
+				return this.statusSeverityField;
+			}
+			set
+			{
+				this.statusSeverityField = value;
+			}
+		}
+
+		/// <remarks/>
+		[XmlAttribute]
+		public string statusMessage
+		{
+			get
+			{
+				return this.statusMessageField;
+			}
+			set
+			{
+				this.statusMessageField = value;
+			}
+		}
+
+		/// <remarks/>
+		[XmlAttribute(DataType = "integer")]
+		public string retCount
+		{
+			get
+			{
+				return this.retCountField;
+			}
+			set
+			{
+				this.retCountField = value;
+			}
+		}
+
+		/// <remarks/>
+		[XmlAttribute(DataType = "integer")]
+		public string iteratorRemainingCount
+		{
+			get
+			{
+				return this.iteratorRemainingCountField;
+			}
+			set
+			{
+				this.iteratorRemainingCountField = value;
+			}
+		}
+
+		/// <remarks/>
+		[XmlAttribute]
+		public string iteratorID
+		{
+			get
+			{
+				return this.iteratorIDField;
+			}
+			set
+			{
+				this.iteratorIDField = value;
+			}
+		}
+	}
+}
+#pragma warning restore CA1050

@@ -1,0 +1,104 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+using System.Diagnostics;
+using System.ComponentModel;
+
+namespace Strongbox.QBW.Types
+{
+   [GeneratedCode("xsd", "4.6.1590.0")]
+   [Serializable]
+   [DebuggerStepThrough]
+   [DesignerCategory("code")]
+   public class ItemServiceModRsType : IQBMessageResponse
+   {
+
+      private ItemServiceRet itemServiceRetField;
+
+      private ErrorRecovery errorRecoveryField;
+
+      private string requestIDField;
+
+      private string statusCodeField;
+
+      private string statusSeverityField;
+
+      private string statusMessageField;
+
+      public ItemServiceRet ItemServiceRet
+      {
+         get
+         {
+            return this.itemServiceRetField;
+         }
+         set
+         {
+            this.itemServiceRetField = value;
+         }
+      }
+
+      public ErrorRecovery ErrorRecovery
+      {
+         get
+         {
+            return this.errorRecoveryField;
+         }
+         set
+         {
+            this.errorRecoveryField = value;
+         }
+      }
+
+      [XmlAttribute()]
+      public string requestID
+      {
+         get
+         {
+            return this.requestIDField;
+         }
+         set
+         {
+            this.requestIDField = value;
+         }
+      }
+
+      [XmlAttribute(DataType = "integer")]
+      public string statusCode
+      {
+         get
+         {
+            return this.statusCodeField;
+         }
+         set
+         {
+            this.statusCodeField = value;
+         }
+      }
+
+      [XmlAttribute()]
+      public string statusSeverity
+      {
+         get
+         {
+            return this.statusSeverityField;
+         }
+         set
+         {
+            this.statusSeverityField = value;
+         }
+      }
+
+      [XmlAttribute()]
+      public string statusMessage
+      {
+         get
+         {
+            return this.statusMessageField;
+         }
+         set
+         {
+            this.statusMessageField = value;
+         }
+      }
+   }
+}

@@ -1,0 +1,59 @@
+using Autofac;
+using DesktopAgents;
+using DesktopAgents.Common;
+using DesktopAgents.QBW;
+using MilaVo.QuickBooks.Redux.State.Actions;
+using Serilog;
+using Serilog.Events;
+using Strongbox.ApiAuth.Dto;
+using Strongbox.QBW.Types;
+using Strongbox.Serilog;
+using Strongbox.Services.Macros;
+using StrongboxConnect;
+using System;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace MilaVo.QuickBooks.Services
+{
+    /// <summary>
+    /// Connects a dataset with the identity server, stores its metadata and reports listener
+    /// status.
+    /// </summary>
+    public interface IConnectionService
+    {
+        /// <summary>
+        /// Listens for connection authorization from identity server.
+        /// Will throw an exception if identity server is unable to authorize the machine.
+        /// </summary>
+        /// <param name="cancellationToken"></param>
+        /// <exception cref="TaskCanceledException"></exception>
+        /// <exception cref="ConnectException"></exception>
+        /// <returns></returns>
+        Task<ConnectionAuthorization> ConnectAsync(string datasetId, CompanyRet companyProfile = null, CancellationToken cancellationToken = default);
+
+        /// <summary>
+        /// Stores and sends <paramref name="connectionData"/> as metadata
+        /// for the dataset.
+        /// Will throw an exception if <paramref name="connectionData"/> is null.
+        /// Will throw an exception if dataset cannot be added to listening dataset list
+        /// or if <paramref name="connectionData"/> cannot be serialized.
+        /// Will throw an exception if metadata cannot be sent in 3 tries or authorization is revoked.
+        /// </summary>
+        /// <returns></returns>
+        /// <exception cref="ArgumentNullException"></exception>
+        /// <exception cref="ListenerException"></exception>
+        /// <exception cref="AuthenticationException"></exception>
+        /// <exception cref="ConnectException"></exception>
+        Task<ConnectionMetadata<T>> UpdateConnection<T>(ConnectionAuthorization connectionAuth, string datasetId, string datasetName, ConnectionListenerState listenerState);
+
+        /// <summary>
+        /// Updates the status for the dataset connection with the atomic server.
+        /// Should not throw any exceptions.
+        /// </summary>
+        /// <param name="listenerState"></param>
+        /// <returns></returns>
+        Task UpdateListenerState(ConnectionAuthorization connectionAuth, ConnectionListenerState listenerState);
+    }
+}

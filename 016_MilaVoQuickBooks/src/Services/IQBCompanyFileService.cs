@@ -1,0 +1,45 @@
+using Autofac;
+using DesktopAgents.Common;
+using DesktopAgents.Dto;
+using DesktopAgents.QBW;
+using MilaVo.QuickBooks.Redux.State.Actions;
+using MilaVo.QuickBooks.Services;
+using Newtonsoft.Json;
+using Polly;
+using Polly.Retry;
+using PreActions = MilaVo.QuickBooks.Redux.State.Actions;
+using Serilog;
+using Strongbox.ApiAuth.Dto;
+using Strongbox.QBW.Serialization.Exceptions;
+using Strongbox.QBW.Serialization.Exceptions.Resources.QBXML;
+using Strongbox.QBW.Types;
+using Strongbox.Serilog;
+using Strongbox.Services.Implementation;
+using Strongbox.Services.Macros;
+using StrongboxConnect;
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+using System.Xml.Serialization;
+using static DesktopAgents.Common.Constants;
+
+namespace MilaVo.QuickBooks.Services
+{
+    /// <summary>
+    /// Reads company details and the last sync time for a company file.
+    /// </summary>
+    public interface IQBCompanyFileService
+    {
+        Task<(CompanyRet profile, string companyName)> GetCompanyInfo(string companyFilePath, DesktopAgents.QBW.IQBFaultHandler faultHandler = null);
+        /// <summary>
+        /// Null means no sync has been recorded. Omitting the path targets the default company
+        /// file.
+        /// </summary>
+        Task<DateTimeOffset?> GetLastSyncedTimestamp(string companyFilePath = null, DesktopAgents.QBW.IQBFaultHandler faultHandler = null);
+        /// <summary>
+        /// Stores the time of the most recent sync so it can be read back by
+        /// GetLastSyncedTimestamp.
+        /// </summary>
+        Task SetLastSyncedTimestamp(DateTimeOffset lastSyncTime, string companyFilePath = null, DesktopAgents.QBW.IQBFaultHandler faultHandler = null);
+    }
+}
