@@ -1,6 +1,6 @@
 using System;
 
-using MilaVo.QuickBooks.Commands;
+using static MilaVo.QuickBooks.Commands;
 using MilaVo.QuickBooks.Redux;
 
 using DesktopAgents.QBW.Subscriptions;

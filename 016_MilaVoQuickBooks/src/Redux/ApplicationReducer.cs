@@ -2,7 +2,6 @@ using Redux;
 using System;
 using Newtonsoft.Json;
 using Serilog;
-using Strongbox.QBW.Redux;
 using MilaVo.QuickBooks.Helpers;
 using System.Linq;
 

@@ -1,4 +1,3 @@
-using Strongbox.QBW.Redux;
 using System;
 using System.Collections.Generic;
 using System.IO;

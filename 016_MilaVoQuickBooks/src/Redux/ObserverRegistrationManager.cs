@@ -1,7 +1,6 @@
 using Autofac;
 using Redux;
 using Serilog;
-using Strongbox.QBW.Redux;
 using Strongbox.Services;
 using Strongbox.Services.Implementation;
 using System;

@@ -1,18 +1,16 @@
 using DesktopAgents.QBW;
 using DesktopAgents.UI;
-using DesktopAgents.UI.Windows;
-using MilaVo.QuickBooks.Redux.State;
-using MilaVo.QuickBooks.Redux.State.Actions;
+using DesktopAgents.UI.Win32;
 using Redux;
 using Serilog;
 using Strongbox.Services.Implementation;
-using Strongbox.Services.Macros;
+using DesktopAgents.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using static MilaVo.QuickBooks.Redux.State.CurrentJob;
+using static MilaVo.QuickBooks.Redux.CurrentJob;
 
 namespace MilaVo.QuickBooks.Redux
 {

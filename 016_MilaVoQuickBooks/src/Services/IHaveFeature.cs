@@ -1,9 +1,5 @@
 using Autofac;
-using Strongbox.QBW.Serialization.Exceptions;
-using Strongbox.QBW.Serialization.Exceptions.Resources.QBXML;
 using Strongbox.Services.Implementation;
-using Strongbox.Services.Macros;
-using StrongboxConnect;
 
 namespace MilaVo.QuickBooks.Services
 {

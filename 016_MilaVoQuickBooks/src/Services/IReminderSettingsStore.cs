@@ -1,10 +1,8 @@
 using Autofac;
 using DesktopAgents.Common;
-using MilaVo.QuickBooks.Redux.State;
 using Serilog;
 using Strongbox.Serilog;
 using Strongbox.Services.Implementation;
-using Strongbox.Services.Macros;
 using System.Threading.Tasks;
 
 namespace MilaVo.QuickBooks.Services
