@@ -1,4 +1,3 @@
-using DesktopAgents.Dto;
 using Serilog;
 using Serilog.Context;
 using Strongbox.Services.Implementation;

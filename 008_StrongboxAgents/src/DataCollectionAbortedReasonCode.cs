@@ -12,6 +12,8 @@ namespace Strongbox.Agents
         DatasourceUnavailable,
         ConnectionRequiresAuth,
         ConnectionRequired,
-        Cancelled
+        Cancelled,
+        RequiresUserInteraction,
+        UserActionMightBeRequired
     }
 }

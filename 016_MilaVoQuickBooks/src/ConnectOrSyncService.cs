@@ -126,7 +126,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
             try
             {
                 // Get/udpate the connection
-                connectionMeta = await ConnectionService.UpdateConnection<QBConnectionMeta>(authorizedConnection, companyInfo.FileName, companyInfo.CompanyRet.CompanyName ?? companyInfo.CompanyRet.LegalCompanyName, ConnectionListenerState.Active);
+                connectionMeta = await ConnectionService.UpdateConnection<QBConnectionMeta>(authorizedConnection, companyInfo.FileName, companyInfo.CompanyRet.CompanyName ?? companyInfo.CompanyRet.LegalCompanyName, ConnectionListenerState.Enabled);
                 // The metadata returned to the caller always carries an empty file path, whatever
                 // the server returned.
                 connectionMeta.Data = new QBConnectionMeta("");
@@ -296,7 +296,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
 
             try
             {
-                connectionMeta = await ConnectionService.UpdateConnection<QBConnectionMeta>(connectionAuth, companyInfo.FileName, companyInfo.CompanyRet.CompanyName ?? companyInfo.CompanyRet.LegalCompanyName, ConnectionListenerState.Active);
+                connectionMeta = await ConnectionService.UpdateConnection<QBConnectionMeta>(connectionAuth, companyInfo.FileName, companyInfo.CompanyRet.CompanyName ?? companyInfo.CompanyRet.LegalCompanyName, ConnectionListenerState.Enabled);
             }
             catch (Exception ex)
             {
@@ -360,7 +360,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                 // never keeps this connection marked as listening once the agent has stopped
                 // waiting. It is awaited inside finally, so if it throws, that exception replaces
                 // any early return above and is caught by the outer handler.
-                await ConnectionService.UpdateListenerState(connectionAuth, ConnectionListenerState.Inactive);
+                await ConnectionService.UpdateListenerState(connectionAuth, ConnectionListenerState.Disabled);
             }
 
             // The pushed properties are attached to every log event written while processing this
@@ -502,7 +502,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
             }
             finally
             {
-                await ConnectionService.UpdateListenerState(authorizedConnection, ConnectionListenerState.Inactive);
+                await ConnectionService.UpdateListenerState(authorizedConnection, ConnectionListenerState.Disabled);
             }
 
             using (LogContext.PushProperty("ConsumerId", request.ConsumerId))

@@ -38,21 +38,21 @@ namespace MilaVo.QuickBooks.Handlers
 
             switch (jobEvent.EventName)
             {
-                case DataCollectionEventType.JobRequestStarted:
+                case Events.DataCollection.Started:
                     actionForStore = new JobStarted(jobEvent.JobId);
                     break;
-                case DataCollectionEventType.ArtifactAuthError:
-                case DataCollectionEventType.ArtifactDatasourceError:
-                case DataCollectionEventType.ArtifactDatasourceUnavailable:
-                case DataCollectionEventType.ArtifactError:
-                case DataCollectionEventType.ArtifactNoData:
-                case DataCollectionEventType.ArtifactTimedOut:
-                case DataCollectionEventType.ArtifactAvailable:
+                case Events.DataCollection.Artifact.AuthError:
+                case Events.DataCollection.Artifact.DatasourceError:
+                case Events.DataCollection.Artifact.DatasourceUnavailable:
+                case Events.DataCollection.Artifact.Error:
+                case Events.DataCollection.Artifact.NoData:
+                case Events.DataCollection.Artifact.TimedOut:
+                case Events.DataCollection.Artifact.Available:
                     // Artifact events are capped at 98, so the bar can only reach 100 when
                     // JobRequestDone arrives.
                     actionForStore = await CreateSmoothedProgress(jobEvent.JobId, jobEvent.EstimatedProgress ?? 0, 98);
                     break;
-                case DataCollectionEventType.JobRequestDone:
+                case Events.DataCollection.Completion.Done:
                     // For the final progress, gather all intermediates and dispatch immediately.
                     Store.Dispatch(await CreateSmoothedProgress(jobEvent.JobId,
                         jobEvent.EstimatedProgress.HasValue ? jobEvent.EstimatedProgress.Value : 100, 100));
@@ -61,16 +61,16 @@ namespace MilaVo.QuickBooks.Handlers
                     actionForStore = new JobComplete(jobEvent.JobId, jobEvent.PendingArtifacts == 0 &&
                                                                      jobEvent.FailedArtifacts == 0);
                     break;
-                case DataCollectionEventType.JobRequestAborted:
+                case Events.DataCollection.Completion.Aborted:
                     actionForStore = new JobAborted(jobEvent.JobId);
                     break;
-                case DataCollectionEventType.JobRequestFailed:
+                case Events.DataCollection.Completion.Failed:
                     actionForStore = new JobFailed(jobEvent.JobId);
                     break;
-                case DataCollectionEventType.JobRequestTimedOut:
+                case Events.DataCollection.Completion.TimedOut:
                     actionForStore = new JobTimedOut(jobEvent.JobId);
                     break;
-                case DataCollectionEventType.ArtifactStarted:
+                case Events.DataCollection.Artifact.Started:
                     // start is not interesting.
                     break;
                 default:
@@ -85,7 +85,7 @@ namespace MilaVo.QuickBooks.Handlers
 
             // Checked separately from the switch, so any event type can close the job's event
             // stream.
-            if (jobEvent.ProcessingState == DataCollectionProcessingState.Done)
+            if (jobEvent.ProcessingState == DataCollectionProcessingState.Complete)
             {
                 Store.Dispatch(new JobEventsFinished(jobEvent.JobId));
             }

@@ -1,6 +1,6 @@
 using Autofac;
 using DesktopAgents.Common;
-using DesktopAgents.Dto;
+using DesktopAgents;
 using DesktopAgents.QBW;
 using MilaVo.QuickBooks.Redux.State.Actions;
 using MilaVo.QuickBooks.Services;
