@@ -1,4 +1,3 @@
-using DesktopAgents.UI.Base.Screens;
 
 namespace DesktopAgents.UI
 {

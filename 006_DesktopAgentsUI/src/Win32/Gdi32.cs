@@ -1,0 +1,15 @@
+using System.Runtime.InteropServices;
+
+namespace DesktopAgents.UI.Win32;
+
+/// <summary>
+/// gdi32.dll functions used for window backgrounds.
+/// </summary>
+internal static class Gdi32
+{
+    /// <summary>
+    /// crColor is a COLORREF, 0x00BBGGRR.
+    /// </summary>
+    [DllImport("gdi32.dll")]
+    internal static extern IntPtr CreateSolidBrush(uint crColor);
+}
