@@ -177,7 +177,7 @@ namespace MilaVo.QuickBooks
             // still has to choose Later or Yes.
             while (true)
             {
-                buttonChoice = DialogService.Open(message: ReminderDialog.Message, ReminderDialog.buttons,
+                buttonChoice = DialogService.Open(windowTitle: ReminderDialog.Message, ReminderDialog.buttons,
                     RemindersConfig.LogoFilePath);
 
                 switch (buttonChoice)
@@ -230,7 +230,7 @@ namespace MilaVo.QuickBooks
             var current = await GetStoredSettingsOrDefault();
 
             var (dialogButtonChoice, radioButtonChoice) = DialogService.Open(
-                message: StatusMenuDialog.Message,
+                windowTitle: StatusMenuDialog.Message,
                 buttons: StatusMenuDialog.buttons,
                 (int) current.SelectedOption,
                 StatusMenuDialog.options,

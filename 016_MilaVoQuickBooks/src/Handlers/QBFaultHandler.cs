@@ -35,7 +35,7 @@ namespace MilaVo.QuickBooks.Handlers
                 log.Warning(
                     "Unable to connect to QuickBooks because there is a UI modal that needs to be dismissed by the user. Prompting the user to resolve the issue now.");
                 handled = MessageBox.QuestionOkCancel(
-                    message:
+                    text:
                     "We are unable connect to your company file.\n\n" +
                     "Please close any open notification windows within QuickBooks, and then click Ok to continue.",
                     AppSettings.AppName);
