@@ -82,7 +82,15 @@ internal static partial class QbXmlProcessor
         }
         var onError = (string)msgs.Attribute("onError") ?? "stopOnError";
         var includeNone = (string)msgs.Attribute("responseData") == "includeNone";
-        var company = CompanyData.Load(session.CompanyFile);
+        XElement company;
+        try
+        {
+            company = CompanyData.Load(session.CompanyFile);
+        }
+        catch (Exception e) when (e is XmlException || e is System.IO.IOException || e is System.IO.InvalidDataException)
+        {
+            throw new QbXmlFault(RequestProcessorStandIn.FailedToOpenCompanyFile, $"Could not read the company file {session.CompanyFile}: {e.Message}");
+        }
 
         var rs = new XElement("QBXMLMsgsRs");
         StateStore.Use(state =>
@@ -303,6 +311,24 @@ internal static partial class QbXmlProcessor
                 case "CurrencyFilter":
                     var refName = filterName.Substring(0, filterName.Length - "Filter".Length) + "Ref";
                     records = records.Where(r => r.Descendants().Any(d => IsRef(d, refName) && RefMatches(d, filter))).ToList();
+                    break;
+                case "TxnDelType":
+                case "ListDelType":
+                    var delTypes = rq.Elements(filterName).Select(e => e.Value).ToList();
+                    records = records.Where(r => delTypes.Contains((string)r.Element(filterName))).ToList();
+                    break;
+                case "DeletedDateRangeFilter":
+                    records = InRange(records, "TimeDeleted", (string)filter.Element("FromDeletedDate"), (string)filter.Element("ToDeletedDate"));
+                    break;
+                case "TransactionTypeFilter":
+                    var txnTypes = filter.Elements("TxnTypeFilter").Select(e => e.Value).ToList();
+                    records = records.Where(r => txnTypes.Contains("All") || txnTypes.Contains((string)r.Element("TxnType"))).ToList();
+                    break;
+                case "TransactionDateRangeFilter":
+                    records = InRange(records, "TxnDate", (string)filter.Element("FromTxnDate"), (string)filter.Element("ToTxnDate"));
+                    break;
+                case "TransactionModifiedDateRangeFilter":
+                    records = InRange(records, "TimeModified", (string)filter.Element("FromModifiedDate"), (string)filter.Element("ToModifiedDate"));
                     break;
                 case "IncludeLineItems":
                     includeLines = filter.Value;
