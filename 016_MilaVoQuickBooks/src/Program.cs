@@ -201,8 +201,8 @@ namespace MilaVo.QuickBooks
                         var result = await subscriptionManager.AddOrReplaceSubcriptionToFileEvents(
                             config.SubscriberId,
                             config.CLSID,
-                            CompanyFileEventOperation.fileClose,
-                            CompanyFileEventOperation.fileOpen);
+                            CompanyFileEventOperation.Close,
+                            CompanyFileEventOperation.Open);
 
                         // The status code comes back as a string, and only "0" is treated as
                         // success.

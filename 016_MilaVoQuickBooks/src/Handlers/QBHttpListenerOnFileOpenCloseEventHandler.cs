@@ -49,11 +49,11 @@ namespace MilaVo.QuickBooks.Handlers
                 // Operations other than open and close are ignored.
                 switch (fileUiEvent.CompanyFileEvent.CompanyFileEventOperation)
                 {
-                    case CompanyFileEventOperation.ceoClose:
+                    case CompanyFileEventOperation.Close:
                         log.Information("Stopping HTTP listener in response to company file close event from QB.");
                         Listener.Stop();
                         break;
-                    case CompanyFileEventOperation.ceoOpen:
+                    case CompanyFileEventOperation.Open:
                         log.Information("Starting HTTP listener in response to company file open event from QB.");
                         Listener.Listen();
                         break;
