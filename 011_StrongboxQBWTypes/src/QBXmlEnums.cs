@@ -455,11 +455,6 @@ public enum IncludeColumn
 }
 
 [System.Serializable]
-public enum MappingCategory
-{
-}
-
-[System.Serializable]
 public enum ReportAgingAsOf
 {
     ReportEndDate,
@@ -709,6 +704,33 @@ public enum TxnTypeFilter
     Transfer,
     VendorCredit,
     YTDAdjustment,
+}
+
+[System.Serializable]
+public enum MappingCategory
+{
+    [XmlEnum("Box1: Rents")]
+    Box1,
+    [XmlEnum("Box2: Royalties")]
+    Box2,
+    [XmlEnum("Box3: Other Income")]
+    Box3,
+    [XmlEnum("Box4: Federal Tax Withheld")]
+    Box4,
+    [XmlEnum("Box5: Fishing Boat Proceeds")]
+    Box5,
+    [XmlEnum("Box6: Medical Payments")]
+    Box6,
+    [XmlEnum("Box7: Nonemployee Compensation")]
+    Box7,
+    [XmlEnum("Box8: Substitute Payments")]
+    Box8,
+    [XmlEnum("Box10: Crop Insurance Proceeds")]
+    Box10,
+    [XmlEnum("Box13: Excess Golden Parachute Payments")]
+    Box13,
+    [XmlEnum("Box14: Gross Proceeds Paid to an Attorney")]
+    Box14,
 }
 
 // Choice identifiers: each lists exactly the element names of the XmlElement list it identifies.
