@@ -13,7 +13,7 @@ namespace DesktopAgents.WinApi
         /// Blocks until a message arrives and returns false on WM_QUIT, which ends the loop.
         /// </summary>
         [DllImport("user32.dll")]
-        internal static extern Boolean GetMessage(out MSG lpMsg,
+        internal static extern int GetMessage(out MSG lpMsg,
           IntPtr hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
 
         /// <summary>
