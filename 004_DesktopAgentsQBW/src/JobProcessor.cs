@@ -414,7 +414,7 @@ namespace DesktopAgents.QBW
                 using (log.ForContext("DependencyName", "IQBConnectionManager").BeginTimedOperation("Collecting all artifacts from QuickBooks via the SDK.", warnIfExceeds: TimeSpan.FromMinutes(10)))
                 {
                     // Minimal XMLOP messages to extract configuration data once per request.
-                    await Connection.UseSession(companyFile, action: r =>
+                    await Connection.UseSession(companyFile, consumeConnection: r =>
                     {
                         // Company and preferences are queried once per session and are shared by
                         // the macro expansion of every item.
@@ -483,7 +483,7 @@ namespace DesktopAgents.QBW
                             }
                         }
                     },
-                    handler: qBFaultHandler);
+                    faultHandler: qBFaultHandler);
 
                 }
             }
@@ -719,7 +719,7 @@ namespace DesktopAgents.QBW
                     var request = ReadConfiguration(item, as_of, company, preferences, sdkVersion);
                     // An Unspecified request type would produce an element named "Unspecified" in
                     // the qbXML, so the item is rejected before any request is built.
-                    if (request.Offering.RequestType == QBRequestTypes.Unspecified)
+                    if (request.Offering.RequestType == QBRequestType.Unsupported)
                     {
                         log.Error($"Artifact creation failed. Unsupported {nameof(QBOffering.RequestType)} in {{rawConfig}}.", item.OfferingMeta);
 

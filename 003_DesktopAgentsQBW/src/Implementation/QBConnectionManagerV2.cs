@@ -448,8 +448,8 @@ namespace DesktopAgents.QBW.Implementation
                     // failure leaves SessionSdkVersions at its previous value, which may be null
                     // after an earlier end-session.
                     this.SessionSdkVersions = this.RequestProcessor5 == null
-                        ? (String[])this.RequestProcessor4.QBXMLVersionsForSession[this.Ticket]
-                        : this.RequestProcessor5.QBXMLVersionsForSession[this.Ticket];
+                        ? (String[])this.RequestProcessor4.get_QBXMLVersionsForSession(this.Ticket)
+                        : this.RequestProcessor5.get_QBXMLVersionsForSession(this.Ticket);
 
                     log.Information("XML SDK Versions available to session are: {@SDKVersions}", this.SessionSdkVersions);
                 }
