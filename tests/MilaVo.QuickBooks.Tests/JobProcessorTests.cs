@@ -138,7 +138,7 @@ public class JobProcessorTests : IAsyncLifetime
             new StringContent(JsonConvert.SerializeObject(job), Encoding.UTF8, "application/json"))).EnsureSuccessStatusCode();
         var request = (await new JobListener(_clientFactory).PollForWorkAsync(auth, TimeSpan.FromSeconds(5))).Request;
 
-        var processor = new JobProcessor(_clientFactory, new QBConnectionManager(new AppSettings()), null);
+        var processor = new JobProcessor(_clientFactory, new QBConnectionManager(new TestQBSettings()), null);
         var state = await processor.Process(auth, new ConnectionMetadata<QBConnectionMeta> { Data = new QBConnectionMeta(string.Empty) }, request, (IQBFaultHandler)null);
 
         var artifacts = JArray.Parse(await http.GetStringAsync($"{_baseUrl}/stand-in/jobs/{job.JobId}/artifacts"));
@@ -160,7 +160,7 @@ public class JobProcessorTests : IAsyncLifetime
     private sealed record NexusSettings(Uri ApiUri, Uri AuthUri) : INexusSettings;
 }
 
-internal sealed class AppSettings : IQBConnectionSettings
+internal sealed class TestQBSettings : IQBConnectionSettings
 {
     public string AppId => "MilaVo.QuickBooks.Tests";
     public string AppName => "MilaVo QuickBooks tests";
