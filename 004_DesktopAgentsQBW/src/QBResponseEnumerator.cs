@@ -3,7 +3,6 @@ using Serilog;
 using Serilog.Events;
 using Strongbox.Agents;
 using Strongbox.Services.Implementation;
-using Strongbox.Util;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
