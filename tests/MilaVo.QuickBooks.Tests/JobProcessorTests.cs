@@ -1,9 +1,9 @@
 using System.Buffers.Text;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using DesktopAgents;
 using DesktopAgents.QBW;
 using Microsoft.AspNetCore.Builder;
@@ -79,9 +79,9 @@ public class JobProcessorTests : IAsyncLifetime
         Assert.Contains("<Name>Checking</Name>", accountsContent);
         // One response per month, January 15-31, February and March 1-10, in one upload.
         var reportContent = Content(artifacts, profitAndLoss.Id);
-        Assert.Equal(3, reportContent.Split("<GeneralSummaryReportQueryRs").Length - 1);
-        Assert.Contains("2026-01-31", reportContent);
-        Assert.Contains("2026-03-10", reportContent);
+        Assert.Equal(
+            new[] { "January 15, 2026 - January 31, 2026", "February 1, 2026 - February 28, 2026", "March 1, 2026 - March 10, 2026" },
+            Regex.Matches(reportContent, "<ReportSubtitle>(.*)</ReportSubtitle>").Select(m => m.Groups[1].Value));
         Assert.Equal(
             new[] { Events.DataCollection.Started, Events.DataCollection.Artifact.Started, Events.DataCollection.Artifact.Started, Events.DataCollection.Artifact.Available, Events.DataCollection.Artifact.Available, Events.DataCollection.Completion.Done },
             events.Select(e => (string)e["eventName"]).OrderBy(Order).ToArray());
