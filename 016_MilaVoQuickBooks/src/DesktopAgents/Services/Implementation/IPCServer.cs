@@ -1,8 +1,6 @@
 using System;
 using System.Threading;
-using DesktopAgents.QBW.Connector;
 using Serilog;
-using Strongbox.Services.Base;
 namespace DesktopAgents.Services.Implementation
 {
     /// <summary>
