@@ -26,6 +26,12 @@ public class CompanyRet
     public bool FirstMonthFiscalYearSpecified { get; set; }
 
     public AccountantCopy AccountantCopy { get; set; }
+
+    /// <summary>
+    /// The company's data extension values of the owners a CompanyQuery names in OwnerID.
+    /// </summary>
+    [XmlElement("DataExtRet")]
+    public DataExtRet[] DataExtRet { get; set; }
 }
 
 [System.Serializable]

@@ -183,6 +183,10 @@ public class CompanyActivityQueryRqType : IQBMessageRequest
 [System.Serializable]
 public class CompanyQueryRqType : IQBMessageRequest
 {
+    [XmlElement("OwnerID")]
+    public string[] OwnerID { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 }
@@ -267,6 +271,9 @@ public class DataEventRecoveryInfoQueryRqType : IQBMessageRequest
 [System.Serializable]
 public class DataExtAddRqType : IQBMessageRequest
 {
+    public DataExtAdd DataExtAdd { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 }
@@ -274,6 +281,9 @@ public class DataExtAddRqType : IQBMessageRequest
 [System.Serializable]
 public class DataExtDefAddRqType : IQBMessageRequest
 {
+    public DataExtDefAdd DataExtDefAdd { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 }
@@ -295,6 +305,10 @@ public class DataExtDefModRqType : IQBMessageRequest
 [System.Serializable]
 public class DataExtDefQueryRqType : IQBMessageRequest
 {
+    [XmlElement("OwnerID")]
+    public string[] OwnerID { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 }
@@ -309,6 +323,9 @@ public class DataExtDelRqType : IQBMessageRequest
 [System.Serializable]
 public class DataExtModRqType : IQBMessageRequest
 {
+    public DataExtMod DataExtMod { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 }

@@ -938,6 +938,9 @@ public class DataEventRecoveryInfoQueryRsType : IQBMessageResponse
 [System.Serializable]
 public class DataExtAddRsType : IQBMessageResponse
 {
+    public DataExtRet DataExtRet { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 
@@ -954,6 +957,9 @@ public class DataExtAddRsType : IQBMessageResponse
 [System.Serializable]
 public class DataExtDefAddRsType : IQBMessageResponse
 {
+    public DataExtDefRet DataExtDefRet { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 
@@ -1002,6 +1008,10 @@ public class DataExtDefModRsType : IQBMessageResponse
 [System.Serializable]
 public class DataExtDefQueryRsType : IQBMessageResponse
 {
+    [XmlElement("DataExtDefRet")]
+    public DataExtDefRet[] DataExtDefRet { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 
@@ -1034,6 +1044,9 @@ public class DataExtDelRsType : IQBMessageResponse
 [System.Serializable]
 public class DataExtModRsType : IQBMessageResponse
 {
+    public DataExtRet DataExtRet { get; set; }
+
+
     [XmlAttribute]
     public string requestID { get; set; }
 
