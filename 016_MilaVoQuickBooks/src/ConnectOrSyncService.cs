@@ -21,6 +21,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
 {
     protected internal CancellationTokenSource ConnectOrSyncCancellationTokenSource;
     protected internal SemaphoreSlim AsyncLock = new SemaphoreSlim(1);
+    internal static TimeSpan WorkPollingTimeout = TimeSpan.FromMinutes(15);
 
     /// <summary>
     /// Gets and sets the currently open company file, or null if no company file is currently open.
@@ -323,7 +324,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                     // Polling waits up to 15 minutes. A TimeoutException from it is reported as
                     // TimedOut, and cancellation through the run's token, from a new ConnectOrSync
                     // or from closing the file, is reported as cancelled rather than failed.
-                    request = (await JobListener.PollForWorkAsync(connectionAuth, TimeSpan.FromMinutes(15), ConnectOrSyncCancellationTokenSource.Token)).Request;
+                    request = (await JobListener.PollForWorkAsync(connectionAuth, WorkPollingTimeout, ConnectOrSyncCancellationTokenSource.Token)).Request;
                     // The dataset ID is overwritten with the file name read from the company file,
                     // so downstream events for this job are keyed by file name rather than by any
                     // value supplied with the request.
@@ -470,7 +471,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                 try
                 {
                     // Message bus event uses this ID
-                    request = (await JobListener.PollForWorkAsync(authorizedConnection, TimeSpan.FromMinutes(15))).Request;
+                    request = (await JobListener.PollForWorkAsync(authorizedConnection, WorkPollingTimeout)).Request;
                     // The dataset ID comes from the stored connection metadata here, unlike
                     // ConnectOrSync, which uses the file name it just read.
                     request.DatasetId = connectionMeta.DatasetId;

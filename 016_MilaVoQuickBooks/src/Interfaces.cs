@@ -40,7 +40,7 @@ namespace MilaVo.QuickBooks
         /// <summary>
         /// Reports whether the company is new, together with the stored connection metadata.
         /// </summary>
-        Task<(bool isNewCompany, ConnectionMetadata<QBConnectionMeta> storedConnection)> ConnectAsync(ConnectionAuthorization authorizedConnection);
+        Task<(bool IsConnected, ConnectionMetadata<QBConnectionMeta> ConnectionMeta)> ConnectAsync(ConnectionAuthorization authorizedConnection);
 
         Task ConnectOrSync(string companyFilePath);
 

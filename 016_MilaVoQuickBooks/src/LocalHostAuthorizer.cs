@@ -16,8 +16,8 @@ using Newtonsoft.Json;
 using Polly;
 using Polly.Retry;
 using Serilog;
-using Talvinia;
-using Talvinia.Services.Implementation;
+using Strongbox;
+using Strongbox.Services.Implementation;
 
 namespace MilaVo.QuickBooks
 {
@@ -46,7 +46,7 @@ namespace MilaVo.QuickBooks
             TokenValidationParams = new TokenValidationParameters()
             {
                 ValidateAudience = true,
-                ValidAudience = "talvinia.connect",
+                ValidAudience = Strongbox.ApiAuth.Audiences.StrongboxConnect,
                 ValidateIssuerSigningKey = true,
                 ValidateIssuer = true,
                 ValidIssuers = new[] { CreateAbsoluteUrlForOAuth2Server(), CreateAbsoluteUrlForOAuth2Server("/") },

@@ -33,7 +33,7 @@ public class Job
 public class StandInState
 {
     /// <summary>Audience and scope the agent's LocalHostAuthorizer checks in a token.</summary>
-    public const string Audience = "talvinia.connect";
+    public const string Audience = "strongbox.connect";
     public const string Scope = "desktopapplications.connect";
 
     private readonly RSA _rsa = RSA.Create(2048);
@@ -75,15 +75,21 @@ public class StandInState
         var handler = new JwtSecurityTokenHandler();
         var actor = handler.WriteToken(new JwtSecurityToken(claims: new[] { new Claim("sub", connection.EntityId) }));
         var now = DateTime.UtcNow;
-        var token = new JwtSecurityToken(issuer, Audience, new[]
+        return SignToken(issuer, Audience, new[]
         {
             new Claim("sub", connection.Id.ToString()),
             new Claim("cid", connection.Id.ToString()),
             new Claim("scope", Scope),
             new Claim("actort", actor),
-        }, now, now.Add(TokenLifetime), _signingCredentials);
-        return handler.WriteToken(token);
+        }, now, now.Add(TokenLifetime));
     }
+
+    /// <summary>
+    /// A JWT of the given issuer, audience, claims and lifetime signed with this stand-in's key
+    /// (its kid is in the jwks), e.g. for a test of the tokens the agent's local listener accepts.
+    /// </summary>
+    public string SignToken(string issuer, string audience, IEnumerable<Claim> claims, DateTime notBefore, DateTime expires)
+        => new JwtSecurityTokenHandler().WriteToken(new JwtSecurityToken(issuer, audience, claims, notBefore, expires, _signingCredentials));
 
     /// <summary>The connection a valid token was granted for; null for a missing, forged or expired token.</summary>
     public Guid? ConnectionOf(string issuer, string token)

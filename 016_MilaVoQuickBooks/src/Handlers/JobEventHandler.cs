@@ -29,7 +29,7 @@ namespace MilaVo.QuickBooks.Handlers
         protected IMemoryCache MemoryCache { get; set; }
         protected IStore<ApplicationState> Store { get; set; }
 
-        protected override async Task Handle(DataCollectionEvent jobEvent)
+        protected internal override async Task Handle(DataCollectionEvent jobEvent)
         {
             const string MethodName = nameof(Handle);
             var log = Logger.ForContext(nameof(MethodName), MethodName);

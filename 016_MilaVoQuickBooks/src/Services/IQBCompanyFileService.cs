@@ -30,7 +30,7 @@ namespace MilaVo.QuickBooks.Services
     /// </summary>
     public interface IQBCompanyFileService
     {
-        Task<(CompanyRet profile, string companyName)> GetCompanyInfo(string companyFilePath, DesktopAgents.QBW.IQBFaultHandler faultHandler = null);
+        Task<(CompanyRet CompanyRet, string FileName)> GetCompanyInfo(string companyFilePath, DesktopAgents.QBW.IQBFaultHandler faultHandler = null);
         /// <summary>
         /// Null means no sync has been recorded. Omitting the path targets the default company
         /// file.

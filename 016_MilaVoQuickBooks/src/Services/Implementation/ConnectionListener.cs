@@ -657,12 +657,12 @@ namespace MilaVo.QuickBooks.Services.Implementation
                                     {
                                         var connectResult = await ConnectOrSyncService.ConnectAsync(authResponse.Result);
 
-                                        if (connectResult.success)
+                                        if (connectResult.IsConnected)
                                         {
                                             context.Response.StatusCode = 200;
 
                                             // Run the import/sync operation on a new background worker thread:
-                                            var thread = new Thread(() => Sync(authResponse.Result, connectResult.metadata)) { IsBackground = false };
+                                            var thread = new Thread(() => Sync(authResponse.Result, connectResult.ConnectionMeta)) { IsBackground = false };
 
                                             // A foreground thread (IsBackground false) keeps the
                                             // process alive until the sync ends, while the
@@ -671,7 +671,7 @@ namespace MilaVo.QuickBooks.Services.Implementation
 
                                             var encoding = Encoding.UTF8;
 
-                                            var bytes = encoding.GetBytes(@"{""datasetId"": """ + connectResult.metadata.DatasetId + @"""}");
+                                            var bytes = encoding.GetBytes(@"{""datasetId"": """ + connectResult.ConnectionMeta.DatasetId + @"""}");
 
                                             context.Response.ContentType = "application/json; charset=UTF-8";
                                             context.Response.ContentLength = bytes.Length;
