@@ -1,15 +1,10 @@
 using Autofac;
 using DesktopAgents.Common;
-using MilaVo.QuickBooks.Redux.State.Actions;
 using Newtonsoft.Json;
 using Serilog;
 using Serilog.Events;
-using Serilog.Sinks.ApplicationInsights.TelemetryConverters;
 using Strongbox.Serilog;
 using Strongbox.Services.Implementation;
-using Strongbox.Services.Macros;
-using StrongboxConnect;
-using PreActions = MilaVo.QuickBooks.Redux.State.Actions;
 
 namespace MilaVo.QuickBooks.Services
 {
