@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using MSG = DesktopAgents.UI.Win32.MSG;
 
 namespace DesktopAgents.WinApi
 {
