@@ -104,6 +104,19 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
         Assert.DoesNotContain(_kit.States, s => s.CurrentJob.HasValue && s.CurrentJob.Value.State == JobState.ListeningForWork);
         Assert.Empty(await _web.GetAsync("/stand-in/connections"));
     }
+
+    [Fact]
+    public async Task Keeps_the_last_sync_time_as_the_company_data_extension_of_the_app()
+    {
+        var companyFile = new QBCompanyFileService(new QBConnectionManager(_kit.Settings), _kit.Settings);
+        var synced = new DateTimeOffset(2026, 3, 1, 9, 30, 0, TimeSpan.FromHours(-5));
+
+        Assert.Null(await companyFile.GetLastSyncedTimestamp());
+        await companyFile.SetLastSyncedTimestamp(synced);
+        await companyFile.SetLastSyncedTimestamp(synced.AddDays(1));
+
+        Assert.Equal(synced.AddDays(1), await companyFile.GetLastSyncedTimestamp());
+    }
 }
 
 /// <summary>
