@@ -129,6 +129,7 @@ internal sealed class WebStandIn : IAsyncDisposable
     private readonly string _stateFile = Path.Combine(Path.GetTempPath(), $"qbstub-{Guid.NewGuid():N}.xml");
     private readonly TimeSpan _authPollingTimeout = ConnectionService.AuthPollingTimeout;
     private readonly TimeSpan _workPollingTimeout = ConnectOrSyncService.WorkPollingTimeout;
+    private readonly int _progressIntervalMs = JobEventHandler.ProgressIntervalMs;
     private readonly HttpClient _http = new();
 
     public WebApplication Server { get; private set; }
@@ -156,6 +157,7 @@ internal sealed class WebStandIn : IAsyncDisposable
     {
         ConnectionService.AuthPollingTimeout = _authPollingTimeout;
         ConnectOrSyncService.WorkPollingTimeout = _workPollingTimeout;
+        JobEventHandler.ProgressIntervalMs = _progressIntervalMs;
         _http.Dispose();
         await Server.DisposeAsync();
         Environment.SetEnvironmentVariable("QBSTUB_STATE_FILE", null);
