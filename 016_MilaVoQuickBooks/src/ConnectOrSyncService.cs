@@ -461,6 +461,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
 
         log.Information("Running 'Sync' for the currently open company file");
 
+        await AsyncLock.WaitAsync();
         try
         {
             Store.Dispatch(new JobListening());
