@@ -54,6 +54,8 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
         {
             commandRegistry.Register(Commands.ConnectOrSyncOpenCompanyFile, ConnectOrSyncOpenCompanyFileCommand);
         }
+
+        commandRegistry.Register(Commands.ReadLastSyncedTimestamp, ReadLastSyncedTimestampCommand);
     }
 
     /// <summary>
@@ -389,6 +391,10 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
 
                         MessageBox.Error($"One or more issues occurred connecting to your company file. Please restart QuickBooks and then try again.\n\nIf the issue persists, please work with our support team to resolve the problem.", Settings.AppName);
                     }
+                    else
+                    {
+                        await RecordLastSyncedTimestamp(request.JobId, companyFilePath);
+                    }
                 }
 
                 catch (COMException comException)
@@ -524,6 +530,10 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                     {
                         log.Warning("One or more artifacts could not be collected. Pending={pendingArtifactCount}, Failed={failedArtifactCount}, Available={availableArtifactCount}, TotalToBeCollected={totalArtifactCount}.", state.PendingArtifacts, state.FailedArtifacts, state.AvailableArtifacts, state.TotalArtifacts);
                     }
+                    else
+                    {
+                        await RecordLastSyncedTimestamp(request.JobId, connectionMeta.Data.CompanyFilePath);
+                    }
                 }
 
                 catch (COMException comException)
@@ -568,6 +578,24 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
         {
             log.Warning("Attempted to connect to the currently open company file, but no file is open.");
         }
+    }
+
+    /// <summary>
+    /// Run on every company file open: reads the open file's last sync time into the store.
+    /// </summary>
+    protected internal async Task ReadLastSyncedTimestampCommand(Guid commandId)
+    {
+        Store.Dispatch(new LastSyncTimestampRead(await CompanyFileService.GetLastSyncedTimestamp(string.Empty, QBFaultHandler)));
+    }
+
+    /// <summary>
+    /// A job that collected every artifact records its time in the company file and in the store.
+    /// </summary>
+    protected internal async Task RecordLastSyncedTimestamp(Guid jobId, string companyFilePath)
+    {
+        var now = DateTimeOffset.Now;
+        await CompanyFileService.SetLastSyncedTimestamp(now, companyFilePath, QBFaultHandler);
+        Store.Dispatch(new LastSyncTimestampUpdated(jobId, now));
     }
 
     /// <summary>

@@ -17,6 +17,7 @@ using Newtonsoft.Json.Linq;
 using Redux;
 using Strongbox;
 using Strongbox.Agents;
+using Strongbox.QBW.Types;
 using StrongboxApi;
 using Xunit;
 using static MilaVo.QuickBooks.Redux.CurrentJob;
@@ -63,6 +64,8 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
         Assert.Equal("Blue Heron Landscaping", (string)metadata["datasetName"]);
         Assert.Equal((int)ConnectionListenerState.Disabled, (int)metadata["listenerState"]);
         Assert.Empty(_kit.MessageBox.Shown);
+        var stored = await new QBCompanyFileService(new QBConnectionManager(_kit.Settings), _kit.Settings).GetLastSyncedTimestamp();
+        Assert.Equal(stored.Value.ToUnixTimeSeconds(), _kit.States.Last().OpenCompany.Value.LastSyncedTimestamp.Value.ToUnixTimeSeconds());
     }
 
     [Fact]
@@ -116,6 +119,32 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
         await companyFile.SetLastSyncedTimestamp(synced.AddDays(1));
 
         Assert.Equal(synced.AddDays(1), await companyFile.GetLastSyncedTimestamp());
+    }
+
+    [Fact]
+    public async Task A_file_open_reads_the_last_sync_time_and_the_reminder_asks_as_the_option_says()
+    {
+        var synced = new DateTimeOffset(2026, 3, 1, 9, 30, 0, TimeSpan.FromHours(-5));
+        await new QBCompanyFileService(new QBConnectionManager(_kit.Settings), _kit.Settings).SetLastSyncedTimestamp(synced);
+        var settings = new TestSettings();
+        var reminderSettings = new ReminderSettingsStore(settings);
+        await reminderSettings.Save(new ReminderSettings(ReminderSettingOption.RemindIfItHasBeenOverAWeekSinceSync));
+        var dialog = new ModalDialogDouble((100, -1));
+        _kit.Store.Subscribe(new ReminderService(settings, reminderSettings, dialog, _kit.Commands, _kit.Commands, _kit.Store));
+        try
+        {
+            new QBUISubscriptionEventHandler(_kit.Store, _kit.Commands).Receive(new UIEvent { CompanyFilePath = _web.CompanyFile,
+                CompanyFileEvent = new CompanyFileEvent { CompanyFileEventOperation = CompanyFileEventOperation.Open } });
+
+            for (var deadline = DateTime.UtcNow.AddSeconds(20); dialog.Shown.Count == 0 && DateTime.UtcNow < deadline;)
+                await Task.Delay(20);
+            Assert.Single(dialog.Shown);
+            Assert.Equal(synced, _kit.States.Last().OpenCompany.Value.LastSyncedTimestamp);
+        }
+        finally
+        {
+            settings.DeleteUserFiles();
+        }
     }
 }
 
