@@ -21,6 +21,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
 {
     protected internal CancellationTokenSource ConnectOrSyncCancellationTokenSource;
     protected internal SemaphoreSlim AsyncLock = new SemaphoreSlim(1);
+    internal static TimeSpan WorkPollingTimeout = TimeSpan.FromMinutes(15);
 
     /// <summary>
     /// Gets and sets the currently open company file, or null if no company file is currently open.
@@ -53,6 +54,8 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
         {
             commandRegistry.Register(Commands.ConnectOrSyncOpenCompanyFile, ConnectOrSyncOpenCompanyFileCommand);
         }
+
+        commandRegistry.Register(Commands.ReadLastSyncedTimestamp, ReadLastSyncedTimestampCommand);
     }
 
     /// <summary>
@@ -323,7 +326,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                     // Polling waits up to 15 minutes. A TimeoutException from it is reported as
                     // TimedOut, and cancellation through the run's token, from a new ConnectOrSync
                     // or from closing the file, is reported as cancelled rather than failed.
-                    request = (await JobListener.PollForWorkAsync(connectionAuth, TimeSpan.FromMinutes(15), ConnectOrSyncCancellationTokenSource.Token)).Request;
+                    request = (await JobListener.PollForWorkAsync(connectionAuth, WorkPollingTimeout, ConnectOrSyncCancellationTokenSource.Token)).Request;
                     // The dataset ID is overwritten with the file name read from the company file,
                     // so downstream events for this job are keyed by file name rather than by any
                     // value supplied with the request.
@@ -387,6 +390,10 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                         log.Warning("One or more artifacts could not be collected. Pending={pendingArtifactCount}, Failed={failedArtifactCount}, Available={availableArtifactCount}, TotalToBeCollected={totalArtifactCount}.", state.PendingArtifacts, state.FailedArtifacts, state.AvailableArtifacts, state.TotalArtifacts);
 
                         MessageBox.Error($"One or more issues occurred connecting to your company file. Please restart QuickBooks and then try again.\n\nIf the issue persists, please work with our support team to resolve the problem.", Settings.AppName);
+                    }
+                    else
+                    {
+                        await RecordLastSyncedTimestamp(request.JobId, companyFilePath);
                     }
                 }
 
@@ -460,6 +467,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
 
         log.Information("Running 'Sync' for the currently open company file");
 
+        await AsyncLock.WaitAsync();
         try
         {
             Store.Dispatch(new JobListening());
@@ -470,7 +478,7 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                 try
                 {
                     // Message bus event uses this ID
-                    request = (await JobListener.PollForWorkAsync(authorizedConnection, TimeSpan.FromMinutes(15))).Request;
+                    request = (await JobListener.PollForWorkAsync(authorizedConnection, WorkPollingTimeout)).Request;
                     // The dataset ID comes from the stored connection metadata here, unlike
                     // ConnectOrSync, which uses the file name it just read.
                     request.DatasetId = connectionMeta.DatasetId;
@@ -522,6 +530,10 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                     {
                         log.Warning("One or more artifacts could not be collected. Pending={pendingArtifactCount}, Failed={failedArtifactCount}, Available={availableArtifactCount}, TotalToBeCollected={totalArtifactCount}.", state.PendingArtifacts, state.FailedArtifacts, state.AvailableArtifacts, state.TotalArtifacts);
                     }
+                    else
+                    {
+                        await RecordLastSyncedTimestamp(request.JobId, connectionMeta.Data.CompanyFilePath);
+                    }
                 }
 
                 catch (COMException comException)
@@ -566,6 +578,24 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
         {
             log.Warning("Attempted to connect to the currently open company file, but no file is open.");
         }
+    }
+
+    /// <summary>
+    /// Run on every company file open: reads the open file's last sync time into the store.
+    /// </summary>
+    protected internal async Task ReadLastSyncedTimestampCommand(Guid commandId)
+    {
+        Store.Dispatch(new LastSyncTimestampRead(await CompanyFileService.GetLastSyncedTimestamp(string.Empty, QBFaultHandler)));
+    }
+
+    /// <summary>
+    /// A job that collected every artifact records its time in the company file and in the store.
+    /// </summary>
+    protected internal async Task RecordLastSyncedTimestamp(Guid jobId, string companyFilePath)
+    {
+        var now = DateTimeOffset.Now;
+        await CompanyFileService.SetLastSyncedTimestamp(now, companyFilePath, QBFaultHandler);
+        Store.Dispatch(new LastSyncTimestampUpdated(jobId, now));
     }
 
     /// <summary>

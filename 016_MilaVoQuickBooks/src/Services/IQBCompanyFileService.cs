@@ -2,21 +2,14 @@ using Autofac;
 using DesktopAgents.Common;
 using DesktopAgents;
 using DesktopAgents.QBW;
-using MilaVo.QuickBooks.Redux.State.Actions;
 using MilaVo.QuickBooks.Services;
 using Newtonsoft.Json;
 using Polly;
 using Polly.Retry;
-using PreActions = MilaVo.QuickBooks.Redux.State.Actions;
 using Serilog;
-using Strongbox.ApiAuth.Dto;
-using Strongbox.QBW.Serialization.Exceptions;
-using Strongbox.QBW.Serialization.Exceptions.Resources.QBXML;
 using Strongbox.QBW.Types;
 using Strongbox.Serilog;
 using Strongbox.Services.Implementation;
-using Strongbox.Services.Macros;
-using StrongboxConnect;
 using System;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -30,7 +23,7 @@ namespace MilaVo.QuickBooks.Services
     /// </summary>
     public interface IQBCompanyFileService
     {
-        Task<(CompanyRet profile, string companyName)> GetCompanyInfo(string companyFilePath, DesktopAgents.QBW.IQBFaultHandler faultHandler = null);
+        Task<(CompanyRet CompanyRet, string FileName)> GetCompanyInfo(string companyFilePath, DesktopAgents.QBW.IQBFaultHandler faultHandler = null);
         /// <summary>
         /// Null means no sync has been recorded. Omitting the path targets the default company
         /// file.
