@@ -13,7 +13,8 @@ namespace MilaVo.QuickBooks
     /// name of its entry there. The image paths in it are relative to the program's folder.
     /// </summary>
     public class AppSettings : IAppInfo, IQBConnectionSettings, IBrowserLaunchSettings, IConnectionListenerConfig,
-        IRemindersConfig, IStatusIconSettings, IQBSubscriptionConfig, INexusSettings, IQBDataExtConfig
+        Services.IConnectionListenerConfig, IRemindersConfig, IStatusIconSettings, IQBSubscriptionConfig, INexusSettings, IConnectOrSyncConfig,
+        IQBDataExtConfig
     {
         public const string FileName = "appsettings.json";
 

@@ -108,11 +108,6 @@ namespace MilaVo.QuickBooks
                 .As<IMessageBox>()
                 .SingleInstance();
 
-            _ = builder
-                .RegisterType<QBHttpListenerOnFileOpenCloseEventHandler>()
-                .AsImplementedInterfaces()
-                .SingleInstance();
-
             return builder;
         }
 
@@ -157,6 +152,7 @@ namespace MilaVo.QuickBooks
 
             _ = builder
                 .RegisterType<LocalHostAuthorizer>()
+                .WithParameter("retryTimeSpans", null)
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
@@ -186,6 +182,16 @@ namespace MilaVo.QuickBooks
 
             _ = builder
                 .RegisterType<QBUISubscriptionEventHandler>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
+            _ = builder
+                .RegisterType<QBHttpListenerOnFileOpenCloseEventHandler>()
+                .AsImplementedInterfaces()
+                .SingleInstance();
+
+            _ = builder
+                .RegisterType<QBDataSubscriptionEventHandler>()
                 .AsImplementedInterfaces()
                 .SingleInstance();
 
