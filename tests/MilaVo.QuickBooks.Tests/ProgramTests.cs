@@ -1,0 +1,60 @@
+using DesktopAgents.QBW;
+using PowerArgs;
+using Serilog;
+using Strongbox.QBW.Types;
+using Xunit;
+
+namespace MilaVo.QuickBooks.Tests;
+
+/// <summary>
+/// The program's QBFileEvents action, parsed from its arguments as Main does, with the settings
+/// file beside the program, against the QuickBooks stand-in.
+/// </summary>
+[Collection(QuickBooksStandInCollection.Name)]
+public class ProgramTests : IDisposable
+{
+    private readonly string _stateFile = Path.Combine(Path.GetTempPath(), $"qbstub-{Guid.NewGuid():N}.xml");
+    private readonly QBConnectionManager _connectionManager = new(new TestQBSettings());
+    private readonly AppSettings _settings = new();
+
+    public ProgramTests() => Environment.SetEnvironmentVariable("QBSTUB_STATE_FILE", _stateFile);
+
+    public void Dispose()
+    {
+        Log.CloseAndFlush();
+        Environment.SetEnvironmentVariable("QBSTUB_STATE_FILE", null);
+        File.Delete(_stateFile);
+    }
+
+    [Fact]
+    public async Task QBFileEvents_subscribe_adds_the_configured_file_event_subscription_and_unsubscribe_removes_it()
+    {
+        Args.InvokeAction<Program>("QBFileEvents", "subscribe");
+
+        var ret = (await QuerySubscription(_settings.SubscriberId)).UIEventSubscriptionRet;
+        Assert.Equal((_settings.CLSID.ToString("B"), _settings.AppName), (ret.COMCallbackInfo.Item, ret.COMCallbackInfo.AppName));
+        Assert.Equal(new[] { CompanyFileEventOperation.Close, CompanyFileEventOperation.Open }, ret.CompanyFileEventSubscription);
+
+        Args.InvokeAction<Program>("QBFileEvents", "unsubscribe");
+
+        Assert.Null((await QuerySubscription(_settings.SubscriberId)).UIEventSubscriptionRet);
+    }
+
+    [Fact]
+    public async Task QBFileEvents_unsubscribe_with_subscriber_ids_removes_those_and_keeps_the_configured_one()
+    {
+        var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
+        var manager = new SubscriptionManager(new TestQBSettings(), _connectionManager);
+        foreach (var id in new[] { first, second, _settings.SubscriberId })
+            await manager.AddOrReplaceSubcriptionToFileEvents(id, Guid.NewGuid(), CompanyFileEventOperation.Open);
+
+        Args.InvokeAction<Program>("QBFileEvents", "unsubscribe", "--subscriber-ids", $"{first},{second}");
+
+        Assert.Null((await QuerySubscription(first)).UIEventSubscriptionRet);
+        Assert.Null((await QuerySubscription(second)).UIEventSubscriptionRet);
+        Assert.NotNull((await QuerySubscription(_settings.SubscriberId)).UIEventSubscriptionRet);
+    }
+
+    private Task<UIEventSubscriptionQueryRsType> QuerySubscription(Guid subscriberId) =>
+        _connectionManager.UseConnection(s => s.ProcessRequest(new UIEventSubscriptionQueryRqType { requestID = "1", SubscriberID = subscriberId.ToString("B") }, (3, 0)));
+}
