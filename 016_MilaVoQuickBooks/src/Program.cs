@@ -227,5 +227,70 @@ namespace MilaVo.QuickBooks
                 }
             }
         }
+
+        [ArgActionMethod, ArgDescription("Add, remove or toggle the QuickBooks menu item that connects or syncs the open company file. Asks for administrator rights."), ArgExample("{ExeName} QBUIMenuExtension toggle", "Remove the menu item if QuickBooks has it, else add it."), ArgExample("{ExeName} QBUIMenuExtension add", "Add the menu item."), ArgExample("{ExeName} QBUIMenuExtension remove --subscriber-ids 7037E3D9-5225-43E7-AC24-EC4DB97C5011,FFEBF3CF-A4FB-4C51-BA0C-50E223E85EF8", "Remove the menu items of the specified subscriber ids.")]
+        public async Task QBUIMenuExtension(QBUIMenuExtensionArguments args)
+        {
+            // Relaunches elevated (with --elevation-restart) and exits when not elevated; setting
+            // the registered UI file's permissions needs administrator rights.
+            UACHelper.EnsureProcessElevated();
+
+            await ChangeUIMenuExtension(args);
+        }
+
+        internal static async Task ChangeUIMenuExtension(QBUIMenuExtensionArguments args)
+        {
+            using (ILifetimeScope servicesScope = args.StartServices(false))
+            {
+                ILogger log = servicesScope.Resolve<ILogger>().ForContext<Program>().ForContext("MethodName", nameof(QBUIMenuExtension));
+                log.Information("Executing action {MethodName} with {@args}", nameof(QBUIMenuExtension), args);
+
+                var config = servicesScope.Resolve<IQBSubscriptionConfig>();
+                var subscriptionManager = servicesScope.Resolve<ISubscriptionManager>();
+                var action = args.Action;
+
+                if (action == QBUIMenuExtensionAction.Toggle)
+                {
+                    // A null Submenu means QuickBooks has no menu for the configured subscriber id.
+                    var (_, submenu, _) = await subscriptionManager.GetUIMenu(config.SubscriberId);
+                    action = submenu == null ? QBUIMenuExtensionAction.Add : QBUIMenuExtensionAction.Remove;
+                }
+
+                if (action == QBUIMenuExtensionAction.Remove)
+                {
+                    foreach (var subscriberId in args.SubscriberIds ?? new System.Collections.Generic.List<Guid>() { config.SubscriberId })
+                    {
+                        try
+                        {
+                            await subscriptionManager.RemoveUIMenu(subscriberId);
+                        }
+                        catch (Exception ex)
+                        {
+                            log.Error(ex, "Failed to remove the QuickBooks menu extension due to an exception.");
+                        }
+                    }
+                }
+                else if (action == QBUIMenuExtensionAction.Add)
+                {
+                    try
+                    {
+                        // The item raises the tag QBUIExtensionSubscriptionEventHandler answers.
+                        await subscriptionManager.AddUIMenu(config.SubscriberId, config.CLSID, AddToMenu.Company,
+                            new MenuItem { MenuText = Commands.ConnectOrSyncOpenCompanyFile.Label, EventTag = QuickBooksEvents.Tags.ConnectOrSync });
+
+                        var (succeeded, error) = subscriptionManager.SetFilePermissionsForRegisteredUIOnBehalfOfQuickBooks(config.SubscriberId);
+
+                        if (!succeeded)
+                        {
+                            log.Error(error, "Failed to set the file permissions of the registered QuickBooks menu extension.");
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        log.Error(ex, "Failed to add the QuickBooks menu extension due to an exception.");
+                    }
+                }
+            }
+        }
     }
 }

@@ -7,7 +7,7 @@ using Xunit;
 namespace MilaVo.QuickBooks.Tests;
 
 /// <summary>
-/// The program's QBFileEvents action, parsed from its arguments as Main does, with the settings
+/// The program's QBFileEvents and QBUIMenuExtension actions, parsed from its arguments as Main does, with the settings
 /// file beside the program, against the QuickBooks stand-in.
 /// </summary>
 [Collection(QuickBooksStandInCollection.Name)]
@@ -54,6 +54,45 @@ public class ProgramTests : IDisposable
         Assert.Null((await QuerySubscription(second)).UIEventSubscriptionRet);
         Assert.NotNull((await QuerySubscription(_settings.SubscriberId)).UIEventSubscriptionRet);
     }
+
+    [Fact]
+    public async Task QBUIMenuExtension_add_puts_the_connect_menu_item_in_QuickBooks_and_toggle_removes_it()
+    {
+        await QBUIMenuExtension("add");
+
+        var ret = (await QueryMenu(_settings.SubscriberId)).UIExtensionSubscriptionRet;
+        Assert.Equal(_settings.CLSID.ToString("B"), ret.COMCallbackInfo.Item);
+        Assert.Equal(QuickBooksEvents.Tags.ConnectOrSync, Assert.Single(((Submenu)ret.MenuExtensionSubscription.Item).MenuItem).EventTag);
+
+        await QBUIMenuExtension("toggle");
+        Assert.Null((await QueryMenu(_settings.SubscriberId)).UIExtensionSubscriptionRet);
+
+        await QBUIMenuExtension("toggle");
+        Assert.NotNull((await QueryMenu(_settings.SubscriberId)).UIExtensionSubscriptionRet);
+    }
+
+    [Fact]
+    public async Task QBUIMenuExtension_remove_with_subscriber_ids_removes_those_menus_and_keeps_the_configured_one()
+    {
+        var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
+        var manager = new SubscriptionManager(new TestQBSettings(), _connectionManager);
+        foreach (var id in new[] { first, second, _settings.SubscriberId })
+            await manager.AddUIMenu(id, Guid.NewGuid(), AddToMenu.Company, new MenuItem { MenuText = "m", EventTag = "connect" });
+
+        await QBUIMenuExtension("remove", "--subscriber-ids", $"{first},{second}");
+
+        Assert.Null((await QueryMenu(first)).UIExtensionSubscriptionRet);
+        Assert.Null((await QueryMenu(second)).UIExtensionSubscriptionRet);
+        Assert.NotNull((await QueryMenu(_settings.SubscriberId)).UIExtensionSubscriptionRet);
+    }
+
+    // The action's body after UACHelper.EnsureProcessElevated (Windows only), with the arguments
+    // parsed from the command line as Main does.
+    private static Task QBUIMenuExtension(params string[] args) =>
+        Program.ChangeUIMenuExtension((QBUIMenuExtensionArguments)Args.ParseAction<Program>(["QBUIMenuExtension", .. args]).ActionArgs);
+
+    private Task<UIExtensionSubscriptionQueryRsType> QueryMenu(Guid subscriberId) =>
+        _connectionManager.UseConnection(s => s.ProcessRequest(new UIExtensionSubscriptionQueryRqType { requestID = "1", SubscriberID = subscriberId.ToString("B") }, (3, 0)));
 
     private Task<UIEventSubscriptionQueryRsType> QuerySubscription(Guid subscriberId) =>
         _connectionManager.UseConnection(s => s.ProcessRequest(new UIEventSubscriptionQueryRqType { requestID = "1", SubscriberID = subscriberId.ToString("B") }, (3, 0)));
