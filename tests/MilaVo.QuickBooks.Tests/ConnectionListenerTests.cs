@@ -22,39 +22,36 @@ namespace MilaVo.QuickBooks.Tests;
 public class ConnectionListenerTests : IAsyncLifetime
 {
     private const string Origin = "https://app.example";
-    private readonly WebStandIn _web = new();
     private readonly string _machineKeyFile = Path.Combine(Path.GetTempPath(), $"mk-{Guid.NewGuid():N}", "MK");
     private readonly IPCServerDouble _ipc = new();
     private readonly HttpClient _http = new();
     private ConnectKit _kit;
+    private WebStandIn _web => _kit.Web;
     private MachineKeyFileAuthorizer _authorizer;
     private ConnectionListener _listener;
     private string _token;
 
     public async Task InitializeAsync()
     {
-        await _web.StartAsync();
-        _kit = new ConnectKit(_web);
-        _kit.Store.Dispatch(new Redux.CompanyFileOpened(_web.CompanyFile, "QuickBooks Pro", "34", "0", "US"));
-        _authorizer = new MachineKeyFileAuthorizer(_kit.Settings, _kit.Pool, _machineKeyFile);
-        _listener = new ConnectionListener(_kit.Settings, _kit.Settings, _kit.Clients, _authorizer, _kit.Service, _kit.Pool,
+        _kit = await ConnectKit.StartAsync();
+        _authorizer = new MachineKeyFileAuthorizer(_web.Settings, _web.Pool, _machineKeyFile);
+        _listener = new ConnectionListener(_web.Settings, _web.Settings, _web.Clients, _authorizer, _kit.Service, _web.Pool,
             new MemoryCache(new MemoryCacheOptions()), _ipc);
         _listener.Listen();
-        _token = (string)(await _web.AuthorizeAsync("company.xml"))["accessToken"];
+        _token = (await _web.SignInAsync()).AccessToken;
     }
 
     public async Task DisposeAsync()
     {
         _listener.Dispose();
         _http.Dispose();
-        _kit.Dispose();
-        await _web.DisposeAsync();
+        await _kit.DisposeAsync();
         Directory.Delete(Path.GetDirectoryName(_machineKeyFile), true);
     }
 
     private Task<HttpResponseMessage> SendAsync(HttpMethod method, string pathAndQuery, string origin = Origin, string token = "", int? port = null)
     {
-        var request = new HttpRequestMessage(method, $"http://127.0.0.1:{port ?? _kit.Settings.PreferredPort}{pathAndQuery}");
+        var request = new HttpRequestMessage(method, $"http://127.0.0.1:{port ?? _web.Settings.PreferredPort}{pathAndQuery}");
         if (origin != null) request.Headers.Add("Origin", origin);
         if (token != null) request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token == "" ? _token : token);
         return _http.SendAsync(request);
@@ -70,7 +67,7 @@ public class ConnectionListenerTests : IAsyncLifetime
     [Fact]
     public async Task Answers_preflight_CORS_auth_and_unknown_requests_and_maps_connection_requests_to_ports()
     {
-        var preflight = new HttpRequestMessage(HttpMethod.Options, $"http://127.0.0.1:{_kit.Settings.PreferredPort}/ack");
+        var preflight = new HttpRequestMessage(HttpMethod.Options, $"http://127.0.0.1:{_web.Settings.PreferredPort}/ack");
         preflight.Headers.Add("Origin", Origin);
         preflight.Headers.Add("Access-Control-Request-Method", "GET");
         preflight.Headers.Add("Access-Control-Request-Headers", "authorization");
@@ -87,12 +84,12 @@ public class ConnectionListenerTests : IAsyncLifetime
 
         // A Connect started by the browser reaches this (primary) instance over IPC; the web app
         // then learns the port that owns the connection request.
-        Assert.Equal(_kit.Settings.AppId, _ipc.ServerId);
+        Assert.Equal(_web.Settings.AppId, _ipc.ServerId);
         Assert.True(((ConnectionRequestMessageResponse)_ipc.Responder(new ConnectionRequestMessage("CRID-1"))).Success);
         var ack = await GetJsonAsync("/ack?crid=crid-1");
         Assert.Equal("1.2.0.0", (string)ack["installedVersion"]);
         Assert.False((bool)ack["multipleInstancesRunning"]);
-        Assert.Equal(_kit.Settings.PreferredPort, (int)ack["userPortNumber"]);
+        Assert.Equal(_web.Settings.PreferredPort, (int)ack["userPortNumber"]);
 
         // A secondary instance registers its own port for a connection request.
         Assert.Equal(HttpStatusCode.NoContent, (await SendAsync(HttpMethod.Get, $"/register?sid={Guid.NewGuid()}&crid=crid-2&port=5555")).StatusCode);
@@ -110,8 +107,8 @@ public class ConnectionListenerTests : IAsyncLifetime
 
         var challenge = (string)(await GetJsonAsync("/auth"))["codeChallenge"];
         // The web app binds the challenge to the signed-in user.
-        await _web.OpenSignInPageAsync(challenge, "company.xml");
-        var jobId = await _web.QueueJobAsync(await _web.ConnectionOfAsync("company.xml"));
+        await _web.OpenSignInPageAsync(challenge);
+        var jobId = await _web.QueueJobAsync(await _web.ConnectionOfCompanyFileAsync());
 
         Assert.Equal("company.xml", (string)(await GetJsonAsync("/connect"))["datasetId"]);
 

@@ -14,7 +14,7 @@ public class QBConnectionManagerTests
     [Fact]
     public async Task UseSession_on_the_open_company_file_names_the_file_and_declares_the_highest_supported_version()
     {
-        var (file, version, response) = await new QBConnectionManager(new TestQBSettings()).UseSession(r =>
+        var (file, version, response) = await new QBConnectionManager(new TestSettings()).UseSession(r =>
         {
             using var answer = r.ProcessRequest(HostQuery);
             return (r.CompanyFilePath, r.DefaultSdkVersion, answer.ToString());
@@ -32,7 +32,7 @@ public class QBConnectionManagerTests
         Environment.SetEnvironmentVariable("QBSTUB_COMPANY_FILE", Path.Combine(Path.GetTempPath(), $"{Guid.NewGuid():N}.xml"));
         try
         {
-            var error = await Assert.ThrowsAsync<COMException>(() => new QBConnectionManager(new TestQBSettings()).UseSession(r => { }));
+            var error = await Assert.ThrowsAsync<COMException>(() => new QBConnectionManager(new TestSettings()).UseSession(r => { }));
             Assert.Equal(0x80040417u, error.GetHResult());
         }
         finally
@@ -45,7 +45,7 @@ public class QBConnectionManagerTests
     public async Task A_request_QuickBooks_is_too_busy_for_is_sent_again()
     {
         var processor = new BusyOnceProcessor();
-        var manager = new QBConnectionManagerV2(new TestQBSettings(), _ => (processor, null), disableRetryDelays: true);
+        var manager = new QBConnectionManagerV2(new TestSettings(), _ => (processor, null), disableRetryDelays: true);
 
         var response = await manager.UseSession("", r =>
         {

@@ -10,7 +10,7 @@ public class ReminderServiceTests : IDisposable
     // The reminder dialog's buttons and the settings dialog's Save, as ReminderService numbers them.
     private const int Later = 100, ReminderSettingsButton = 500, Save = 300;
 
-    private readonly TestSettings _settings = new();
+    private readonly TestSettings _settings = TestSettings.WithOwnUserFiles();
     private readonly Store<ApplicationState> _store = new(ApplicationReducer.Reduce, new ApplicationState());
     private readonly ReminderSettingsStore _settingsStore;
 

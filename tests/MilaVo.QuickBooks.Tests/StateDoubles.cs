@@ -1,3 +1,6 @@
+// ProgramTests and SubscriptionManagerTests name the settings double by its QuickBooks interface.
+global using TestQBSettings = MilaVo.QuickBooks.Tests.TestSettings;
+using DesktopAgents;
 using DesktopAgents.QBW;
 using DesktopAgents.UI;
 using MilaVo.QuickBooks.Redux;
@@ -5,17 +8,30 @@ using MilaVo.QuickBooks.Redux;
 namespace MilaVo.QuickBooks.Tests;
 
 /// <summary>
-/// Settings for the classes under test (the program's AppSettings reads them from its settings file).
+/// What the program's AppSettings gives the classes under test (it reads them from its settings file),
+/// pointed at a web stand-in at baseUrl.
 /// </summary>
-internal sealed class TestSettings : IAppInfo, IRemindersConfig, IBrowserLaunchSettings
+internal sealed class TestSettings(string baseUrl = "http://127.0.0.1:9") : IAppInfo, IRemindersConfig, IBrowserLaunchSettings,
+    IConnectOrSyncConfig, IQBDataExtConfig, IQBConnectionSettings, INexusSettings, Services.IConnectionListenerConfig
 {
-    public string AppId => "milavo-tests";
-    public string AppName { get; } = "MilaVoTests-" + Guid.NewGuid().ToString("N");
+    public string AppId => "MilaVo.QuickBooks.Tests";
+    public string AppName { get; private init; } = "MilaVo QuickBooks tests";
     public string AppVariant => "tests";
     public string Version => "1.2.0.0";
     public string LogoFilePath => null;
-    public string WebBrowserLaunchUrl => "http://127.0.0.1:9/signin";
     public bool IsFeatureEnabled(string featureName) => true;
+    public string WebBrowserLaunchUrl { get; set; } = baseUrl + "/signin";
+    public Guid DataOwnerId { get; } = new("5d3b8a8e-3c2f-4a43-9f7e-0a51c3a6c1d2");
+    public Uri ApiUri { get; } = new(baseUrl + "/api");
+    public Uri AuthUri { get; } = new(baseUrl + "/identity");
+    public int PreferredPort { get; } = WebStandIn.FreePort();
+    public int FallbackPort { get; } = WebStandIn.FreePort();
+    public List<string> CorsOriginPatterns { get; } = new() { @"^https://app\.example$" };
+
+    /// <summary>
+    /// Settings whose user files (under ApplicationData/AppName) are their own, for DeleteUserFiles.
+    /// </summary>
+    public static TestSettings WithOwnUserFiles() => new() { AppName = "MilaVoTests-" + Guid.NewGuid().ToString("N") };
 
     public void DeleteUserFiles()
     {
@@ -53,4 +69,17 @@ internal sealed class ModalDialogDouble : IModalDialog
 
     public int Open(string windowTitle, DialogButton[] buttons, string? logoPath = null) =>
         Open(windowTitle, buttons, -1, Array.Empty<RadioOptionChoice>(), logoPath).buttonChoice;
+}
+
+/// <summary>
+/// Records every message shown; questions are answered Cancel/No.
+/// </summary>
+internal sealed class MessageBoxDouble : IMessageBox
+{
+    public List<string> Shown { get; } = new();
+    public int Error(string text, string title) { Shown.Add(text); return 0; }
+    public void Information(string text, string title) => Shown.Add(text);
+    public bool QuestionOkCancel(string text, string title) { Shown.Add(text); return false; }
+    public bool QuestionYesNo(string text, string title) { Shown.Add(text); return false; }
+    public int Warning(string text, string title) { Shown.Add(text); return 0; }
 }
