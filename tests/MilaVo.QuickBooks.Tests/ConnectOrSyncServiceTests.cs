@@ -1,13 +1,11 @@
 using DesktopAgents;
 using DesktopAgents.QBW;
-using DesktopAgents.UI;
 using Microsoft.Extensions.Caching.Memory;
 using MilaVo.QuickBooks.Handlers;
 using MilaVo.QuickBooks.Helpers;
 using MilaVo.QuickBooks.Redux;
 using MilaVo.QuickBooks.Services;
 using Redux;
-using Strongbox;
 using Strongbox.Agents;
 using Strongbox.QBW.Types;
 using Xunit;
@@ -38,8 +36,8 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
 
         await _kit.RunConnectOrSyncCommandAsync();
 
-        Assert.Contains("<AccountQueryRs", (string)Assert.Single(await _web.GetAsync($"/stand-in/jobs/{jobId}/artifacts"))["content"]);
-        Assert.Contains(await _web.GetAsync($"/stand-in/jobs/{jobId}/events"), e => (string)e["eventName"] == Events.DataCollection.Completion.Done);
+        Assert.Contains("<AccountQueryRs", (string)Assert.Single(await _web.JobAsync(jobId, "artifacts"))["content"]);
+        Assert.Contains(await _web.JobAsync(jobId, "events"), e => (string)e["eventName"] == Events.DataCollection.Completion.Done);
         Assert.Contains(_kit.States, s => s.CurrentJob.HasValue && s.CurrentJob.Value.JobId == jobId
             && s.CurrentJob.Value.State == (JobState.Complete | JobState.Success) && s.CurrentJob.Value.Progress == 100);
         var metadata = await _web.GetAsync($"/stand-in/connections/{connectionId}/metadata");
@@ -117,8 +115,7 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
             new QBUISubscriptionEventHandler(_kit.Store, _kit.Commands).Receive(new UIEvent { CompanyFilePath = QuickBooksStandIn.CompanyFile,
                 CompanyFileEvent = new CompanyFileEvent { CompanyFileEventOperation = CompanyFileEventOperation.Open } });
 
-            for (var deadline = DateTime.UtcNow.AddSeconds(20); dialog.Shown.Count == 0 && DateTime.UtcNow < deadline;)
-                await Task.Delay(20);
+            await Wait.UntilAsync(() => dialog.Shown.Count > 0, "No reminder was shown.");
             Assert.Single(dialog.Shown);
             Assert.Equal(synced, _kit.States.Last().OpenCompany.Value.LastSyncedTimestamp);
         }
@@ -207,12 +204,7 @@ internal sealed class ConnectKit : IAsyncDisposable, IObserver<ApplicationState>
         int started;
         lock (States) started = States.Count;
         Commands.Execute(QuickBooks.Commands.ConnectOrSyncOpenCompanyFile.Id);
-        var deadline = DateTime.UtcNow.AddSeconds(20);
-        while (!Started(started))
-        {
-            Assert.True(DateTime.UtcNow < deadline, "The command did not start a run.");
-            await Task.Delay(20);
-        }
+        await Wait.UntilAsync(() => Started(started), "The command did not start a run.");
         Assert.True(await Service.AsyncLock.WaitAsync(TimeSpan.FromSeconds(20)), "The run did not end.");
         Service.AsyncLock.Release();
     }

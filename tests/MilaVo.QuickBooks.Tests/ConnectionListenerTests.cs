@@ -112,13 +112,9 @@ public class ConnectionListenerTests : IAsyncLifetime
 
         Assert.Equal("company.xml", (string)(await GetJsonAsync("/connect"))["datasetId"]);
 
-        var deadline = DateTime.UtcNow.AddSeconds(20);
-        while (!(await _web.GetAsync($"/stand-in/jobs/{jobId}/events")).Any(e => (string)e["eventName"] == Strongbox.Agents.Events.DataCollection.Completion.Done))
-        {
-            Assert.True(DateTime.UtcNow < deadline, "The job was not done in time.");
-            await Task.Delay(50);
-        }
-        Assert.Contains("<AccountQueryRs", (string)Assert.Single(await _web.GetAsync($"/stand-in/jobs/{jobId}/artifacts"))["content"]);
+        await Wait.UntilAsync(async () => (await _web.JobAsync(jobId, "events")).Any(e => (string)e["eventName"] == Strongbox.Agents.Events.DataCollection.Completion.Done),
+            "The job was not done in time.");
+        Assert.Contains("<AccountQueryRs", (string)Assert.Single(await _web.JobAsync(jobId, "artifacts"))["content"]);
     }
 
     [Fact]

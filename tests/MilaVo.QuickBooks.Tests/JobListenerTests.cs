@@ -1,5 +1,4 @@
 using DesktopAgents;
-using Strongbox;
 using Xunit;
 
 namespace MilaVo.QuickBooks.Tests;

@@ -2,7 +2,6 @@ using System.Text.RegularExpressions;
 using DesktopAgents;
 using DesktopAgents.QBW;
 using Newtonsoft.Json.Linq;
-using Strongbox;
 using Strongbox.Agents;
 using Xunit;
 
@@ -86,6 +85,6 @@ public class JobProcessorTests : IAsyncLifetime
         var processor = new JobProcessor(_web.Clients, new QBConnectionManager(_web.Settings), null);
         var state = await processor.Process(auth, new ConnectionMetadata<QBConnectionMeta> { Data = new QBConnectionMeta(string.Empty) }, request, (IQBFaultHandler)null);
 
-        return (state, (JArray)await _web.GetAsync($"/stand-in/jobs/{jobId}/artifacts"), (JArray)await _web.GetAsync($"/stand-in/jobs/{jobId}/events"));
+        return (state, await _web.JobAsync(jobId, "artifacts"), await _web.JobAsync(jobId, "events"));
     }
 }

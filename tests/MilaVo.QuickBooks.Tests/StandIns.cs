@@ -92,6 +92,11 @@ internal sealed class WebStandIn : IAsyncDisposable
 
     public async Task<JToken> GetAsync(string path) => JToken.Parse(await _http.GetStringAsync(BaseUrl + path));
 
+    /// <summary>
+    /// The artifacts or the events the job posted.
+    /// </summary>
+    public async Task<JArray> JobAsync(Guid jobId, string what) => (JArray)await GetAsync($"/stand-in/jobs/{jobId}/{what}");
+
     public async Task SendJsonAsync(HttpMethod method, string path, object body) =>
         (await _http.SendAsync(new HttpRequestMessage(method, BaseUrl + path)
         {
@@ -147,4 +152,18 @@ internal sealed class WebStandIn : IAsyncDisposable
         OfferingMeta = JsonConvert.SerializeObject(new { RequestType = requestType }),
         ConfigurationItemParameters = JsonConvert.SerializeObject(parameters),
     };
+}
+
+internal static class Wait
+{
+    /// <summary>
+    /// Waits up to 20 seconds for the condition, failing with the message after that.
+    /// </summary>
+    public static async Task UntilAsync(Func<Task<bool>> condition, string failure)
+    {
+        for (var deadline = DateTime.UtcNow.AddSeconds(20); !await condition(); await Task.Delay(20))
+            Assert.True(DateTime.UtcNow < deadline, failure);
+    }
+
+    public static Task UntilAsync(Func<bool> condition, string failure) => UntilAsync(() => Task.FromResult(condition()), failure);
 }
