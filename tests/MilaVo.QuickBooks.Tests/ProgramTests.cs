@@ -13,17 +13,14 @@ namespace MilaVo.QuickBooks.Tests;
 [Collection(QuickBooksStandInCollection.Name)]
 public class ProgramTests : IDisposable
 {
-    private readonly string _stateFile = Path.Combine(Path.GetTempPath(), $"qbstub-{Guid.NewGuid():N}.xml");
-    private readonly QBConnectionManager _connectionManager = new(new TestQBSettings());
+    private readonly QuickBooksStandIn _quickBooks = new();
+    private readonly QBConnectionManager _connectionManager = new(new TestSettings());
     private readonly AppSettings _settings = new();
-
-    public ProgramTests() => Environment.SetEnvironmentVariable("QBSTUB_STATE_FILE", _stateFile);
 
     public void Dispose()
     {
         Log.CloseAndFlush();
-        Environment.SetEnvironmentVariable("QBSTUB_STATE_FILE", null);
-        File.Delete(_stateFile);
+        _quickBooks.Dispose();
     }
 
     [Fact]
@@ -44,7 +41,7 @@ public class ProgramTests : IDisposable
     public async Task QBFileEvents_unsubscribe_with_subscriber_ids_removes_those_and_keeps_the_configured_one()
     {
         var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
-        var manager = new SubscriptionManager(new TestQBSettings(), _connectionManager);
+        var manager = new SubscriptionManager(new TestSettings(), _connectionManager);
         foreach (var id in new[] { first, second, _settings.SubscriberId })
             await manager.AddOrReplaceSubcriptionToFileEvents(id, Guid.NewGuid(), CompanyFileEventOperation.Open);
 
@@ -75,7 +72,7 @@ public class ProgramTests : IDisposable
     public async Task QBUIMenuExtension_remove_with_subscriber_ids_removes_those_menus_and_keeps_the_configured_one()
     {
         var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
-        var manager = new SubscriptionManager(new TestQBSettings(), _connectionManager);
+        var manager = new SubscriptionManager(new TestSettings(), _connectionManager);
         foreach (var id in new[] { first, second, _settings.SubscriberId })
             await manager.AddUIMenu(id, Guid.NewGuid(), AddToMenu.Company, new MenuItem { MenuText = "m", EventTag = "connect" });
 

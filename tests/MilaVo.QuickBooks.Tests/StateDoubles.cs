@@ -1,5 +1,3 @@
-// ProgramTests and SubscriptionManagerTests name the settings double by its QuickBooks interface.
-global using TestQBSettings = MilaVo.QuickBooks.Tests.TestSettings;
 using DesktopAgents;
 using DesktopAgents.QBW;
 using DesktopAgents.UI;

@@ -10,22 +10,16 @@ namespace MilaVo.QuickBooks.Tests;
 [Collection(QuickBooksStandInCollection.Name)]
 public class SubscriptionManagerTests : IDisposable
 {
-    private readonly string _stateFile = Path.Combine(Path.GetTempPath(), $"qbstub-{Guid.NewGuid():N}.xml");
-    private readonly QBConnectionManager _connectionManager = new(new TestQBSettings());
+    private readonly QuickBooksStandIn _quickBooks = new();
+    private readonly QBConnectionManager _connectionManager = new(new TestSettings());
     private readonly Guid _subscriberId = Guid.NewGuid();
 
-    public SubscriptionManagerTests() => Environment.SetEnvironmentVariable("QBSTUB_STATE_FILE", _stateFile);
-
-    public void Dispose()
-    {
-        Environment.SetEnvironmentVariable("QBSTUB_STATE_FILE", null);
-        File.Delete(_stateFile);
-    }
+    public void Dispose() => _quickBooks.Dispose();
 
     [Fact]
     public async Task A_file_event_subscription_is_added_replaced_for_another_CLSID_and_removed()
     {
-        var manager = new SubscriptionManager(new TestQBSettings(), _connectionManager);
+        var manager = new SubscriptionManager(new TestSettings(), _connectionManager);
         var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
 
         Assert.Equal("0", await manager.AddOrReplaceSubcriptionToFileEvents(_subscriberId, first, CompanyFileEventOperation.Close, CompanyFileEventOperation.Open));
