@@ -38,7 +38,7 @@ namespace MilaVo.QuickBooks
     public interface IConnectOrSyncService : Services.IHaveFeature
     {
         /// <summary>
-        /// Reports whether the company is new, together with the stored connection metadata.
+        /// Reports whether the open company file is connected, together with its connection metadata.
         /// </summary>
         Task<(bool IsConnected, ConnectionMetadata<QBConnectionMeta> ConnectionMeta)> ConnectAsync(ConnectionAuthorization authorizedConnection);
 
