@@ -714,7 +714,7 @@ namespace DesktopAgents.QBW
                 try
                 {
                     var request = ReadConfiguration(item, as_of, company, preferences, sdkVersion);
-                    // An Unspecified request type would produce an element named "Unspecified" in
+                    // An Unsupported request type would produce an element named "Unsupported" in
                     // the qbXML, so the item is rejected before any request is built.
                     if (request.Offering.RequestType == QBRequestType.Unsupported)
                     {

@@ -11,7 +11,7 @@ namespace DesktopAgents.WinApi
         internal static extern IntPtr DispatchMessage([In] ref MSG lpmsg);
 
         /// <summary>
-        /// Blocks until a message arrives and returns false on WM_QUIT, which ends the loop.
+        /// Blocks until a message arrives and returns 0 on WM_QUIT, which ends the loop, and -1 on an error.
         /// </summary>
         [DllImport("user32.dll")]
         internal static extern int GetMessage(out MSG lpMsg,
