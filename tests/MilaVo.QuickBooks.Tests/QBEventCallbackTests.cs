@@ -31,6 +31,19 @@ public class QBEventCallbackTests
     }
 
     [Fact]
+    public void A_file_close_event_asks_the_server_to_stop_once_its_handlers_have_run()
+    {
+        using (var callback = NewCallback())
+        {
+            callback.CompanyFileClosed += () => _handlers.Received.Add("Stop");
+            callback.inform(Events($"<UIEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<CompanyFileEvent><CompanyFileEventOperation>Open</CompanyFileEventOperation></CompanyFileEvent></UIEvent>"));
+            callback.inform(Events($"<UIEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<CompanyFileEvent><CompanyFileEventOperation>Close</CompanyFileEventOperation></CompanyFileEvent></UIEvent>"));
+        }
+
+        Assert.Equal(new[] { "UI Open C:\\Birch.qbw", "UI Close C:\\Birch.qbw", "Stop" }, _handlers.Received);
+    }
+
+    [Fact]
     public void A_malformed_or_unknown_event_is_dropped_without_an_exception()
     {
         using (var callback = NewCallback())

@@ -8,7 +8,8 @@ namespace DesktopAgents.QBW.Subscriptions
 {
     /// <summary>
     /// The out-of-process COM server QuickBooks starts (with -Embedding) to deliver subscribed
-    /// events. Run publishes the class factory for the subscribed CLSID and serves until Stop.
+    /// events. Run publishes the class factory for the subscribed CLSID and serves until Stop, which
+    /// the company file's Close asks for once its handlers have run.
     /// </summary>
     public class ComServer : Strongbox.Services.Implementation.ServiceBase<ComServer>
     {
@@ -25,6 +26,7 @@ namespace DesktopAgents.QBW.Subscriptions
         {
             Config = config ?? throw new ArgumentNullException(nameof(config));
             Callback = new QBEventCallback(uiEventHandlers, uiExtensionEventHandlers, dataEventHandlers, logger);
+            Callback.CompanyFileClosed += Stop;
         }
 
         protected IQBSubscriptionConfig Config { get; private set; }

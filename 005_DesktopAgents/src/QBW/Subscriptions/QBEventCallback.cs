@@ -41,6 +41,11 @@ namespace DesktopAgents.QBW.Subscriptions
         protected IQBDataEventHandler[] DataEventHandlers { get; private set; }
 
         /// <summary>
+        /// Raised on the handlers' thread once every handler has received a company-file Close.
+        /// </summary>
+        public event Action CompanyFileClosed;
+
+        /// <summary>
         /// Called by QuickBooks. No exception leaves this method, so QuickBooks always gets S_OK;
         /// an event that cannot be read is logged and dropped.
         /// </summary>
@@ -82,6 +87,10 @@ namespace DesktopAgents.QBW.Subscriptions
                 {
                     case UIEvent uiEvent:
                         Deliver(UIEventHandlers, h => h.Receive(uiEvent));
+                        if (uiEvent.CompanyFileEvent?.CompanyFileEventOperation == CompanyFileEventOperation.Close)
+                        {
+                            CompanyFileClosed?.Invoke();
+                        }
                         break;
                     case UIExtensionEvent uiExtensionEvent:
                         Deliver(UIExtensionEventHandlers, h => h.Receive(uiExtensionEvent));

@@ -14,7 +14,8 @@ namespace DesktopAgents.Services.Implementation
     /// three auto-reset events, and the exchange of one message through that memory in chunks.
     /// A chunk is a header (the message's total length and this chunk's length, two Int32s)
     /// followed by its bytes. The writer sets ChunkWritten after each chunk and waits for
-    /// ChunkRead before writing the next one; the reader sets ChunkRead after each chunk.
+    /// ChunkRead before writing the next one; the reader sets ChunkRead after each chunk. A chunk
+    /// that is not read in time is withdrawn.
     /// Messages are JSON with their CLR type names, so a reader asking for object gets the type
     /// that was written.
     /// </summary>
@@ -84,6 +85,8 @@ namespace DesktopAgents.Services.Implementation
                     chunkWrittenEvent.Set();
                     if (!chunkReadEvent.WaitOne(RESPONSE_TIMEOUT_MS))
                     {
+                        // Withdraws the unread chunk, so this side never reads its own message back.
+                        chunkWrittenEvent.Reset();
                         throw new TimeoutException("The other side did not read the message chunk in time.");
                     }
                 } while (offset < bytes.Length);
