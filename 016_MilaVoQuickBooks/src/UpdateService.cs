@@ -56,7 +56,7 @@ namespace MilaVo.QuickBooks
 
                     NexusResponse<UpdateCheckResult> result;
                     using (log.ForContext("DependencyName", nameof(IInstallersClient)).BeginTimedOperation(
-                        "Checking for updates."))
+                        beginMessage: "Checking for updates.", completededMessage: null))
                     {
                         Store.Dispatch(new CheckingForUpdates(productVersion));
                         result = await client.CheckForUpdateAsync("quickbooksdesktop", productVersion.ToString(),
