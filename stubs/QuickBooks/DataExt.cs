@@ -56,7 +56,7 @@ internal static partial class QbXmlProcessor
         var owner = Required(agg, "OwnerID").Value;
         var name = Required(agg, "DataExtName").Value;
         var value = Required(agg, "DataExtValue").Value;
-        var (target, _) = Target(context, agg);
+        var target = Target(context, agg);
         var def = DataExtDef(context, owner, name);
         CheckValue((string)def.Element("DataExtType"), value);
         EnsureWritable(context);
@@ -80,24 +80,6 @@ internal static partial class QbXmlProcessor
         return Ok(rq, new XElement(ret));
     }
 
-    private static XElement DataExtDel(Context context, XElement rq)
-    {
-        var del = Required(rq, "DataExtDel");
-        var owner = Required(del, "OwnerID").Value;
-        var name = Required(del, "DataExtName").Value;
-        var (target, targetElements) = Target(context, del);
-        EnsureWritable(context);
-        var existing = FindDataExt(context, owner, name, target)
-            ?? throw new StatusError("3120", $"There is no value of the data extension \"{name}\" on this object.");
-        existing.Remove();
-        context.Changed = true;
-        return Ok(rq, new XElement("DataExtDelRet",
-            new XElement("OwnerID", owner),
-            new XElement("DataExtName", name),
-            targetElements,
-            new XElement("TimeDeleted", DateTimeOffset.Now.ToString("yyyy-MM-ddTHH:mm:sszzz", CultureInfo.InvariantCulture))));
-    }
-
     private static XElement DataExtDef(Context context, string owner, string name)
     {
         var defs = DataExtDefs(context).Where(d => SameOwner(owner, (string)d.Element("OwnerID"))).ToList();
@@ -114,18 +96,18 @@ internal static partial class QbXmlProcessor
             && string.Equals(name, (string)d.Element("DataExtRet").Element("DataExtName"), StringComparison.OrdinalIgnoreCase));
 
     /// <summary>
-    /// The object a DataExt aggregate names: the company (OtherDataExtType), a list record
+    /// The key of the object a DataExt aggregate names: the company (OtherDataExtType), a list record
     /// (ListDataExtType and ListObjRef) or a transaction (TxnDataExtType and TxnID), which must
     /// exist in the company file.
     /// </summary>
-    private static (string Key, XElement[] Elements) Target(Context context, XElement agg)
+    private static string Target(Context context, XElement agg)
     {
         var other = agg.Element("OtherDataExtType");
         if (other != null)
         {
             if (other.Value != "Company")
                 throw new StatusError("3110", $"\"{other.Value}\" is not an OtherDataExtType.");
-            return ("Company", new[] { new XElement(other) });
+            return "Company";
         }
 
         var listType = agg.Element("ListDataExtType");
@@ -139,7 +121,7 @@ internal static partial class QbXmlProcessor
                 && ((listId != null && (string)e.Element("ListID") == listId)
                     || (listId == null && fullName != null && string.Equals(NameOf(e), fullName, StringComparison.OrdinalIgnoreCase))))
                 ?? throw new StatusError("3140", $"There is no {listType.Value} \"{listId ?? fullName}\" in the company file.");
-            return ($"List:{listType.Value}:{(string)record.Element("ListID")}", new[] { new XElement(listType), new XElement(reference) });
+            return $"List:{listType.Value}:{(string)record.Element("ListID")}";
         }
 
         var txnType = agg.Element("TxnDataExtType");
@@ -148,7 +130,7 @@ internal static partial class QbXmlProcessor
             var txnId = Required(agg, "TxnID").Value;
             if (!context.Company.Elements(txnType.Value + "Ret").Any(t => (string)t.Element("TxnID") == txnId))
                 throw new StatusError("3120", $"There is no {txnType.Value} with the TxnID {txnId} in the company file.");
-            return ($"Txn:{txnType.Value}:{txnId}", new[] { new XElement(txnType), new XElement(agg.Element("TxnID")) });
+            return $"Txn:{txnType.Value}:{txnId}";
         }
 
         throw new StatusError("3150", $"{agg.Name.LocalName} names no object (OtherDataExtType, ListDataExtType or TxnDataExtType).");

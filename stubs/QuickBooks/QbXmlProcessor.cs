@@ -2,7 +2,7 @@
 // message set and answers each request from the company data file and the state file.
 // Session requests: CompanyQuery (with OwnerID: DataExtRet), PreferencesQuery, HostQuery, list and
 // transaction queries (XQueryRq answered with the file's XRet records), report queries
-// (Reports.cs), DataExtDefQuery/Add and DataExtAdd/Mod/Del. Subscription requests:
+// (Reports.cs), DataExtDefQuery/Add and DataExtAdd/Mod. Subscription requests:
 // UIEvent/UIExtension/DataEvent SubscriptionAdd and SubscriptionQuery, SubscriptionDel.
 // Anything else is answered with an error status.
 namespace Interop.QBXMLRP2;
@@ -214,8 +214,6 @@ internal static partial class QbXmlProcessor
                 return DataExtAddOrMod(context, rq, "DataExtAdd");
             case "DataExtModRq":
                 return DataExtAddOrMod(context, rq, "DataExtMod");
-            case "DataExtDelRq":
-                return DataExtDel(context, rq);
         }
         if (name.EndsWith("ReportQueryRq", StringComparison.Ordinal))
             return Report(context, rq, name.Substring(0, name.Length - "QueryRq".Length));
