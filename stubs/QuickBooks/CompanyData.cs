@@ -23,6 +23,18 @@ internal static class CompanyData
             throw new InvalidDataException($"{file} is not a company data file (its root element must be {RootName}).");
         return root;
     }
+
+    /// <summary>The company's HostRet: the QuickBooks that has the file open says what it is there.</summary>
+    public static XElement Host(XElement company)
+        => company.Element("HostRet") ?? throw new InvalidDataException("The company data file has no HostRet.");
+
+    /// <summary>The qbXML versions the HostRet lists (SupportedQBXMLVersion).</summary>
+    public static string[] QBXMLVersions(XElement host)
+        => host.Elements("SupportedQBXMLVersion").Select(v => v.Value.Trim()).ToArray();
+
+    /// <summary>Of the listed versions, subscriptions take those that are not a country's (CA2.0, UK2.0).</summary>
+    public static string[] SubscriptionVersions(XElement host)
+        => QBXMLVersions(host).Where(v => v.Length > 0 && char.IsDigit(v[0])).ToArray();
 }
 
 internal static class StateStore

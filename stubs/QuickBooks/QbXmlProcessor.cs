@@ -72,7 +72,18 @@ internal static partial class QbXmlProcessor
 
     public static string ProcessRequest(RequestProcessorStandIn.Session session, string request)
     {
-        var doc = Parse(request, RequestProcessorStandIn.SessionVersions);
+        XElement company;
+        string[] versions;
+        try
+        {
+            company = CompanyData.Load(session.CompanyFile);
+            versions = CompanyData.QBXMLVersions(CompanyData.Host(company));
+        }
+        catch (Exception e) when (e is XmlException || e is System.IO.IOException || e is System.IO.InvalidDataException)
+        {
+            throw new QbXmlFault(RequestProcessorStandIn.FailedToOpenCompanyFile, $"Could not read the company file {session.CompanyFile}: {e.Message}");
+        }
+        var doc = Parse(request, versions);
         var msgs = doc.Root.Element("QBXMLMsgsRq");
         if (msgs == null)
         {
@@ -82,15 +93,6 @@ internal static partial class QbXmlProcessor
         }
         var onError = (string)msgs.Attribute("onError") ?? "stopOnError";
         var includeNone = (string)msgs.Attribute("responseData") == "includeNone";
-        XElement company;
-        try
-        {
-            company = CompanyData.Load(session.CompanyFile);
-        }
-        catch (Exception e) when (e is XmlException || e is System.IO.IOException || e is System.IO.InvalidDataException)
-        {
-            throw new QbXmlFault(RequestProcessorStandIn.FailedToOpenCompanyFile, $"Could not read the company file {session.CompanyFile}: {e.Message}");
-        }
 
         var rs = new XElement("QBXMLMsgsRs");
         StateStore.Use(state =>
@@ -118,9 +120,9 @@ internal static partial class QbXmlProcessor
         return Envelope(rs);
     }
 
-    public static string ProcessSubscription(string request)
+    public static string ProcessSubscription(string request, string[] versions)
     {
-        var doc = Parse(request, RequestProcessorStandIn.SubscriptionVersions);
+        var doc = Parse(request, versions);
         var msgs = doc.Root.Element("QBXMLSubscriptionMsgsRq");
         if (msgs == null)
         {

@@ -5,8 +5,10 @@ namespace Interop.QBXMLRP2;
 
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Xml.Linq;
 
 public abstract class RequestProcessorStandIn
 {
@@ -22,22 +24,6 @@ public abstract class RequestProcessorStandIn
     internal const uint NoCompanyFileOpen = 0x80040417;
     internal const uint QBXmlVersionNotSupported = 0x80040423;
     internal const uint MessageSetNotSupported = 0x80040429;
-
-    /// <summary>
-    /// The qbXML versions the stand-in answers in a session, listed the way QuickBooks lists
-    /// them (country-specific versions included).
-    /// </summary>
-    internal static readonly string[] SessionVersions =
-    {
-        "1.0", "1.1", "2.0", "2.1", "3.0", "4.0", "4.1", "5.0", "6.0", "7.0", "8.0", "9.0", "10.0",
-        "11.0", "12.0", "13.0", "14.0", "15.0", "16.0", "CA2.0", "CA3.0", "UK2.0",
-    };
-
-    internal static readonly string[] SubscriptionVersions =
-    {
-        "1.0", "2.0", "3.0", "4.0", "5.0", "6.0", "7.0", "8.0", "9.0", "10.0", "11.0", "12.0",
-        "13.0", "14.0", "15.0", "16.0",
-    };
 
     private readonly object sync = new object();
     private readonly AuthPreferencesStandIn authPreferences;
@@ -61,11 +47,13 @@ public abstract class RequestProcessorStandIn
     /// <summary>The text of the last failure, for GetQBLastError.</summary>
     protected string LastError { get; private set; } = string.Empty;
 
-    public virtual short MajorVersion => 34;
+    /// <summary>The QuickBooks version: the one the HostRet of the company file open in it gives.</summary>
+    public virtual short MajorVersion => this.HostNumber("MajorVersion");
 
-    public virtual short MinorVersion => 0;
+    public virtual short MinorVersion => this.HostNumber("MinorVersion");
 
-    public virtual short ReleaseNumber => 1;
+    /// <summary>HostRet gives no release number, so the stand-in reports none (0).</summary>
+    public virtual short ReleaseNumber => 0;
 
     public virtual QBXMLRPReleaseLevel ReleaseLevel => QBXMLRPReleaseLevel.release;
 
@@ -76,7 +64,7 @@ public abstract class RequestProcessorStandIn
 
     public virtual IAuthPreferences AuthPreferences => this.authPreferences;
 
-    public virtual string[] QBXMLVersionsForSubscription => (string[])SubscriptionVersions.Clone();
+    public virtual string[] QBXMLVersionsForSubscription => CompanyData.SubscriptionVersions(this.OpenHost());
 
     public virtual void OpenConnection(string appID, string appName)
         => this.OpenConnection2(appID, appName, QBXMLRPConnectionType.localQBD);
@@ -176,8 +164,7 @@ public abstract class RequestProcessorStandIn
     {
         lock (this.sync)
         {
-            this.SessionFor(ticket);
-            return (string[])SessionVersions.Clone();
+            return CompanyData.QBXMLVersions(this.Host(this.SessionFor(ticket).CompanyFile));
         }
     }
 
@@ -201,7 +188,10 @@ public abstract class RequestProcessorStandIn
         return Marshal.StringToBSTR(response);
     }
 
-    /// <summary>Needs a connection but no session; returns the response as a BSTR.</summary>
+    /// <summary>
+    /// Needs a connection but no session, and takes the qbXML versions of the company file open in
+    /// QuickBooks; returns the response as a BSTR.
+    /// </summary>
     public virtual IntPtr ProcessSubscription(string inputRequest)
     {
         lock (this.sync)
@@ -209,10 +199,11 @@ public abstract class RequestProcessorStandIn
             if (!this.connected)
                 throw this.Fail(NoOpenConnection, "There is no open connection to QuickBooks; call OpenConnection first.");
         }
+        var versions = CompanyData.SubscriptionVersions(this.OpenHost());
         string response;
         try
         {
-            response = QbXmlProcessor.ProcessSubscription(inputRequest);
+            response = QbXmlProcessor.ProcessSubscription(inputRequest, versions);
         }
         catch (QbXmlFault fault)
         {
@@ -233,6 +224,34 @@ public abstract class RequestProcessorStandIn
                 throw this.Fail(SessionTicketInvalid, "The session ticket is not valid.");
             return session;
         }
+    }
+
+    /// <summary>The HostRet of the company file open in QuickBooks: what QuickBooks says of itself.</summary>
+    private XElement OpenHost()
+    {
+        var file = StandInFiles.CompanyFile;
+        if (!File.Exists(file))
+            throw this.Fail(NoCompanyFileOpen, "No company file is open in QuickBooks.");
+        return this.Host(file);
+    }
+
+    private XElement Host(string file)
+    {
+        try
+        {
+            return CompanyData.Host(CompanyData.Load(file));
+        }
+        catch (Exception e) when (e is System.Xml.XmlException || e is IOException || e is InvalidDataException)
+        {
+            throw this.Fail(FailedToOpenCompanyFile, $"Could not read the company file {file}: {e.Message}");
+        }
+    }
+
+    private short HostNumber(string name)
+    {
+        if (!short.TryParse((string)this.OpenHost().Element(name), NumberStyles.Integer, CultureInfo.InvariantCulture, out var number))
+            throw this.Fail(FailedToOpenCompanyFile, $"The HostRet of the company file gives no {name}.");
+        return number;
     }
 
     internal COMException Fail(uint hresult, string message)
