@@ -14,7 +14,7 @@ namespace Itenso.TimePeriod
 
     public enum YearType { CalendarYear, FiscalYear }
 
-    public enum YearWeekType { Calendar, Iso8601 }
+    public enum YearWeekType { Calendar }
 
     public class TimeCalendarConfig
     {
@@ -29,13 +29,9 @@ namespace Itenso.TimePeriod
 
         public TimeCalendar(TimeCalendarConfig config)
         {
-            YearType = config.YearType;
-            YearWeekType = config.YearWeekType;
             YearBaseMonth = config.YearBaseMonth;
         }
 
-        public YearType YearType { get; }
-        public YearWeekType YearWeekType { get; }
         public YearMonth YearBaseMonth { get; }
 
         /// <summary>The first day of the year (starting in YearBaseMonth) that contains moment.</summary>
