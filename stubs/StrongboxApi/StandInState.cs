@@ -25,7 +25,6 @@ public class Job
 {
     public Guid Id { get; init; }
     public Guid ConnectionId { get; init; }
-    public JObject Request { get; init; }
     public List<JObject> Artifacts { get; } = new();
     public List<JObject> Events { get; } = new();
 }

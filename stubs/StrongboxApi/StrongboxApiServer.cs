@@ -237,7 +237,7 @@ public static class StrongboxApiServer
             if (Property(request, "Id") == null)
                 SetProperty(request, "Id", Guid.NewGuid());
 
-            state.Jobs[jobId] = new Job { Id = jobId, ConnectionId = connectionId, Request = request };
+            state.Jobs[jobId] = new Job { Id = jobId, ConnectionId = connectionId };
             await connection.WorkQueue.Writer.WriteAsync(request);
             return Json(request, 201);
         });
@@ -321,11 +321,17 @@ public static class StrongboxApiServer
         return await reader.ReadToEndAsync();
     }
 
+    /// <summary>
+    /// The body's JSON, with date strings kept as they were sent (their offsets too); null when the
+    /// body is not one JSON value.
+    /// </summary>
     private static async Task<JToken> ReadJsonAsync(HttpContext ctx)
     {
         try
         {
-            return JToken.Parse(await ReadBodyAsync(ctx));
+            using var reader = new JsonTextReader(new StringReader(await ReadBodyAsync(ctx))) { DateParseHandling = DateParseHandling.None };
+            var json = JToken.ReadFrom(reader);
+            return reader.Read() ? null : json;
         }
         catch (JsonException)
         {
