@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading;
@@ -39,26 +38,20 @@ namespace DesktopAgents
 				using (var response = await HttpClient.SendAsync(request, HttpCompletionOption.ResponseContentRead, cancellationToken).ConfigureAwait(false))
 				{
 					var status = (int)response.StatusCode;
-					var headers = new Dictionary<string, IEnumerable<string>>(StringComparer.OrdinalIgnoreCase);
-					foreach (var header in response.Headers)
-						headers[header.Key] = header.Value;
-					foreach (var header in response.Content.Headers)
-						headers[header.Key] = header.Value;
-
 					var body = await response.Content.ReadAsStringAsync(cancellationToken).ConfigureAwait(false);
 
 					if (response.IsSuccessStatusCode)
 					{
 						var result = string.IsNullOrWhiteSpace(body) ? default(TResult) : JsonConvert.DeserializeObject<TResult>(body);
-						return new NexusResponse<TResult>(status, headers, result);
+						return new NexusResponse<TResult>(status, result);
 					}
 
-					var message = $"The HTTP status code of the response was not expected ({status}).";
+					var message = $"The web service answered {method} {relativeUrl} with status {status}.";
 					if (status == 400 && TryRead<BadRequest>(body, out var badRequest))
-						throw new NexusException<BadRequest>(message, status, body, headers, badRequest, null);
+						throw new NexusException<BadRequest>(message, status, body, badRequest, null);
 					if (status == 404 && TryRead<NotFound>(body, out var notFound))
-						throw new NexusException<NotFound>(message, status, body, headers, notFound, null);
-					throw new NexusException(message, status, body, headers, null);
+						throw new NexusException<NotFound>(message, status, body, notFound, null);
+					throw new NexusException(message, status, body, null);
 				}
 			}
 		}

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 namespace DesktopAgents
 {
@@ -8,19 +7,29 @@ namespace DesktopAgents
 	/// </summary>
 	public class NexusException : Exception
 	{
-		public NexusException(string message, int statusCode, string response, IReadOnlyDictionary<string, IEnumerable<string>> headers, Exception innerException)
-			: base(message + "\n\nStatus: " + statusCode + "\nResponse: \n" + (response == null ? "(null)" : response.Substring(0, Math.Min(response.Length, 512))), innerException)
+		public NexusException(string message, int statusCode, string response, Exception innerException)
+			: base(WithBody(message, response), innerException)
 		{
 			StatusCode = statusCode;
 			Response = response;
-			Headers = headers;
 		}
 
 		public int StatusCode { get; private set; }
 
 		public string Response { get; private set; }
 
-		public IReadOnlyDictionary<string, IEnumerable<string>> Headers { get; private set; }
+		/// <summary>
+		/// The message, then the start of the body (up to 512 characters) so that a log entry shows
+		/// what the service said.
+		/// </summary>
+		private static string WithBody(string message, string response)
+		{
+			if (string.IsNullOrEmpty(response))
+				return message + " The answer had no body.";
+			if (response.Length <= 512)
+				return message + " The answer was: " + response;
+			return message + " The answer began: " + response.Substring(0, 512);
+		}
 	}
 
 	/// <summary>
@@ -28,8 +37,8 @@ namespace DesktopAgents
 	/// </summary>
 	public class NexusException<TResult> : NexusException
 	{
-		public NexusException(string message, int statusCode, string response, IReadOnlyDictionary<string, IEnumerable<string>> headers, TResult result, Exception innerException)
-			: base(message, statusCode, response, headers, innerException)
+		public NexusException(string message, int statusCode, string response, TResult result, Exception innerException)
+			: base(message, statusCode, response, innerException)
 		{
 			Result = result;
 		}

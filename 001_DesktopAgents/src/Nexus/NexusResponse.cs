@@ -1,22 +1,16 @@
-using System;
-using System.Collections.Generic;
-
 namespace DesktopAgents
 {
 	/// <summary>
-	/// A successful (2xx) answer from the web service: its status code and headers.
+	/// A successful (2xx) answer from the web service: its status code.
 	/// </summary>
 	public class NexusResponse
 	{
-		public NexusResponse(int statusCode, IReadOnlyDictionary<string, IEnumerable<string>> headers)
+		public NexusResponse(int statusCode)
 		{
 			StatusCode = statusCode;
-			Headers = headers;
 		}
 
 		public int StatusCode { get; private set; }
-
-		public IReadOnlyDictionary<string, IEnumerable<string>> Headers { get; private set; }
 	}
 
 	/// <summary>
@@ -24,8 +18,8 @@ namespace DesktopAgents
 	/// </summary>
 	public class NexusResponse<TResult> : NexusResponse
 	{
-		public NexusResponse(int statusCode, IReadOnlyDictionary<string, IEnumerable<string>> headers, TResult result)
-			: base(statusCode, headers)
+		public NexusResponse(int statusCode, TResult result)
+			: base(statusCode)
 		{
 			Result = result;
 		}
