@@ -10,12 +10,13 @@ namespace Serilog
     {
         /// <summary>
         /// Logs that a step started, and on disposal that it finished and how long it took; a step that
-        /// took longer than <paramref name="warnIfExceeds"/> is logged as a warning instead.
+        /// took longer than <paramref name="warnIfExceeds"/> (some callers name it
+        /// <paramref name="warningLimit"/>) is logged as a warning instead.
         /// </summary>
         public static IDisposable BeginTimedOperation(this ILogger logger, string description, string? identifier = null,
-            LogEventLevel level = LogEventLevel.Information, TimeSpan? warnIfExceeds = null)
+            LogEventLevel level = LogEventLevel.Information, TimeSpan? warnIfExceeds = null, TimeSpan? warningLimit = null)
         {
-            return new TimedStep(logger, identifier, level, warnIfExceeds, description, description);
+            return new TimedStep(logger, identifier, level, warnIfExceeds ?? warningLimit, description, description);
         }
 
         /// <summary>

@@ -368,7 +368,7 @@ namespace DesktopAgents.QBW.Implementation
                     .ForContext("DependencyName", "IRequestProcessor5")
                     .BeginTimedOperation(
                         "Starting QB SDK session",
-                        warnIfExceeds: TimeSpan.FromSeconds(30)
+                        warningLimit: TimeSpan.FromSeconds(30)
                     )
                 )
                 {
@@ -395,7 +395,7 @@ namespace DesktopAgents.QBW.Implementation
                         .ForContext("DependencyName", "IRequestProcessor5")
                         .BeginTimedOperation(
                             "Getting the current company file name.",
-                            warnIfExceeds: TimeSpan.FromMilliseconds(100)
+                            warningLimit: TimeSpan.FromMilliseconds(100)
                         )
                     )
                         try
@@ -473,7 +473,7 @@ namespace DesktopAgents.QBW.Implementation
                 .ForContext("DependencyName", "IRequestProcessor5")
                 .BeginTimedOperation(
                     "Attempting to open a connection to QuickBooks.",
-                    warnIfExceeds: TimeSpan.FromMilliseconds(1500)
+                    warningLimit: TimeSpan.FromMilliseconds(1500)
                 ))
             {
                 this.RobustConnect(this.Settings.AppId, this.Settings.AppName, connectionType);
@@ -1050,7 +1050,7 @@ namespace DesktopAgents.QBW.Implementation
             try
             {
                 using (log.ForContext("DependencyName", "IAuthPreferences").BeginTimedOperation("Getting the permissions that were granted to the application by the user.",
-                    warnIfExceeds: TimeSpan.FromMilliseconds(100)))
+                    warningLimit: TimeSpan.FromMilliseconds(100)))
                 {
                     // This uses RequestProcessor5 when present; otherwise the null-coalescing
                     // falls through to RequestProcessor4.
