@@ -7,7 +7,7 @@ using Xunit;
 namespace MilaVo.QuickBooks.Tests;
 
 /// <summary>
-/// The program's QBFileEvents and QBUIMenuExtension actions, parsed from its arguments as Main does, with the settings
+/// The program's usage, and its QBFileEvents and QBUIMenuExtension actions, parsed from its arguments as Main does, with the settings
 /// file beside the program, against the QuickBooks stand-in.
 /// </summary>
 [Collection(QuickBooksStandInCollection.Name)]
@@ -21,6 +21,30 @@ public class ProgramTests : IDisposable
     {
         Log.CloseAndFlush();
         _quickBooks.Dispose();
+    }
+
+    [Fact]
+    public void Main_prints_the_usage_for_help_and_the_reason_for_a_missing_action_or_a_bad_subscriber_id()
+    {
+        var (console, output) = (Console.Out, new StringWriter());
+        Console.SetOut(output);
+        try
+        {
+            Program.Main(["--help"]);
+            Program.Main(["QBFileEvents"]);
+            Program.Main(["QBFileEvents", "unsubscribe", "--subscriber-ids", "nope"]);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+
+        var printed = output.ToString();
+        Assert.Contains("QBFileEvents <a> [<s>]", printed);
+        Assert.Contains("QBUIMenuExtension <a> [<s>]", printed);
+        var error = "Incorrect program arguments. Use '--help' for usage." + Environment.NewLine;
+        Assert.Contains(error + "The argument 'a' is required", printed);
+        Assert.Contains(error + "value must be a Guid: nope", printed);
     }
 
     [Fact]
