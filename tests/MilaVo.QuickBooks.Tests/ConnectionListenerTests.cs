@@ -150,13 +150,4 @@ public class ConnectionListenerTests : IAsyncLifetime
         public MachineKeyFileAuthorizer(INexusSettings settings, IHttpHandlerPool pool, string machineKeyFile) : base(settings, pool)
             => MachineKeyFilePath = machineKeyFile;
     }
-
-    private sealed class IPCServerDouble : IIPCServerFactory, IIPCServer
-    {
-        public string ServerId { get; private set; }
-        public Func<object, object> Responder { get; private set; }
-        public IIPCServer Create() => this;
-        public void Start(string serverId, Func<object, object> messageResponder) => (ServerId, Responder) = (serverId, messageResponder);
-        public void Dispose() { }
-    }
 }

@@ -1,74 +1,90 @@
+using System.Net;
 using DesktopAgents.QBW.Subscriptions;
+using MilaVo.QuickBooks.Redux;
+using MilaVo.QuickBooks.Services;
+using Redux;
 using Strongbox.QBW.Types;
 using Xunit;
 
 namespace MilaVo.QuickBooks.Tests;
 
 /// <summary>
-/// The callback QuickBooks informs of events, called in-process; Dispose waits for the queued events.
+/// QuickBooks' events, informed in-process to the callback that the COM server builds from the
+/// container's handlers; Dispose waits for the queued events.
 /// </summary>
+[Collection(QuickBooksStandInCollection.Name)]
 public class QBEventCallbackTests
 {
-    private const string Host = "<HostInfo><ProductName>QuickBooks Pro 2024</ProductName><MajorVersion>34</MajorVersion><MinorVersion>0</MinorVersion><Country>US</Country></HostInfo>";
-
-    private static string Events(string body) => $"<?xml version=\"1.0\"?><QBXML><QBXMLEvents>{body}</QBXMLEvents></QBXML>";
-
-    private readonly Handlers _handlers = new();
-
-    private QBEventCallback NewCallback(params IQBUIEventHandler[] uiHandlers) =>
-        new(uiHandlers.Append(_handlers), new[] { _handlers }, new[] { _handlers });
-
     [Fact]
-    public void A_file_open_event_and_a_menu_event_reach_their_handlers_even_after_one_handler_throws()
+    public async Task A_company_file_open_shows_the_tray_icon_reminds_and_listens_and_the_close_undoes_them_then_asks_the_server_to_stop()
     {
-        using (var callback = NewCallback(new ThrowingHandler()))
+        using var quickBooks = new QuickBooksStandIn();
+        await using var program = await ProgramServices.StartAsync();
+        var synced = new DateTimeOffset(2026, 3, 1, 9, 30, 0, TimeSpan.FromHours(-5));
+        await program.Resolve<IQBCompanyFileService>().SetLastSyncedTimestamp(synced);
+        var state = new LastState();
+        program.Resolve<IStore<ApplicationState>>().Subscribe(state);
+        var openWhenStopAsked = new List<bool>();
+
+        using (var callback = program.NewCallback())
         {
-            callback.inform(Events($"<UIEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<CompanyFileEvent><CompanyFileEventOperation>Open</CompanyFileEventOperation></CompanyFileEvent></UIEvent>"));
-            callback.inform(Events($"<UIExtensionEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<EventTag>connect</EventTag><CurrentWindow /></UIExtensionEvent>"));
+            callback.CompanyFileClosed += () => openWhenStopAsked.Add(state.Value.OpenCompany.HasValue);
+            callback.inform(QuickBooksStandIn.FileEvent("Open"));
+
+            await Wait.UntilAsync(async () => program.Dialog.Shown.Count > 0 && await AckAsync(program) == HttpStatusCode.OK,
+                "The open company file got no reminder or no local listener.");
+            Assert.Equal(ReminderService.ReminderDialog.Message, Assert.Single(program.Dialog.Shown));
+            Assert.Equal((QuickBooksStandIn.CompanyFile, synced), (state.Value.OpenCompany.Value.FilePath, state.Value.OpenCompany.Value.LastSyncedTimestamp));
+            Assert.True(program.StatusIcon.Added);
+            Assert.Equal(new[] { "Sync Company File", "Reminder Settings" }, program.StatusIcon.MenuOptions.OrderBy(o => o.SortOrder).Select(o => o.Label));
+            Assert.Empty(openWhenStopAsked);
+
+            callback.inform(QuickBooksStandIn.FileEvent("Close"));
         }
 
-        Assert.Equal(new[] { "UI Open C:\\Birch.qbw", "UIExtension connect" }, _handlers.Received);
+        Assert.Equal(new[] { false }, openWhenStopAsked);
+        Assert.False(program.StatusIcon.Added);
+        Assert.Null(await AckAsync(program));
     }
 
     [Fact]
-    public void A_file_close_event_asks_the_server_to_stop_once_its_handlers_have_run()
+    public void Events_that_cannot_be_read_are_dropped_and_an_event_reaches_every_handler_even_after_one_throws()
     {
-        using (var callback = NewCallback())
-        {
-            callback.CompanyFileClosed += () => _handlers.Received.Add("Stop");
-            callback.inform(Events($"<UIEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<CompanyFileEvent><CompanyFileEventOperation>Open</CompanyFileEventOperation></CompanyFileEvent></UIEvent>"));
-            callback.inform(Events($"<UIEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<CompanyFileEvent><CompanyFileEventOperation>Close</CompanyFileEventOperation></CompanyFileEvent></UIEvent>"));
-        }
-
-        Assert.Equal(new[] { "UI Open C:\\Birch.qbw", "UI Close C:\\Birch.qbw", "Stop" }, _handlers.Received);
-    }
-
-    [Fact]
-    public void A_malformed_or_unknown_event_is_dropped_without_an_exception()
-    {
-        using (var callback = NewCallback())
+        var received = new List<UIEvent>();
+        using (var callback = new QBEventCallback(new[] { new Handler(null), new Handler(received) }, [], []))
         {
             callback.inform("<QBXML><QBXMLEvents><UIEvent>");
-            callback.inform(Events("<OtherEvent />"));
-            callback.inform(Events("<UIEvent><CompanyFileEvent><CompanyFileEventOperation>Opened</CompanyFileEventOperation></CompanyFileEvent></UIEvent>"));
+            callback.inform(QuickBooksStandIn.Event("<OtherEvent />"));
+            callback.inform(QuickBooksStandIn.FileEvent("Opened"));
+            callback.inform(QuickBooksStandIn.FileEvent("Open"));
         }
 
-        Assert.Empty(_handlers.Received);
+        Assert.Equal(CompanyFileEventOperation.Open, Assert.Single(received).CompanyFileEvent.CompanyFileEventOperation);
     }
 
-    private class Handlers : IQBUIEventHandler, IQBUIExtensionEventHandler, IQBDataEventHandler
+    /// <summary>
+    /// The local listener's answer to /ack with the machine key, or null when nothing listens.
+    /// </summary>
+    private static async Task<HttpStatusCode?> AckAsync(ProgramServices program)
     {
-        public List<string> Received { get; } = new();
-
-        public void Receive(UIEvent uiEvent) => Received.Add($"UI {uiEvent.CompanyFileEvent.CompanyFileEventOperation} {uiEvent.CompanyFilePath}");
-
-        public void Receive(UIExtensionEvent uiExtensionEvent) => Received.Add($"UIExtension {uiExtensionEvent.EventTag}");
-
-        public void Receive(DataEvent dataEvent) => Received.Add("Data");
+        using var http = new HttpClient();
+        var request = new HttpRequestMessage(HttpMethod.Get, $"http://127.0.0.1:{program.Settings.PreferredPort}/ack?crid=a");
+        program.Resolve<ILocalHostAuthorizer>().AuthorizeViaMachineKey(request);
+        try
+        {
+            return (await http.SendAsync(request)).StatusCode;
+        }
+        catch (HttpRequestException)
+        {
+            return null;
+        }
     }
 
-    private class ThrowingHandler : IQBUIEventHandler
+    /// <summary>
+    /// Keeps the events it receives, or with no list throws.
+    /// </summary>
+    private sealed class Handler(List<UIEvent>? received) : IQBUIEventHandler
     {
-        public void Receive(UIEvent uiEvent) => throw new InvalidOperationException("handler failed");
+        public void Receive(UIEvent uiEvent) => (received ?? throw new InvalidOperationException("handler failed")).Add(uiEvent);
     }
 }

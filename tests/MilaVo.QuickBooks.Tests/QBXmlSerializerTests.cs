@@ -76,16 +76,6 @@ public class QBXmlSerializerTests
     }
 
     [Fact]
-    public void A_company_file_open_event_gives_the_operation_and_host()
-    {
-        var e = Assert.IsType<UIEvent>(serializer.DeserializeEvent(Events(
-            $"<UIEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<CompanyFileEvent><CompanyFileEventOperation>Open</CompanyFileEventOperation></CompanyFileEvent></UIEvent>")));
-
-        Assert.Equal(CompanyFileEventOperation.Open, e.CompanyFileEvent.CompanyFileEventOperation);
-        Assert.Equal(("C:\\Birch.qbw", "QuickBooks Pro 2024", "34", "US"), (e.CompanyFilePath, e.HostInfo.ProductName, e.HostInfo.MajorVersion, e.HostInfo.Country));
-    }
-
-    [Fact]
     public void A_menu_event_gives_its_tag_and_a_data_event_its_list_event()
     {
         var menu = Assert.IsType<UIExtensionEvent>(serializer.DeserializeEvent(Events(

@@ -3,10 +3,16 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
+using Autofac;
 using DesktopAgents;
+using DesktopAgents.QBW.Subscriptions;
+using DesktopAgents.Services;
+using DesktopAgents.UI;
 using Microsoft.AspNetCore.Builder;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using Serilog.Core;
 using Strongbox;
 using Strongbox.Agents;
 using StrongboxApi;
@@ -45,6 +51,78 @@ internal sealed class QuickBooksStandIn : IDisposable
         Environment.SetEnvironmentVariable("QBSTUB_COMPANY_FILE", null);
         File.Delete(_stateFile);
     }
+
+    /// <summary>
+    /// QuickBooks' XML of an event.
+    /// </summary>
+    public static string Event(string body) => $"<?xml version=\"1.0\"?><QBXML><QBXMLEvents>{body}</QBXMLEvents></QBXML>";
+
+    /// <summary>
+    /// QuickBooks' XML of a company-file operation (Open, Close) on CompanyFile.
+    /// </summary>
+    public static string FileEvent(string operation) => Event($"<UIEvent>{About}<CompanyFileEvent><CompanyFileEventOperation>{operation}</CompanyFileEventOperation></CompanyFileEvent></UIEvent>");
+
+    /// <summary>
+    /// QuickBooks' XML of a click on the menu item of the tag, with CompanyFile open.
+    /// </summary>
+    public static string MenuEvent(string tag) => Event($"<UIExtensionEvent>{About}<EventTag>{tag}</EventTag><CurrentWindow /></UIExtensionEvent>");
+
+    private static string About => $"<CompanyFilePath>{CompanyFile}</CompanyFilePath><HostInfo><ProductName>QuickBooks Pro 2024</ProductName><MajorVersion>34</MajorVersion><MinorVersion>0</MinorVersion><Country>US</Country></HostInfo>";
+}
+
+/// <summary>
+/// The program's container as StartServices(true) builds it (AddCoreServices, AddUIServices), with
+/// the web stand-in started for it. Registered after the program's own, so that they win, are only
+/// what cannot run here: doubles of the Win32 tray icon, dialogs and message boxes and of the IPC
+/// server over named shared memory, and the settings file's values with the web addresses, the local
+/// listener's ports and the web app's origin at the stand-in.
+/// </summary>
+internal sealed class ProgramServices : IAsyncDisposable
+{
+    private ProgramServices(WebStandIn web)
+    {
+        Web = web;
+        Settings = new AppSettings
+        {
+            ApiUri = web.Settings.ApiUri,
+            AuthUri = web.Settings.AuthUri,
+            WebBrowserLaunchUrl = web.Settings.WebBrowserLaunchUrl,
+            PreferredPort = web.Settings.PreferredPort,
+            FallbackPort = web.Settings.FallbackPort,
+            CorsOriginPatterns = new() { $"^{Regex.Escape(web.BaseUrl)}$" },
+        };
+        var builder = new ContainerBuilder().AddCoreServices(Logger.None).AddUIServices();
+        builder.RegisterInstance(Settings).AsImplementedInterfaces();
+        builder.RegisterInstance(StatusIcon).As<IStatusIcon>();
+        builder.RegisterInstance(Dialog).As<IModalDialog>();
+        builder.RegisterInstance(MessageBox).As<IMessageBox>();
+        builder.RegisterInstance(IPC).As<IIPCServerFactory>();
+        Container = builder.Build();
+    }
+
+    public WebStandIn Web { get; }
+    public AppSettings Settings { get; }
+    public IContainer Container { get; }
+    public StatusIconDouble StatusIcon { get; } = new();
+    public ModalDialogDouble Dialog { get; } = new();
+    public MessageBoxDouble MessageBox { get; } = new();
+    public IPCServerDouble IPC { get; } = new();
+
+    public static async Task<ProgramServices> StartAsync(params string[] webArgs) => new(await WebStandIn.StartAsync(webArgs));
+
+    public async ValueTask DisposeAsync()
+    {
+        await Container.DisposeAsync();
+        await Web.DisposeAsync();
+    }
+
+    public T Resolve<T>() => Container.Resolve<T>();
+
+    /// <summary>
+    /// The callback QuickBooks informs of events, built from the container's handlers as ComServer builds it.
+    /// </summary>
+    public QBEventCallback NewCallback() => new(Resolve<IEnumerable<IQBUIEventHandler>>(),
+        Resolve<IEnumerable<IQBUIExtensionEventHandler>>(), Resolve<IEnumerable<IQBDataEventHandler>>(), Resolve<Serilog.ILogger>());
 }
 
 /// <summary>

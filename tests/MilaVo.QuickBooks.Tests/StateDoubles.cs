@@ -1,5 +1,6 @@
 using DesktopAgents;
 using DesktopAgents.QBW;
+using DesktopAgents.Services;
 using DesktopAgents.UI;
 using MilaVo.QuickBooks.Redux;
 
@@ -50,7 +51,8 @@ internal sealed class LastState : IObserver<ApplicationState>
 }
 
 /// <summary>
-/// Answers the modal dialogs with the queued button (and radio) choices, counting the dialogs shown.
+/// Answers the modal dialogs with the queued button (and radio) choices, then as if closed without a
+/// choice (0), recording the dialogs shown.
 /// </summary>
 internal sealed class ModalDialogDouble : IModalDialog
 {
@@ -62,7 +64,7 @@ internal sealed class ModalDialogDouble : IModalDialog
         RadioOptionChoice[] options, string? logoPath = null)
     {
         Shown.Add(windowTitle);
-        return _answers.Dequeue();
+        return _answers.TryDequeue(out var answer) ? answer : default;
     }
 
     public int Open(string windowTitle, DialogButton[] buttons, string? logoPath = null) =>
@@ -80,4 +82,54 @@ internal sealed class MessageBoxDouble : IMessageBox
     public bool QuestionOkCancel(string text, string title) { Shown.Add(text); return false; }
     public bool QuestionYesNo(string text, string title) { Shown.Add(text); return false; }
     public int Warning(string text, string title) { Shown.Add(text); return 0; }
+}
+
+/// <summary>
+/// The tray icon: whether it is shown, and its menu.
+/// </summary>
+internal sealed class StatusIconDouble : IStatusIcon
+{
+    private readonly List<ContextMenuOption> _menu = new();
+    private int _lastId;
+    public bool Added { get; private set; }
+    public bool MenuEnabled { get; set; }
+
+    public IReadOnlyCollection<ContextMenuOption> MenuOptions
+    {
+        get { lock (_menu) return _menu.ToArray(); }
+    }
+
+    public int AddMenuOption(string label, Action<int, string> onClick, int? sortOrder = null)
+    {
+        lock (_menu)
+        {
+            _menu.Add(new ContextMenuOption(++_lastId, label, onClick, sortOrder ?? int.MaxValue));
+            return _lastId;
+        }
+    }
+
+    public void RemoveMenuOption(int id)
+    {
+        lock (_menu) _menu.RemoveAll(o => o.Id == id);
+    }
+
+    public void EnsureAdded() => Added = true;
+    public void Remove() => Added = false;
+    public void SetIconPath(string iconPath) { }
+    public void SetNotification(INotification notification, bool visible = false) { }
+    public void SetTooltip(string tooltip) { }
+    public void Update() { }
+    public void Dispose() { }
+}
+
+/// <summary>
+/// The IPC server (named shared memory, Windows only): hands the test the responder it was started with.
+/// </summary>
+internal sealed class IPCServerDouble : IIPCServerFactory, IIPCServer
+{
+    public string ServerId { get; private set; }
+    public Func<object, object> Responder { get; private set; }
+    public IIPCServer Create() => this;
+    public void Start(string serverId, Func<object, object> messageResponder) => (ServerId, Responder) = (serverId, messageResponder);
+    public void Dispose() { }
 }
