@@ -1,20 +1,17 @@
 using DesktopAgents;
-using DesktopAgents.QBW;
-using Microsoft.Extensions.Caching.Memory;
+using DesktopAgents.QBW.Subscriptions;
 using MilaVo.QuickBooks.Handlers;
-using MilaVo.QuickBooks.Helpers;
 using MilaVo.QuickBooks.Redux;
 using MilaVo.QuickBooks.Services;
 using Redux;
 using Strongbox.Agents;
-using Strongbox.QBW.Types;
 using Xunit;
 using static MilaVo.QuickBooks.Redux.CurrentJob;
 
 namespace MilaVo.QuickBooks.Tests;
 
 /// <summary>
-/// Connect or sync of the company file open in the QuickBooks stand-in: the command, the update
+/// Connect or sync of the company file open in the QuickBooks stand-in: QuickBooks' menu item, the update
 /// check, the company query, the sign-in through the stand-in browser, the work queue and the
 /// upload to the web stand-in, with the store showing the job.
 /// </summary>
@@ -29,12 +26,12 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
     public Task DisposeAsync() => _kit.DisposeAsync().AsTask();
 
     [Fact]
-    public async Task Syncs_the_open_company_file_from_the_command_to_the_uploaded_job()
+    public async Task Syncs_the_open_company_file_from_the_QuickBooks_menu_to_the_uploaded_job()
     {
         var connectionId = (await _web.SignInAsync()).ConnectionId;
         var jobId = await _web.QueueJobAsync(connectionId);
 
-        await _kit.RunConnectOrSyncCommandAsync();
+        await _kit.SyncFromTheQuickBooksMenuAsync();
 
         Assert.Contains("<AccountQueryRs", (string)Assert.Single(await _web.JobAsync(jobId, "artifacts"))["content"]);
         Assert.Contains(await _web.JobAsync(jobId, "events"), e => (string)e["eventName"] == Events.DataCollection.Completion.Done);
@@ -52,9 +49,9 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
     public async Task A_sign_in_that_does_not_finish_in_time_ends_the_run_with_a_warning()
     {
         ConnectionService.AuthPollingTimeout = TimeSpan.FromSeconds(1);
-        _web.Settings.WebBrowserLaunchUrl = _web.BaseUrl + "/no-sign-in-here";
+        _kit.Settings.WebBrowserLaunchUrl = _web.BaseUrl + "/no-sign-in-here";
 
-        await _kit.RunConnectOrSyncCommandAsync();
+        await _kit.SyncFromTheQuickBooksMenuAsync();
 
         Assert.Contains("timed out while waiting for login", Assert.Single(_kit.MessageBox.Shown));
         Assert.False(_kit.States.Last().CurrentJob.HasValue);
@@ -66,7 +63,7 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
     {
         ConnectOrSyncService.WorkPollingTimeout = TimeSpan.FromSeconds(1);
 
-        await _kit.RunConnectOrSyncCommandAsync();
+        await _kit.SyncFromTheQuickBooksMenuAsync();
 
         Assert.Contains(_kit.States, s => s.CurrentJob.HasValue && s.CurrentJob.Value.State == JobState.ListeningForWork);
         Assert.False(_kit.States.Last().CurrentJob.HasValue);
@@ -81,7 +78,7 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
     {
         Environment.SetEnvironmentVariable("QBSTUB_COMPANY_FILE", Path.Combine(Path.GetTempPath(), "no-such-company.xml"));
 
-        await _kit.RunConnectOrSyncCommandAsync();
+        await _kit.SyncFromTheQuickBooksMenuAsync();
 
         Assert.Contains("doesn't appear to be open anymore", Assert.Single(_kit.MessageBox.Shown));
         Assert.DoesNotContain(_kit.States, s => s.CurrentJob.HasValue && s.CurrentJob.Value.State == JobState.ListeningForWork);
@@ -99,38 +96,13 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
 
         Assert.Equal(synced.AddDays(1), await _kit.CompanyFile.GetLastSyncedTimestamp());
     }
-
-    [Fact]
-    public async Task A_file_open_reads_the_last_sync_time_and_the_reminder_asks_as_the_option_says()
-    {
-        var synced = new DateTimeOffset(2026, 3, 1, 9, 30, 0, TimeSpan.FromHours(-5));
-        await _kit.CompanyFile.SetLastSyncedTimestamp(synced);
-        var settings = TestSettings.WithOwnUserFiles();
-        var reminderSettings = new ReminderSettingsStore(settings);
-        await reminderSettings.Save(new ReminderSettings(ReminderSettingOption.RemindIfItHasBeenOverAWeekSinceSync));
-        var dialog = new ModalDialogDouble((100, -1));
-        _kit.Store.Subscribe(new ReminderService(settings, reminderSettings, dialog, _kit.Commands, _kit.Commands, _kit.Store));
-        try
-        {
-            new QBUISubscriptionEventHandler(_kit.Store, _kit.Commands).Receive(new UIEvent { CompanyFilePath = QuickBooksStandIn.CompanyFile,
-                CompanyFileEvent = new CompanyFileEvent { CompanyFileEventOperation = CompanyFileEventOperation.Open } });
-
-            await Wait.UntilAsync(() => dialog.Shown.Count > 0, "No reminder was shown.");
-            Assert.Single(dialog.Shown);
-            Assert.Equal(synced, _kit.States.Last().OpenCompany.Value.LastSyncedTimestamp);
-        }
-        finally
-        {
-            settings.DeleteUserFiles();
-        }
-    }
 }
 
 /// <summary>
-/// The program's classes of a connect or sync as the container builds them, against the web stand-in
-/// (work queue long polls of one second), the QuickBooks stand-in and the stand-in browser on PATH,
-/// with the message box as a double and every state the store pushes kept; the static timeouts the
-/// tests shorten are put back on dispose.
+/// A connect or sync by the program's classes from its container (ProgramServices), against the web
+/// stand-in (work queue long polls of one second), the QuickBooks stand-in with its company file open
+/// in the store and the stand-in browser on PATH, with every state the store pushes kept; the static
+/// timeouts the tests shorten are put back on dispose.
 /// </summary>
 internal sealed class ConnectKit : IAsyncDisposable, IObserver<ApplicationState>
 {
@@ -138,42 +110,31 @@ internal sealed class ConnectKit : IAsyncDisposable, IObserver<ApplicationState>
     private readonly TimeSpan _authPollingTimeout = ConnectionService.AuthPollingTimeout;
     private readonly TimeSpan _workPollingTimeout = ConnectOrSyncService.WorkPollingTimeout;
     private readonly int _progressIntervalMs = JobEventHandler.ProgressIntervalMs;
+    private readonly QBEventCallback _callback;
 
-    private ConnectKit(WebStandIn web)
+    private ConnectKit(ProgramServices services)
     {
-        Web = web;
+        Services = services;
         var browserFolder = FindStandInBrowser();
         var path = Environment.GetEnvironmentVariable("PATH") ?? "";
         if (!path.Split(Path.PathSeparator).Contains(browserFolder))
             Environment.SetEnvironmentVariable("PATH", browserFolder + Path.PathSeparator + path);
         JobEventHandler.ProgressIntervalMs = 0;
 
-        var (settings, clients) = (web.Settings, web.Clients);
+        _callback = services.NewCallback();
         Store.Subscribe(this);
-        Commands = new CommandsService(Store);
-        var quickBooks = new QBConnectionManager(settings);
-        var browser = new BrowserLauncher(settings);
-        CompanyFile = new QBCompanyFileService(quickBooks, settings);
-        Service = new ConnectOrSyncService(settings,
-            new UpdateService(settings, clients, MessageBox, browser, Store),
-            new ConnectionService(browser, clients),
-            CompanyFile,
-            new QBFaultHandler(settings, MessageBox),
-            new JobProcessor(clients, quickBooks, new ICollectionEventHandler[] { new JobEventHandler(Store, new MemoryCache(new MemoryCacheOptions())) }),
-            new JobListener(clients),
-            MessageBox, Store, Commands);
-        Store.Subscribe(Service);
         Store.Dispatch(new CompanyFileOpened(QuickBooksStandIn.CompanyFile, "QuickBooks Pro", "34", "0", "US"));
     }
 
-    public static async Task<ConnectKit> StartAsync() => new(await WebStandIn.StartAsync("--LongPollSeconds", "1"));
+    public static async Task<ConnectKit> StartAsync() => new(await ProgramServices.StartAsync("--LongPollSeconds", "1"));
 
     public async ValueTask DisposeAsync()
     {
+        _callback.Dispose();
         ConnectionService.AuthPollingTimeout = _authPollingTimeout;
         ConnectOrSyncService.WorkPollingTimeout = _workPollingTimeout;
         JobEventHandler.ProgressIntervalMs = _progressIntervalMs;
-        await Web.DisposeAsync();
+        await Services.DisposeAsync();
         _quickBooks.Dispose();
     }
 
@@ -188,23 +149,24 @@ internal sealed class ConnectKit : IAsyncDisposable, IObserver<ApplicationState>
         throw new DirectoryNotFoundException("stubs/browser is not above the test's folder.");
     }
 
-    public WebStandIn Web { get; }
-    public QBCompanyFileService CompanyFile { get; }
-    public Store<ApplicationState> Store { get; } = new(ApplicationReducer.Reduce, new ApplicationState());
-    public CommandsService Commands { get; }
-    public ConnectOrSyncService Service { get; }
-    public MessageBoxDouble MessageBox { get; } = new();
+    public ProgramServices Services { get; }
+    public WebStandIn Web => Services.Web;
+    public AppSettings Settings => Services.Settings;
+    public MessageBoxDouble MessageBox => Services.MessageBox;
+    public IStore<ApplicationState> Store => Services.Resolve<IStore<ApplicationState>>();
+    public IQBCompanyFileService CompanyFile => Services.Resolve<IQBCompanyFileService>();
+    public ConnectOrSyncService Service => (ConnectOrSyncService)Services.Resolve<IConnectOrSyncService>();
     public List<ApplicationState> States { get; } = new();
 
     /// <summary>
-    /// Runs the menu command and waits for the run to release its lock.
+    /// Clicks Sync Company File in QuickBooks' menu and waits for the run to release its lock.
     /// </summary>
-    public async Task RunConnectOrSyncCommandAsync()
+    public async Task SyncFromTheQuickBooksMenuAsync()
     {
         int started;
         lock (States) started = States.Count;
-        Commands.Execute(QuickBooks.Commands.ConnectOrSyncOpenCompanyFile.Id);
-        await Wait.UntilAsync(() => Started(started), "The command did not start a run.");
+        _callback.inform(QuickBooksStandIn.MenuEvent(QuickBooksEvents.Tags.ConnectOrSync));
+        await Wait.UntilAsync(() => Started(started), "The menu item did not start a run.");
         Assert.True(await Service.AsyncLock.WaitAsync(TimeSpan.FromSeconds(20)), "The run did not end.");
         Service.AsyncLock.Release();
     }

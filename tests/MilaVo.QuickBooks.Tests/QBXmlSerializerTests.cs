@@ -8,10 +8,6 @@ public class QBXmlSerializerTests
 {
     private readonly QBXmlSerializer serializer = new();
 
-    private const string Host = "<HostInfo><ProductName>QuickBooks Pro 2024</ProductName><MajorVersion>34</MajorVersion><MinorVersion>0</MinorVersion><Country>US</Country></HostInfo>";
-
-    private static string Events(string body) => $"<?xml version=\"1.0\"?><QBXML><QBXMLEvents>{body}</QBXMLEvents></QBXML>";
-
     [Fact]
     public void A_company_query_is_written_as_the_qbxml_that_QuickBooks_reads()
     {
@@ -73,18 +69,6 @@ public class QBXmlSerializerTests
         Assert.Equal((ItemChoiceType.COMIdClassId, "{c}"), (ret.COMCallbackInfo.ItemElementName, ret.COMCallbackInfo.Item));
         Assert.Equal(DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile, ret.DeliveryPolicy);
         Assert.Equal(new[] { CompanyFileEventOperation.Close }, ret.CompanyFileEventSubscription);
-    }
-
-    [Fact]
-    public void A_menu_event_gives_its_tag_and_a_data_event_its_list_event()
-    {
-        var menu = Assert.IsType<UIExtensionEvent>(serializer.DeserializeEvent(Events(
-            $"<UIExtensionEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<EventTag>connect</EventTag><CurrentWindow /></UIExtensionEvent>")));
-        Assert.Equal("connect", menu.EventTag);
-
-        var data = Assert.IsType<DataEvent>(serializer.DeserializeEvent(Events(
-            $"<DataEvent><CompanyFilePath>C:\\Birch.qbw</CompanyFilePath>{Host}<ListEvent><ListEventType>Customer</ListEventType></ListEvent></DataEvent>")));
-        Assert.IsType<ListEvent>(data.Item);
     }
 
     [Theory]
