@@ -1,58 +1,48 @@
 using System.Net;
 using System.Net.Http.Headers;
 using System.Security.Claims;
-using DesktopAgents;
-using DesktopAgents.Services;
-using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.DependencyInjection;
-using MilaVo.QuickBooks.Services.Implementation;
+using MilaVo.QuickBooks.Services;
 using Newtonsoft.Json.Linq;
-using Strongbox;
 using StrongboxApi;
 using Xunit;
 
 namespace MilaVo.QuickBooks.Tests;
 
 /// <summary>
-/// The local listener the web app calls on 127.0.0.1, with tokens of the web stand-in. The IPC
-/// server (named kernel objects, Windows only) is replaced by a double that hands the test its
-/// responder.
+/// The local listener the web app calls on 127.0.0.1, from the program's container, with tokens of
+/// the web stand-in. The IPC server (named kernel objects, Windows only) is a double that hands the
+/// test its responder.
 /// </summary>
 [Collection(QuickBooksStandInCollection.Name)]
 public class ConnectionListenerTests : IAsyncLifetime
 {
-    private const string Origin = "https://app.example";
-    private readonly string _machineKeyFile = Path.Combine(Path.GetTempPath(), $"mk-{Guid.NewGuid():N}", "MK");
-    private readonly IPCServerDouble _ipc = new();
     private readonly HttpClient _http = new();
     private ConnectKit _kit;
     private WebStandIn _web => _kit.Web;
-    private MachineKeyFileAuthorizer _authorizer;
-    private ConnectionListener _listener;
+    private ILocalHostAuthorizer _authorizer;
     private string _token;
+
+    private string Origin => _web.BaseUrl;
 
     public async Task InitializeAsync()
     {
         _kit = await ConnectKit.StartAsync();
-        _authorizer = new MachineKeyFileAuthorizer(_web.Settings, _web.Pool, _machineKeyFile);
-        _listener = new ConnectionListener(_web.Settings, _web.Settings, _web.Clients, _authorizer, _kit.Service, _web.Pool,
-            new MemoryCache(new MemoryCacheOptions()), _ipc);
-        _listener.Listen();
+        _authorizer = _kit.Services.Resolve<ILocalHostAuthorizer>();
+        _kit.Services.Resolve<IConnectionListener>().Listen();
         _token = (await _web.SignInAsync()).AccessToken;
     }
 
     public async Task DisposeAsync()
     {
-        _listener.Dispose();
         _http.Dispose();
         await _kit.DisposeAsync();
-        Directory.Delete(Path.GetDirectoryName(_machineKeyFile), true);
     }
 
-    private Task<HttpResponseMessage> SendAsync(HttpMethod method, string pathAndQuery, string origin = Origin, string token = "", int? port = null)
+    private Task<HttpResponseMessage> SendAsync(HttpMethod method, string pathAndQuery, string origin = null, string token = "")
     {
-        var request = new HttpRequestMessage(method, $"http://127.0.0.1:{port ?? _web.Settings.PreferredPort}{pathAndQuery}");
-        if (origin != null) request.Headers.Add("Origin", origin);
+        var request = new HttpRequestMessage(method, $"http://127.0.0.1:{_kit.Settings.PreferredPort}{pathAndQuery}");
+        request.Headers.Add("Origin", origin ?? Origin);
         if (token != null) request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token == "" ? _token : token);
         return _http.SendAsync(request);
     }
@@ -67,7 +57,7 @@ public class ConnectionListenerTests : IAsyncLifetime
     [Fact]
     public async Task Answers_preflight_CORS_auth_and_unknown_requests_and_maps_connection_requests_to_ports()
     {
-        var preflight = new HttpRequestMessage(HttpMethod.Options, $"http://127.0.0.1:{_web.Settings.PreferredPort}/ack");
+        var preflight = new HttpRequestMessage(HttpMethod.Options, $"http://127.0.0.1:{_kit.Settings.PreferredPort}/ack");
         preflight.Headers.Add("Origin", Origin);
         preflight.Headers.Add("Access-Control-Request-Method", "GET");
         preflight.Headers.Add("Access-Control-Request-Headers", "authorization");
@@ -84,12 +74,12 @@ public class ConnectionListenerTests : IAsyncLifetime
 
         // A Connect started by the browser reaches this (primary) instance over IPC; the web app
         // then learns the port that owns the connection request.
-        Assert.Equal(_web.Settings.AppId, _ipc.ServerId);
-        Assert.True(((ConnectionRequestMessageResponse)_ipc.Responder(new ConnectionRequestMessage("CRID-1"))).Success);
+        Assert.Equal(_kit.Settings.AppId, _kit.Services.IPC.ServerId);
+        Assert.True(((ConnectionRequestMessageResponse)_kit.Services.IPC.Responder(new ConnectionRequestMessage("CRID-1"))).Success);
         var ack = await GetJsonAsync("/ack?crid=crid-1");
-        Assert.Equal("1.2.0.0", (string)ack["installedVersion"]);
+        Assert.Equal(_kit.Settings.Version, (string)ack["installedVersion"]);
         Assert.False((bool)ack["multipleInstancesRunning"]);
-        Assert.Equal(_web.Settings.PreferredPort, (int)ack["userPortNumber"]);
+        Assert.Equal(_kit.Settings.PreferredPort, (int)ack["userPortNumber"]);
 
         // A secondary instance registers its own port for a connection request.
         Assert.Equal(HttpStatusCode.NoContent, (await SendAsync(HttpMethod.Get, $"/register?sid={Guid.NewGuid()}&crid=crid-2&port=5555")).StatusCode);
@@ -137,17 +127,10 @@ public class ConnectionListenerTests : IAsyncLifetime
         Assert.False(Authorized(Token(Strongbox.ApiAuth.Audiences.StrongboxConnect, scope), out _));
         Assert.False(Authorized("Bearer " + _token[..^2] + (_token.EndsWith("AA") ? "BB" : "AA"), out _));
 
-        Assert.True(Authorized("MachineKey " + File.ReadAllText(_machineKeyFile), out entityId));
+        var machineKey = new HttpRequestMessage();
+        _authorizer.AuthorizeViaMachineKey(machineKey);
+        Assert.True(Authorized(machineKey.Headers.Authorization.ToString(), out entityId));
         Assert.Null(entityId);
         Assert.False(Authorized("MachineKey " + Convert.ToBase64String(new byte[32]), out _));
-    }
-
-    /// <summary>
-    /// The program's authorizer with its machine key file in a test folder.
-    /// </summary>
-    private sealed class MachineKeyFileAuthorizer : LocalHostAuthorizer
-    {
-        public MachineKeyFileAuthorizer(INexusSettings settings, IHttpHandlerPool pool, string machineKeyFile) : base(settings, pool)
-            => MachineKeyFilePath = machineKeyFile;
     }
 }
