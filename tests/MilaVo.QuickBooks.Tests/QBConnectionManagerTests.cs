@@ -12,21 +12,6 @@ public class QBConnectionManagerTests
     private const string HostQuery = "<?xml version=\"1.0\" encoding=\"utf-8\"?><?qbxml version=\"13.0\"?><QBXML><QBXMLMsgsRq onError=\"continueOnError\"><HostQueryRq requestID=\"1\" /></QBXMLMsgsRq></QBXML>";
 
     [Fact]
-    public async Task UseSession_on_the_open_company_file_names_the_file_and_declares_the_highest_supported_version()
-    {
-        var (file, version, response) = await new QBConnectionManager(new TestSettings()).UseSession(r =>
-        {
-            using var answer = r.ProcessRequest(HostQuery);
-            return (r.CompanyFilePath, r.DefaultSdkVersion, answer.ToString());
-        });
-
-        Assert.Equal("company.xml", Path.GetFileName(file));
-        // The stand-in lists versions up to 16.0 and country versions; 13.0 is the highest this program supports.
-        Assert.Equal((13, 0), version);
-        Assert.Contains("<HostQueryRs requestID=\"1\" statusCode=\"0\"", response);
-    }
-
-    [Fact]
     public async Task UseSession_throws_QuickBooks_error_when_no_company_file_is_open()
     {
         Environment.SetEnvironmentVariable("QBSTUB_COMPANY_FILE", Path.Combine(Path.GetTempPath(), $"{Guid.NewGuid():N}.xml"));

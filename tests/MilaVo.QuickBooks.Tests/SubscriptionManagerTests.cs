@@ -5,7 +5,8 @@ using Xunit;
 namespace MilaVo.QuickBooks.Tests;
 
 /// <summary>
-/// SubscriptionManager against the QuickBooks stand-in, through the program's QBConnectionManager.
+/// SubscriptionManager against the QuickBooks stand-in, through the program's QBConnectionManager (adding and
+/// removing are taken by ProgramTests' QBFileEvents actions).
 /// </summary>
 [Collection(QuickBooksStandInCollection.Name)]
 public class SubscriptionManagerTests : IDisposable
@@ -17,23 +18,15 @@ public class SubscriptionManagerTests : IDisposable
     public void Dispose() => _quickBooks.Dispose();
 
     [Fact]
-    public async Task A_file_event_subscription_is_added_replaced_for_another_CLSID_and_removed()
+    public async Task A_file_event_subscription_added_again_for_another_CLSID_replaces_the_first()
     {
         var manager = new SubscriptionManager(new TestSettings(), _connectionManager);
-        var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
+        var second = Guid.NewGuid();
 
-        Assert.Equal("0", await manager.AddOrReplaceSubcriptionToFileEvents(_subscriberId, first, CompanyFileEventOperation.Close, CompanyFileEventOperation.Open));
-        var ret = (await QuerySubscription()).UIEventSubscriptionRet;
-        Assert.Equal((first.ToString("B"), "MilaVo QuickBooks tests"), (ret.COMCallbackInfo.Item, ret.COMCallbackInfo.AppName));
-        Assert.Equal(new[] { CompanyFileEventOperation.Close, CompanyFileEventOperation.Open }, ret.CompanyFileEventSubscription);
-
+        await manager.AddOrReplaceSubcriptionToFileEvents(_subscriberId, Guid.NewGuid(), CompanyFileEventOperation.Close, CompanyFileEventOperation.Open);
         Assert.Equal("0", await manager.AddOrReplaceSubcriptionToFileEvents(_subscriberId, second, CompanyFileEventOperation.Close, CompanyFileEventOperation.Open));
-        Assert.Equal(second.ToString("B"), (await QuerySubscription()).UIEventSubscriptionRet.COMCallbackInfo.Item);
 
-        await manager.UnsubscribeFromFileEvents(_subscriberId);
-        var gone = await QuerySubscription();
-        Assert.Equal("1", gone.statusCode);
-        Assert.Null(gone.UIEventSubscriptionRet);
+        Assert.Equal(second.ToString("B"), (await QuerySubscription()).UIEventSubscriptionRet.COMCallbackInfo.Item);
     }
 
     private Task<UIEventSubscriptionQueryRsType> QuerySubscription() =>
