@@ -87,8 +87,8 @@ internal sealed class ProgramServices : IAsyncDisposable
             ApiUri = web.Settings.ApiUri,
             AuthUri = web.Settings.AuthUri,
             WebBrowserLaunchUrl = web.Settings.WebBrowserLaunchUrl,
-            PreferredPort = web.Settings.PreferredPort,
-            FallbackPort = web.Settings.FallbackPort,
+            PreferredPort = WebStandIn.FreePort(),
+            FallbackPort = WebStandIn.FreePort(),
             CorsOriginPatterns = new() { $"^{Regex.Escape(web.BaseUrl)}$" },
         };
         var builder = new ContainerBuilder().AddCoreServices(Logger.None).AddUIServices();

@@ -11,7 +11,7 @@ namespace MilaVo.QuickBooks.Tests;
 /// pointed at a web stand-in at baseUrl.
 /// </summary>
 internal sealed class TestSettings(string baseUrl = "http://127.0.0.1:9") : IAppInfo, IRemindersConfig, IBrowserLaunchSettings,
-    IConnectOrSyncConfig, IQBDataExtConfig, IQBConnectionSettings, INexusSettings, Services.IConnectionListenerConfig
+    IConnectOrSyncConfig, IQBDataExtConfig, IQBConnectionSettings, INexusSettings
 {
     public string AppId => "MilaVo.QuickBooks.Tests";
     public string AppName { get; private init; } = "MilaVo QuickBooks tests";
@@ -19,13 +19,10 @@ internal sealed class TestSettings(string baseUrl = "http://127.0.0.1:9") : IApp
     public string Version => "1.2.0.0";
     public string LogoFilePath => null;
     public bool IsFeatureEnabled(string featureName) => true;
-    public string WebBrowserLaunchUrl { get; set; } = baseUrl + "/signin";
+    public string WebBrowserLaunchUrl { get; } = baseUrl + "/signin";
     public Guid DataOwnerId { get; } = new("5d3b8a8e-3c2f-4a43-9f7e-0a51c3a6c1d2");
     public Uri ApiUri { get; } = new(baseUrl + "/api");
     public Uri AuthUri { get; } = new(baseUrl + "/identity");
-    public int PreferredPort { get; } = WebStandIn.FreePort();
-    public int FallbackPort { get; } = WebStandIn.FreePort();
-    public List<string> CorsOriginPatterns { get; } = new() { @"^https://app\.example$" };
 
     /// <summary>
     /// Settings whose user files (under ApplicationData/AppName) are their own, for DeleteUserFiles.
