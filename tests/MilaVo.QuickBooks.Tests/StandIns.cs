@@ -79,6 +79,8 @@ internal sealed class QuickBooksStandIn : IDisposable
 /// </summary>
 internal sealed class ProgramServices : IAsyncDisposable
 {
+    private readonly IContainer _container;
+
     private ProgramServices(WebStandIn web)
     {
         Web = web;
@@ -97,12 +99,11 @@ internal sealed class ProgramServices : IAsyncDisposable
         builder.RegisterInstance(Dialog).As<IModalDialog>();
         builder.RegisterInstance(MessageBox).As<IMessageBox>();
         builder.RegisterInstance(IPC).As<IIPCServerFactory>();
-        Container = builder.Build();
+        _container = builder.Build();
     }
 
     public WebStandIn Web { get; }
     public AppSettings Settings { get; }
-    public IContainer Container { get; }
     public StatusIconDouble StatusIcon { get; } = new();
     public ModalDialogDouble Dialog { get; } = new();
     public MessageBoxDouble MessageBox { get; } = new();
@@ -112,11 +113,11 @@ internal sealed class ProgramServices : IAsyncDisposable
 
     public async ValueTask DisposeAsync()
     {
-        await Container.DisposeAsync();
+        await _container.DisposeAsync();
         await Web.DisposeAsync();
     }
 
-    public T Resolve<T>() => Container.Resolve<T>();
+    public T Resolve<T>() => _container.Resolve<T>();
 
     /// <summary>
     /// The callback QuickBooks informs of events, built from the container's handlers as ComServer builds it.
