@@ -42,15 +42,28 @@ public class QBConnectionManagerTests
         Assert.Equal(2, processor.Requests);
     }
 
+    [Fact]
+    public async Task UseSession_fails_when_QuickBooks_takes_over_a_minute_to_connect()
+    {
+        var processor = new BusyOnceProcessor { ConnectTime = TimeSpan.FromSeconds(61) };
+        var manager = new QBConnectionManagerV2(new TestSettings(), _ => (processor, null), disableRetryDelays: true);
+        var consumed = false;
+
+        await Assert.ThrowsAsync<ApplicationException>(() => Task.Run(() => manager.UseSession("", r => { consumed = true; })));
+
+        Assert.False(consumed);
+    }
+
     /// <summary>
-    /// A request processor whose first request gets QuickBooks' "busy" error and whose next ones
-    /// are answered.
+    /// A request processor that takes ConnectTime to open a connection, and whose first request
+    /// gets QuickBooks' "busy" error and whose next ones are answered.
     /// </summary>
     private sealed class BusyOnceProcessor : IRequestProcessor5
     {
         public const string Answer = "<?xml version=\"1.0\" ?><QBXML><QBXMLMsgsRs><HostQueryRs requestID=\"1\" statusCode=\"0\" /></QBXMLMsgsRs></QBXML>";
 
         public int Requests { get; private set; }
+        public TimeSpan ConnectTime { get; init; }
 
         public IntPtr ProcessRequest(string ticket, string inputRequest)
         {
@@ -60,7 +73,7 @@ public class QBConnectionManagerTests
         }
 
         public void OpenConnection(string appID, string appName) { }
-        public void OpenConnection2(string appID, string appName, QBXMLRPConnectionType connPref) { }
+        public void OpenConnection2(string appID, string appName, QBXMLRPConnectionType connPref) => Thread.Sleep(ConnectTime);
         public void CloseConnection() { }
         public string BeginSession(string qbFileName, QBFileMode reqFileMode) => "ticket";
         public void EndSession(string ticket) { }

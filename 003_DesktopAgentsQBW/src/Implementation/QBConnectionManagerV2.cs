@@ -232,12 +232,12 @@ namespace DesktopAgents.QBW.Implementation
                     { IsBackground = false };
                     
                     thread.Start();
-                    // Index 1 means the worker ended before becoming ready. Its stored exception
-                    // is then rethrown, with a generic exception used if none was recorded. The
-                    // one-minute limit also covers time spent waiting on the static lock behind
-                    // another connection.
+                    // Anything but index 0 means the worker is not ready: index 1, it ended first,
+                    // or the one-minute timeout. Its stored exception is then rethrown, with a
+                    // generic exception used if none was recorded. The one-minute limit also covers
+                    // time spent waiting on the static lock behind another connection.
                     var signalled = WaitHandle.WaitAny(new[] { doneEvent, readyEvent }, TimeSpan.FromMinutes(1));
-                    if (signalled == 1) throw this.QuickBooksSdkException ?? new ApplicationException("Failed to connect to the QuickBooks SDK.");
+                    if (signalled != 0) throw this.QuickBooksSdkException ?? new ApplicationException("Failed to connect to the QuickBooks SDK.");
                 }
 
                 // The consumer runs synchronously, and the returned task is already complete.
@@ -294,9 +294,10 @@ namespace DesktopAgents.QBW.Implementation
 
                     thread.Start();
                     var signalled = WaitHandle.WaitAny(new[] { doneEvent, readyEvent }, TimeSpan.FromMinutes(1));
-                    // A session start that fails inside the worker ends the thread. The failure is
-                    // then rethrown here on the caller's thread.
-                    if (signalled == 1) throw this.QuickBooksSdkException ?? new ApplicationException("Failed to connect to the QuickBooks SDK.");
+                    // A session start that fails inside the worker ends the thread, and one that
+                    // takes over a minute times out. The failure is then rethrown here on the
+                    // caller's thread.
+                    if (signalled != 0) throw this.QuickBooksSdkException ?? new ApplicationException("Failed to connect to the QuickBooks SDK.");
                 }
 
                 return Task.FromResult(consumeConnection(new QBRequestProcessorV2(
