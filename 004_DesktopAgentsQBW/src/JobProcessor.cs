@@ -2,6 +2,7 @@ using Serilog;
 using Serilog.Context;
 using Strongbox.QBW.Types;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -97,15 +98,16 @@ namespace DesktopAgents.QBW
                 collectionRequest: collectionRequest,
                 handler: new ArtifactUploader(artifactsApi, logger: Logger),
                 eventHandlers: new ICollectionEventHandler[] { new JobEventPublisher(jobsApi, logger: Logger) }.Concat(RegisteredHandlers),
-                qBFaultHandler: qBFaultHandler
+                qBFaultHandler: qBFaultHandler,
+                cancellationToken: cancellationToken
             );
         }
 
         /// <summary>
         /// Uploads one artifact, then records it as available or failed in the state and queues the
         /// matching event. The caller runs this on a thread-pool task while QuickBooks keeps
-        /// producing responses. Event tasks are appended to the shared list so that Process can
-        /// await them at the end.
+        /// producing responses. Event tasks are added to the shared bag, which the session thread
+        /// adds to as well, so that Process can await them at the end.
         /// </summary>
         internal async Task TryUploadAndCompleteArtifact(Guid artifactId,
             IQBResponseEnumerator qbResponses,
@@ -114,7 +116,7 @@ namespace DesktopAgents.QBW
             DataCollectionState state,
             IArtifactHandler handler,
             IEnumerable<ICollectionEventHandler> eventHandlers,
-            List<Task> publishEventTasks)
+            ConcurrentBag<Task> publishEventTasks)
         {
             var log = Logger.ForContext("MethodName", nameof(TryUploadAndCompleteArtifact));
             log.Information("Attempting to upload the artifact to the web service.");
@@ -395,7 +397,7 @@ namespace DesktopAgents.QBW
             };
 
             var uploadArtifactTasks = new List<Task>();
-            var publishEventTasks = new List<Task>();
+            var publishEventTasks = new ConcurrentBag<Task>();
 
             // Notify event handlers that the data collection and upload process initialized.
             publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionStarted(collectionRequest)));
@@ -426,6 +428,8 @@ namespace DesktopAgents.QBW
                         // failed and are not part of this loop.
                         foreach (var requestConfig in ReadJobConfigurations(collectionRequest, state, eventHandlers, publishEventTasks, company, preferences, r.DefaultSdkVersion))
                         {
+                            // A cancelled job collects no further artifacts.
+                            cancellationToken.ThrowIfCancellationRequested();
                             var artifactId = requestConfig.Item2.Id;
                             using var jobRequestItemIdProperty = LogContext.PushProperty("JobRequestItemId", requestConfig.Item2?.Id);
                             using var artifactIdProperty = LogContext.PushProperty("ArtifactId", artifactId);
@@ -695,7 +699,7 @@ namespace DesktopAgents.QBW
         /// read, or whose request type is Unspecified, is marked failed here with an error event.
         /// Such an item never reaches the SDK.
         /// </summary>
-        protected List<(QBArtifactRequest, RequestedItem)> ReadJobConfigurations(DataCollectionRequest collectionRequest, DataCollectionState state, IEnumerable<ICollectionEventHandler> eventHandlers, List<Task> publishEventTasks, CompanyRet company, PreferencesRet preferences, (int Major, int Minor) sdkVersion)
+        protected List<(QBArtifactRequest, RequestedItem)> ReadJobConfigurations(DataCollectionRequest collectionRequest, DataCollectionState state, IEnumerable<ICollectionEventHandler> eventHandlers, ConcurrentBag<Task> publishEventTasks, CompanyRet company, PreferencesRet preferences, (int Major, int Minor) sdkVersion)
         {
             var log = Logger.ForContext("MethodName", nameof(ReadJobConfigurations));
             // This relies on Process having already defaulted AsOf. A null AsOf would throw here
