@@ -12,4 +12,8 @@ internal static class Gdi32
     /// </summary>
     [DllImport("gdi32.dll")]
     internal static extern IntPtr CreateSolidBrush(uint crColor);
+
+    [DllImport("gdi32.dll")]
+    [return: MarshalAs(UnmanagedType.Bool)]
+    internal static extern bool DeleteObject(IntPtr hObject);
 }

@@ -84,8 +84,7 @@ public class ModalDialog : ServiceBase, IModalDialog
         var buttonChoice = int.MaxValue;
 
         int radioOptionChoice;
-        // An unknown selectedOption falls back to the first option, though AddContent checks none
-        // in that case.
+        // An unknown selectedOption falls back to the first option, which AddContent then checks.
         if (options.Any(o => o.Id == selectedOption))
             radioOptionChoice = selectedOption;
         else if (options.Length > 0)
@@ -121,6 +120,9 @@ public class ModalDialog : ServiceBase, IModalDialog
 
         var windowDimensions = GetDialogDimensions(buttons, options);
         var done = false;
+        var contentAdded = false;
+        // One brush paints every static control and is deleted with the window.
+        var staticBackground = Gdi32.CreateSolidBrush(0xFFFFFF); // white background
 
         // Captured locals are mutated by this callback during dispatch, which is how the loop
         // learns the result.
@@ -155,21 +157,22 @@ public class ModalDialog : ServiceBase, IModalDialog
 
                     break;
                 case WM.CTLCOLORSTATIC:
-                    // A new brush is created for every static control repaint and never deleted.
-                    return Gdi32.CreateSolidBrush(0xFFFFFF); // white background
+                    return staticBackground;
                 case WM.ACTIVATE:
-                    // WM_ACTIVATE can arrive more than once, and each time it creates another full
-                    // set of child controls.
-                    AddContent(hWnd, windowTitle, windowDimensions, buttons, selectedOption, options);
+                    // WM_ACTIVATE can arrive more than once, but the child controls are created only
+                    // the first time, with the radio choice that Open settled on.
+                    if (!contentAdded) AddContent(hWnd, windowTitle, windowDimensions, buttons, radioOptionChoice, options);
+                    contentAdded = true;
                     return IntPtr.Zero;
                 case WM.CREATE: break;
                 case WM.PAINT:
                     if (logoImage != null)
                     {
+                        // The default handler erases the background and validates the update
+                        // region first, so the logo drawn after it stays.
+                        var painted = User32.DefWindowProc(hWnd, msg, wParam, lParam);
                         DrawLogo(logoImage, hWnd);
-                        // Painting is drawn before the default handler, which validates the update
-                        // region.
-                        return User32.DefWindowProc(hWnd, msg, wParam, lParam);
+                        return painted;
                     }
 
                     break;
@@ -203,7 +206,7 @@ public class ModalDialog : ServiceBase, IModalDialog
             newClass.cbClsExtra = 0;
             newClass.cbWndExtra = 0;
             newClass.hInstance = HInstance;
-            newClass.hCursor = User32.LoadCursor(HInstance, (uint)SystemCursors.IDC_ARROW);
+            newClass.hCursor = User32.LoadCursor(IntPtr.Zero, (uint)SystemCursors.IDC_ARROW);
             newClass.hbrBackground = Gdi32.CreateSolidBrush(0xFFFFFF); // white background
         } while (User32.RegisterClassEx(in newClass) == 0 && tries < 50);
 
@@ -284,6 +287,9 @@ public class ModalDialog : ServiceBase, IModalDialog
         GC.KeepAlive(logoPath);
         GC.KeepAlive(logoImage);
         GC.KeepAlive(windowDimensions);
+
+        logoImage?.Dispose();
+        Gdi32.DeleteObject(staticBackground);
 
         return (buttonChoice, radioOptionChoice);
     }
@@ -369,9 +375,9 @@ public class ModalDialog : ServiceBase, IModalDialog
         {
             var buttonOption = buttons[i];
 
-            // Decremented for every button, so right-aligned positions still shift left by
-            // left-aligned buttons' widths.
-            nextLeftButtonLeft -= buttonOption.Width;
+            // Decremented only for right-aligned buttons, so the others don't shift them.
+            if (buttonOption.Alignment.HasFlag(DialogButtonAlignment.Right))
+                nextLeftButtonLeft -= buttonOption.Width;
 
             // Right-aligned buttons fill from the right edge inward in array order; others fill
             // from the left margin.
@@ -398,9 +404,8 @@ public class ModalDialog : ServiceBase, IModalDialog
 
     private void DrawLogo(Image logo, IntPtr hWnd)
     {
-        // The Graphics object is never disposed, so each paint holds a GDI handle until
-        // finalization.
-        var g = Graphics.FromHwnd(hWnd);
+        // Disposed when drawn, so each paint releases its device context.
+        using var g = Graphics.FromHwnd(hWnd);
         g.SmoothingMode = SmoothingMode.HighQuality;
         g.DrawImage(logo, 0, Margin, LogoWidth, LogoHeight);
         g.Flush();

@@ -111,7 +111,6 @@ internal enum ImageType : uint
 internal enum LoadImageFlags : uint
 {
     LR_LOADFROMFILE = 0x00000010,
-    LR_SHARED = 0x00008000,
 }
 
 /// <summary>

@@ -45,6 +45,7 @@ namespace DesktopAgents.UI.Win32
         private INotification _currentNotification;
         private int _lastX;
         private int _lastY;
+        private Size _lastSize;
         private Thread _messageThread;
         private readonly IMouseHook _mouseHook;
         private WindowsHook _mouseHookHandle;
@@ -83,8 +84,8 @@ namespace DesktopAgents.UI.Win32
         {
             int menuOptionId = Interlocked.Increment(ref menuOptionIdNext);
             // A missing sortOrder becomes int.MaxValue, so those options sort after all explicit
-            // ones.
-            MenuOptions.Add(new ContextMenuOption(menuOptionId, label, onClick, sortOrder ?? int.MaxValue));
+            // ones. The list is replaced, never changed, as the message thread may be reading it.
+            MenuOptions = MenuOptions.Append(new ContextMenuOption(menuOptionId, label, onClick, sortOrder ?? int.MaxValue)).ToList();
             // OrderBy is stable, so options with equal SortOrder keep the order they were added
             // in.
             MenuOptions = MenuOptions.OrderBy(o => o.SortOrder).ToList();
@@ -128,7 +129,7 @@ namespace DesktopAgents.UI.Win32
             ContextMenuOption menuOption = MenuOptions.FirstOrDefault(o => o.Id == id);
             if (menuOption != null)
             {
-                MenuOptions.Remove(menuOption);
+                MenuOptions = MenuOptions.Where(o => o != menuOption).ToList();
             }
         }
 
@@ -146,10 +147,11 @@ namespace DesktopAgents.UI.Win32
                 throw new FileNotFoundException("The path to the icon file was invalid.", iconPath);
             }
 
+            var previousIcon = NotifyIconData.hIcon;
             try
             {
-                // A failed load is only logged, and Update still runs. LR_SHARED lets the system
-                // own the 16x16 handle.
+                // A failed load is only logged, and Update still runs. The 16x16 handle is this
+                // icon's own, so the one it replaces is destroyed once the tray shows the new one.
                 NotifyIconData.hIcon = LoadIcon(iconPath);
             }
             catch (Exception e)
@@ -158,6 +160,7 @@ namespace DesktopAgents.UI.Win32
             }
 
             Update();
+            if (previousIcon != IntPtr.Zero && previousIcon != NotifyIconData.hIcon) User32.DestroyIcon(previousIcon);
         }
 
         /// <summary>
@@ -207,7 +210,7 @@ namespace DesktopAgents.UI.Win32
 
         private static IntPtr LoadIcon(string iconPath) =>
             User32.LoadImage(GetMainWindowHandle(), iconPath, ImageType.IMAGE_ICON, 16,
-                16, LoadImageFlags.LR_LOADFROMFILE | LoadImageFlags.LR_SHARED);
+                16, LoadImageFlags.LR_LOADFROMFILE);
 
         private void CreateIconData()
         {
@@ -220,7 +223,7 @@ namespace DesktopAgents.UI.Win32
             wndClass.cbClsExtra = 0;
             wndClass.cbWndExtra = 0;
             wndClass.hInstance = HInstance;
-            wndClass.hCursor = User32.LoadCursor(HInstance, CursorResource.IDC_ARROW);
+            wndClass.hCursor = User32.LoadCursor(IntPtr.Zero, CursorResource.IDC_ARROW);
             wndClass.hbrBackground = Gdi32.CreateSolidBrush(0xb48245);
 
             if (User32.RegisterClassEx(ref wndClass) == 0)
@@ -256,7 +259,6 @@ namespace DesktopAgents.UI.Win32
                                     NotifyIconFlags.NIF_TIP | NotifyIconFlags.NIF_SHOWTIP;
             NotifyIconData.szInfo = null;
             NotifyIconData.szInfoTitle = null;
-            NotifyIconData.szTip = null;
             NotifyIconData.dwInfoFlags = NotifyIconInfoFlags.NIIF_NOSOUND;
         }
 
@@ -337,12 +339,13 @@ namespace DesktopAgents.UI.Win32
 
             if (_userNotificationVisible)
             {
-                // The position is cached so an unchanged spot skips SetWindowPos. _lastX/_lastY
-                // are also the bounds used by the outside-click test.
-                if (x != _lastX || y != _lastY)
+                // The position and size are cached so an unchanged window skips SetWindowPos.
+                // _lastX/_lastY are also the bounds used by the outside-click test.
+                if (x != _lastX || y != _lastY || _lastSize != new Size(notification.Width, notification.Height))
                 {
                     _lastX = x;
                     _lastY = y;
+                    _lastSize = new Size(notification.Width, notification.Height);
                     User32.SetWindowPos(NotifyIconData.hwnd, IntPtr.Zero, x, y, notification.Width,
                         notification.Height, SetWindowPosFlags.DoNotChangeOwnerZOrder);
                 }
@@ -356,11 +359,11 @@ namespace DesktopAgents.UI.Win32
 
             // Drawing into a bitmap first and copying it in one DrawImage keeps partial frames off
             // the screen.
-            Graphics graphics = Graphics.FromHwnd(NotifyIconData.hwnd);
+            using Graphics graphics = Graphics.FromHwnd(NotifyIconData.hwnd);
             graphics.SmoothingMode = SmoothingMode.HighQuality;
 
-            Bitmap img = new Bitmap(_currentNotification.Width, _currentNotification.Height);
-            Graphics gfx = Graphics.FromImage(img);
+            using Bitmap img = new Bitmap(_currentNotification.Width, _currentNotification.Height);
+            using Graphics gfx = Graphics.FromImage(img);
             gfx.SmoothingMode = SmoothingMode.HighQuality;
             
             notification.Render(NotifyIconData.hwnd, gfx);
