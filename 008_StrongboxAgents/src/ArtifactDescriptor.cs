@@ -7,7 +7,7 @@ namespace Strongbox.Agents
 {
     /// <summary>
     /// A struct, so default(ArtifactDescriptor) has an empty Guid and null strings; the handler
-    /// serializes that when no artifact matches.
+    /// looks artifacts up as nullable descriptors, so no match is null rather than that default.
     /// </summary>
     [DebuggerDisplay("Artifact {ConfigName}")]
     public struct ArtifactDescriptor

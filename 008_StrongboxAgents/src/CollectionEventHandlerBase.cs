@@ -29,11 +29,11 @@ namespace Strongbox.Agents
             UpdateEventFromProcessingState(collectionEvent, state);
             collectionEvent.EventName = Events.DataCollection.Artifact.Error;
             collectionEvent.Description = description;
-            // Throws if the artifact id appears twice in the bag; with no match it serializes a
-            // default descriptor, not null.
+            // Throws if the artifact id appears twice in the bag; with no match the body is null.
             collectionEvent.Body = JsonConvert.SerializeObject(
                 state.CompletedArtifacts
                 .Where(d => d.ArtifactId == artifactId)
+                .Cast<ArtifactDescriptor?>()
                 .SingleOrDefault());
 
             return Handle(collectionEvent);
@@ -50,6 +50,7 @@ namespace Strongbox.Agents
             collectionEvent.Body = JsonConvert.SerializeObject(
                 state.CompletedArtifacts
                 .Where(d => d.ArtifactId == artifactId)
+                .Cast<ArtifactDescriptor?>()
                 .SingleOrDefault());
 
             return Handle(collectionEvent);
@@ -83,6 +84,7 @@ namespace Strongbox.Agents
             collectionEvent.Body = JsonConvert.SerializeObject(
                 state.CompletedArtifacts
                 .Where(d => d.ArtifactId == artifactId)
+                .Cast<ArtifactDescriptor?>()
                 .SingleOrDefault());
 
             return Handle(collectionEvent);

@@ -66,6 +66,23 @@ public class JobProcessorTests : IAsyncLifetime
         Assert.Equal(1, (int)events.Single(e => (string)e["eventName"] == Events.DataCollection.Completion.Done)["failedArtifacts"]);
     }
 
+    [Fact]
+    public async Task An_error_or_timeout_of_an_artifact_not_yet_completed_is_posted_without_its_descriptor()
+    {
+        var auth = await _web.SignInAsync();
+        var jobId = await _web.QueueJobAsync(auth.ConnectionId);
+        var request = (await new JobListener(_web.Clients).PollForWorkAsync(auth, TimeSpan.FromSeconds(5))).Request;
+        var publisher = new JobEventPublisher(_web.Clients.CreateClient<IJobsClient>(auth.AccessToken, scheme: "Bearer"));
+        var state = new DataCollectionState { TotalArtifacts = 1 };
+
+        await publisher.OnArtifactError(Guid.NewGuid(), "Failed to read the configuration.", request, state);
+        await publisher.OnArtifactTimeout(Guid.NewGuid(), "The artifact timed out.", request, state);
+
+        var events = await _web.JobAsync(jobId, "events");
+        Assert.Equal(new[] { Events.DataCollection.Artifact.Error, Events.DataCollection.Artifact.TimedOut }, events.Select(e => (string)e["eventName"]));
+        Assert.All(events, e => Assert.Equal("null", (string)e["body"]));
+    }
+
     private static int Order(string eventName) => Array.IndexOf(
         new[] { Events.DataCollection.Started, Events.DataCollection.Artifact.Started, Events.DataCollection.Artifact.Available, Events.DataCollection.Artifact.Error, Events.DataCollection.Completion.Done }, eventName);
 
