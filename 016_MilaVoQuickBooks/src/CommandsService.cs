@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
@@ -16,7 +17,7 @@ namespace MilaVo.QuickBooks
     /// </summary>
     public class CommandsService : ServiceBase, ICommandExecutor, ICommandRegistration
     {
-        protected Dictionary<Guid, Command> Commands = new Dictionary<Guid, Command>();
+        protected ConcurrentDictionary<Guid, Command> Commands = new ConcurrentDictionary<Guid, Command>();
 
         public CommandsService(IStore<ApplicationState> store, ILogger logger = null) : base(logger)
         {

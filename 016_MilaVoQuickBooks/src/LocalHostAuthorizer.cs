@@ -105,8 +105,8 @@ namespace MilaVo.QuickBooks
                             return false;
                         }
 
-                        //check for desktop applications scope
-                        if (claimsPrincipal.Claims.Where(c => c.Type == "scope")?.SingleOrDefault()?.Value?.Contains("desktopapplications.connect") ?? false)
+                        //check for desktop applications scope, among one scope claim per scope when the token lists several
+                        if (claimsPrincipal.Claims.Where(c => c.Type == "scope").Any(c => c.Value?.Contains("desktopapplications.connect") ?? false))
                         {
                             //need to get the entity ID for the caller
 
@@ -186,9 +186,9 @@ namespace MilaVo.QuickBooks
             var log = Logger.ForContext("MethodName", nameof(GetSigningKey));
             try
             {
-                // The cached tuple is copied once for the empty check, but the expiry and kid
-                // checks read the field again. A concurrent refresh between these reads is
-                // possible, and it only changes which key list gets used.
+                // The cached tuple is copied once, and every check reads that copy, so a concurrent
+                // refresh only changes which key list gets used. A copy without keys, even one
+                // torn by a concurrent write, counts as empty.
                 var inMemoryKeys = CachedSigningKeys;
 
                 IEnumerable<SecurityKey> validationKeys;
@@ -197,7 +197,7 @@ namespace MilaVo.QuickBooks
                 // CacheLifetime, or when no cached key has the token's kid. So a token carrying an
                 // unknown kid triggers a fresh download on every call, and each download resets
                 // the expiry.
-                if ((inMemoryKeys.keys == null && inMemoryKeys.expirationUtc == default) || DateTimeOffset.UtcNow >= CachedSigningKeys.expirationUtc || !CachedSigningKeys.keys.Any(k => k.KeyId == kid))
+                if (inMemoryKeys.keys == null || DateTimeOffset.UtcNow >= inMemoryKeys.expirationUtc || !inMemoryKeys.keys.Any(k => k.KeyId == kid))
                 {
                     log.Information("Signing key not cached or cache has expired. Downloading from server.");
 
@@ -211,7 +211,7 @@ namespace MilaVo.QuickBooks
                 {
                     //the normal scenario, using cached value
                     log.Information("Using cached signing keys list.");
-                    validationKeys = CachedSigningKeys.keys;
+                    validationKeys = inMemoryKeys.keys;
                 }
 
                 // The result may be empty when the server has no key with this kid. The token
@@ -236,8 +236,8 @@ namespace MilaVo.QuickBooks
             {
                 var httpClient = HttpHandlerPool.CreateClient(HttpClientName);
 
-                // Only thrown exceptions are retried. A non-success status code returns normally,
-                // and the body is then parsed as a key set.
+                // Thrown exceptions are retried, and a non-success status code throws, so an error
+                // answer is retried too rather than parsed as a key set.
                 var response = await DownloadSigningKeyErrorPolicy.ExecuteAsync(async () =>
                 {
                     var request = new HttpRequestMessage(HttpMethod.Get, CreateAbsoluteUrlForOAuth2Server(".well-known/jwks"));
@@ -246,7 +246,7 @@ namespace MilaVo.QuickBooks
 
                     var response = await httpClient.SendAsync(request);
 
-                    return response;
+                    return response.EnsureSuccessStatusCode();
                 });
 
                 // The response must be a JSON object with a "keys" array. If "keys" is missing or

@@ -18,7 +18,9 @@ namespace MilaVo.QuickBooks
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
-            // The token must be a JSON object; a null or scalar token fails this cast.
+            // A null token, as WriteJson writes a null Optional, reads back as null. Any other
+            // token must be a JSON object; a scalar token fails this cast.
+            if (reader.TokenType == JsonToken.Null) return null;
             var o = (JObject)JToken.ReadFrom(reader);
             var result = typeof(Optional<>)
                 .MakeGenericType(objectType.GetGenericArguments());

@@ -43,9 +43,9 @@ namespace MilaVo.QuickBooks
                 Console.WriteLine("Incorrect program arguments. Use '--help' for usage.");
                 Console.WriteLine(argEx.Message);
 
-                // Bad arguments still return 0, so callers cannot tell a usage error from success
-                // by exit code.
-                return 0;
+                // Bad arguments return 1, so callers can tell a usage error from success by exit
+                // code.
+                return 1;
             }
             catch (Exception ex)
             {

@@ -100,7 +100,12 @@ public class ConnectionListenerTests : IAsyncLifetime
         await _web.OpenSignInPageAsync(challenge);
         var jobId = await _web.QueueJobAsync(await _web.ConnectionOfCompanyFileAsync());
 
+        // While another connect or sync run holds the lock, the sync /connect starts waits for it.
+        await _kit.Service.AsyncLock.WaitAsync();
         Assert.Equal("company.xml", (string)(await GetJsonAsync("/connect"))["datasetId"]);
+        await Task.Delay(TimeSpan.FromSeconds(2));
+        Assert.Empty(await _web.JobAsync(jobId, "events"));
+        _kit.Service.AsyncLock.Release();
 
         await Wait.UntilAsync(async () => (await _web.JobAsync(jobId, "events")).Any(e => (string)e["eventName"] == Strongbox.Agents.Events.DataCollection.Completion.Done),
             "The job was not done in time.");
@@ -122,6 +127,7 @@ public class ConnectionListenerTests : IAsyncLifetime
 
         Assert.True(Authorized(Token(Strongbox.ApiAuth.Audiences.StrongboxConnect, scope, actorClaim), out var entityId));
         Assert.Equal("someone", entityId);
+        Assert.True(Authorized(Token(Strongbox.ApiAuth.Audiences.StrongboxConnect, new Claim("scope", "connections.read"), scope, actorClaim), out _));
         Assert.False(Authorized(Token("talvinia.connect", scope, actorClaim), out _));
         Assert.False(Authorized(Token(Strongbox.ApiAuth.Audiences.StrongboxConnect, new Claim("scope", "connections.read"), actorClaim), out _));
         Assert.False(Authorized(Token(Strongbox.ApiAuth.Audiences.StrongboxConnect, scope), out _));

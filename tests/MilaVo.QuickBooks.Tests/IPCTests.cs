@@ -30,4 +30,12 @@ public class IPCTests : IPCBase
         Assert.Throws<TimeoutException>(() => WriteChunks("reply", sharedMemory, chunkWritten, chunkRead));
         Assert.False(chunkWritten.WaitOne(0));
     }
+
+    [Fact]
+    public void A_server_that_cannot_open_its_named_memory_and_events_fails_to_start_and_the_process_goes_on()
+    {
+        using var server = new IPCServer();
+
+        Assert.Throws<ApplicationException>(() => server.Start(Guid.NewGuid().ToString(), message => message));
+    }
 }

@@ -15,6 +15,12 @@ public class JsonConvertersTests
         public DateTimeOffset At { get; set; }
     }
 
+    private class Files
+    {
+        public Optional<string> Open { get; set; }
+        public Optional<string> Closed { get; set; }
+    }
+
     [Fact]
     public void Calendar_dates_drop_the_time_and_timestamps_keep_fraction_and_offset()
     {
@@ -32,5 +38,17 @@ public class JsonConvertersTests
         Assert.Equal(new DateTime(2024, 2, 29), back.Day);
         Assert.Equal(value.At, back.At);
         Assert.Equal(value.At.Offset, back.At.Offset);
+    }
+
+    [Fact]
+    public void An_optional_reads_back_as_written_when_set_empty_or_null()
+    {
+        var json = JsonConvert.SerializeObject(new Files { Open = new Optional<string>("company.qbw"), Closed = null });
+        Assert.Equal("{\"Open\":{\"HasValue\":true,\"Value\":\"company.qbw\"},\"Closed\":null}", json);
+
+        var back = JsonConvert.DeserializeObject<Files>(json)!;
+        Assert.Equal("company.qbw", back.Open.Value);
+        Assert.Null(back.Closed);
+        Assert.False(JsonConvert.DeserializeObject<Files>("{\"Open\":{\"HasValue\":false}}")!.Open.HasValue);
     }
 }

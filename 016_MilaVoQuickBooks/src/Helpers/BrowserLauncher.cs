@@ -46,7 +46,7 @@ namespace MilaVo.QuickBooks.Helpers
 
 			try
 			{
-				process.Start();
+				using (process) process.Start();
 			}
 			catch( Exception e)
 			{
@@ -58,15 +58,18 @@ namespace MilaVo.QuickBooks.Helpers
 				var launchPath = GetDefaultBrowserPath().Replace("%1", url);
 				log.Information("Default browser path is {DefaultBrowserPath}", GetDefaultBrowserPath());
 				log.Information("Launch path is {LaunchPath}", launchPath);
+				// The command is the browser's path, quoted when it holds spaces, then its arguments.
+				var pathEnd = launchPath.StartsWith("\"") ? launchPath.IndexOf('"', 1) + 1 : launchPath.IndexOf(' ');
 				process = new Process()
 				{
 					StartInfo = new ProcessStartInfo()
 					{
 
-						FileName = launchPath
+						FileName = (pathEnd > 0 ? launchPath.Substring(0, pathEnd) : launchPath).Trim('"'),
+						Arguments = pathEnd > 0 ? launchPath.Substring(pathEnd).Trim() : string.Empty
 					}
 				};
-				process.Start();
+				using (process) process.Start();
 
 			}
 			
@@ -123,7 +126,8 @@ namespace MilaVo.QuickBooks.Helpers
 		/// <summary>
 		/// Resolves the default browser's open command from the registry. Order: the per-user
 		/// UserChoice ProgId, then the HTTP class open command, then the per-user http association
-		/// key. Any exception returns "%1" so the caller retries with the bare URL.
+		/// key. Any exception, or a key without a command, returns "%1" so the caller retries with
+		/// the bare URL.
 		/// </summary>
 		private string GetDefaultBrowserPath()
 		{
@@ -148,7 +152,7 @@ namespace MilaVo.QuickBooks.Helpers
 						httpKey = Registry.CurrentUser.OpenSubKey( @"Software\Microsoft\Windows\Shell\Associations\UrlAssociations\http");
 					}
 
-					return httpKey.GetValue(null) as string;
+					return httpKey.GetValue(null) as string ?? "%1";
 				}
 
 				// A UserChoice key without a ProgId value throws here and lands in the catch,
@@ -158,7 +162,7 @@ namespace MilaVo.QuickBooks.Helpers
 
 				var browserPathKeyName = @"$BROWSER$\shell\open\command".Replace("$BROWSER$", progId);
 				browserPathKey = Registry.ClassesRoot.OpenSubKey(browserPathKeyName);
-				return browserPathKey.GetValue(null) as string;
+				return browserPathKey.GetValue(null) as string ?? "%1";
 			}
 			catch (Exception)
 			{

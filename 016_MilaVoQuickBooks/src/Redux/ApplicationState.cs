@@ -88,7 +88,7 @@ namespace MilaVo.QuickBooks.Redux
 		}
 
 		/// <summary>
-		/// Flag values: Failed = 4096 + 64 = 4160, TimedOut = 4160 + 64 = 4224, Aborted = 4352,
+		/// Flag values: Failed = 4096 + 64 = 4160, TimedOut = 4160 + 128 = 4288, Aborted = 4352,
 		/// Complete = 5120. Every end state therefore includes the EndState bit, so a bitwise check
 		/// on EndState detects any finished job. TimedOut also contains all of Failed's bits.
 		/// </summary>
@@ -105,7 +105,7 @@ namespace MilaVo.QuickBooks.Redux
 			EndState = 4096,
 			Success = 8192,
 			Failed = EndState + 64,
-			TimedOut = Failed + 64,
+			TimedOut = Failed + 128,
 			Aborted = EndState + 256,
 			Complete = EndState + 1024,
 		}

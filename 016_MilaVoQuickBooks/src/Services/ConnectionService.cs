@@ -165,7 +165,7 @@ namespace MilaVo.QuickBooks.Services
                 {
                     log.Information("Making request to complete authentication.");
 
-                    var cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+                    using var cts = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
                     // The linked source ties each request to the caller's token, so caller
                     // cancellation and request timeouts both arrive as OperationCanceledException.
                     var authResult = await client.AuthorizeAsync(codeVerifierApiArg, cts.Token);

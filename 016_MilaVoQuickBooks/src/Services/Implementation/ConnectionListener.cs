@@ -314,17 +314,17 @@ namespace MilaVo.QuickBooks.Services.Implementation
 
             log.Information("Running as a secondary application on port {secondaryApplicationPortNumber}.", _listener.Port);
 
-            _secondaryApplicationCancellationTokenSource = new CancellationTokenSource();
+            var cancellation = _secondaryApplicationCancellationTokenSource = new CancellationTokenSource();
             // Pings the primary every 5 s. Once the primary stops answering, the thread takes the
-            // lock and reruns startup, so this copy can become primary. Cancellation is checked
-            // only between pings.
+            // lock and reruns startup, so this copy can become primary, unless it was stopped.
+            // Cancellation is checked only between pings and before that restart.
             _secondaryApplicationMonitoringThread = new Thread(() =>
             {
                 try
                 {
                     while (TryConnectToPrimaryServer(primaryApplicationPortNumber))
                     {
-                        if (_secondaryApplicationCancellationTokenSource.IsCancellationRequested)
+                        if (cancellation.IsCancellationRequested)
                         {
                             log.Information("The thread was cancelled.");
 
@@ -338,7 +338,7 @@ namespace MilaVo.QuickBooks.Services.Implementation
 
                     lock (_lock)
                     {
-                        StartOrRestartListener();
+                        if (!cancellation.IsCancellationRequested) StartOrRestartListener();
                     }
                 }
                 catch (Exception e)

@@ -141,9 +141,9 @@ namespace DesktopAgents.Services.Implementation
                 }
                 catch (Exception e)
                 {
-                    // Setting the exception event here lets Start stop waiting and throw.
+                    // Setting the exception event here lets Start stop waiting and throw; the
+                    // exception ends here, because one escaping this thread would end the process.
                     log1.Warning(e, "An exception occurred when attempting to run the server background thread {result}.", threadStartExceptionEvent.Set());
-                    throw;
                 }
                 finally
                 {
