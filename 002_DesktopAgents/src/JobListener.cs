@@ -48,7 +48,7 @@ public class JobListener : ServiceBase, IJobListener
             {
                 using (log.BeginTimedOperation("Requesting work related to the connection from API."))
                 {
-                    var linkedCancellationToken = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+                    using var linkedCancellationToken = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
                     var result = await workQueueClient.LongPollWorkQueueAsync(connectionAuth.ConnectionId, linkedCancellationToken.Token);
                     // An empty result means the long poll ended without work, so the loop asks
                     // again.

@@ -74,19 +74,29 @@ namespace Strongbox
         internal HandlerWrapper CreateHandler(string name)
         {
             var httpClientHandler = new HttpClientHandler();
+            HttpClientConfiguration config;
 
-            // do the generic configure
-            DefaultConfigureHttpClientHandler?.Invoke(httpClientHandler);
-
-            // then do the specific configuration
-            ServiceConfig.NamedConfigurationsByName.TryGetValue(name, out var config);
-            config?.ConfigureHandler?.Invoke(httpClientHandler);
-
-            // Checked after the configure callbacks run, so a disposed pool still builds and then
-            // drops the handler without returning it.
-            if (_thisObjectDisposed)
+            try
             {
-                throw new ObjectDisposedException(nameof(HttpHandlerPool));
+                // do the generic configure
+                DefaultConfigureHttpClientHandler?.Invoke(httpClientHandler);
+
+                // then do the specific configuration
+                ServiceConfig.NamedConfigurationsByName.TryGetValue(name, out config);
+                config?.ConfigureHandler?.Invoke(httpClientHandler);
+
+                // Checked after the configure callbacks run, so a disposed pool still builds the
+                // handler, and then disposes it below without returning it.
+                if (_thisObjectDisposed)
+                {
+                    throw new ObjectDisposedException(nameof(HttpHandlerPool));
+                }
+            }
+            catch
+            {
+                // A handler that is not handed out is released here.
+                httpClientHandler.Dispose();
+                throw;
             }
 
             return new HandlerWrapper(name, config?.Lifetime ?? ServiceConfig.DefaultHttpMessageHandlerLifetime, httpClientHandler);

@@ -80,6 +80,8 @@ namespace Strongbox
             }
             catch
             {
+                // A server that failed to start is released before it is dropped.
+                if (_server != null) await _server.DisposeAsync();
                 _server = null;
                 throw;
             }
