@@ -62,13 +62,17 @@ public class ConnectOrSyncServiceTests : IAsyncLifetime
     public async Task No_work_before_the_deadline_ends_the_run_and_marks_the_listener_inactive()
     {
         ConnectOrSyncService.WorkPollingTimeout = TimeSpan.FromSeconds(1);
+        // A company file name that is not URL-safe reaches the sign-in page whole.
+        var companyFile = $"Smith & Sons+{Guid.NewGuid():N}.xml";
+        File.Copy(QuickBooksStandIn.CompanyFile, Path.Combine(Path.GetTempPath(), companyFile));
+        Environment.SetEnvironmentVariable("QBSTUB_COMPANY_FILE", Path.Combine(Path.GetTempPath(), companyFile));
 
         await _kit.SyncFromTheQuickBooksMenuAsync();
 
         Assert.Contains(_kit.States, s => s.CurrentJob.HasValue && s.CurrentJob.Value.State == JobState.ListeningForWork);
         Assert.False(_kit.States.Last().CurrentJob.HasValue);
         var connection = Assert.Single(await _web.GetAsync("/stand-in/connections"));
-        Assert.Equal("company.xml", (string)connection["metadata"]["datasetId"]);
+        Assert.Equal(companyFile, (string)connection["metadata"]["datasetId"]);
         Assert.Equal((int)ConnectionListenerState.Disabled, (int)connection["metadata"]["listenerState"]);
         Assert.Empty(_kit.MessageBox.Shown);
     }

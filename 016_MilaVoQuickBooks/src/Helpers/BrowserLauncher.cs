@@ -81,11 +81,11 @@ namespace MilaVo.QuickBooks.Helpers
 		/// </summary>
 		public void LaunchAuthenticationPage( string datasetId, string datasourceNameId, string codeChallenge, CompanyRet companyInfo = null, string flightCompanyFileAssociations = null)
 		{
-			// Keys are short one-letter query names; values here are appended without URL
-			// encoding, so they must already be URL-safe.
+			// Keys are short one-letter query names. The dataset id, a company file name, is URL
+			// encoded; the other values here are appended as they are, so they must be URL-safe.
 			var queryString = new Dictionary<string, string>
 			{
-				["did"] = datasetId,
+				["did"] = WebUtility.UrlEncode(datasetId),
 				["dni"] = datasourceNameId,
 				["c"] = codeChallenge
 			};
