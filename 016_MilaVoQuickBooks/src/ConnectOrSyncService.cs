@@ -361,8 +361,8 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
             {
                 // This runs whether polling returned work, failed or was cancelled, so the server
                 // never keeps this connection marked as listening once the agent has stopped
-                // waiting. It is awaited inside finally, so if it throws, that exception replaces
-                // any early return above and is caught by the outer handler.
+                // waiting. A failed update is only logged there, so work already taken from the
+                // queue is still processed.
                 await ConnectionService.UpdateListenerState(connectionAuth, ConnectionListenerState.Disabled);
             }
 

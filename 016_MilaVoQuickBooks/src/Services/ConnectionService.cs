@@ -125,7 +125,6 @@ namespace MilaVo.QuickBooks.Services
             catch (Exception ex)
             {
                 log.Warning(ex, "Failed to update the connection listener state due to an exception.");
-                throw;
             }
         }
 
