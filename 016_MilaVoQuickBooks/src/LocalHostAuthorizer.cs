@@ -105,7 +105,7 @@ namespace MilaVo.QuickBooks
                             return false;
                         }
 
-                        //check for desktop applications scope, among one scope claim per scope when the token lists several
+                        //check for desktop applications scope; a token that lists several scopes has a scope claim for each
                         if (claimsPrincipal.Claims.Where(c => c.Type == "scope").Any(c => c.Value?.Contains("desktopapplications.connect") ?? false))
                         {
                             //need to get the entity ID for the caller
