@@ -67,7 +67,7 @@ public class ProgramTests : IDisposable
         var (first, second) = (Guid.NewGuid(), Guid.NewGuid());
         var manager = new SubscriptionManager(new TestSettings(), _connectionManager);
         foreach (var id in new[] { first, second, _settings.SubscriberId })
-            await manager.AddOrReplaceSubcriptionToFileEvents(id, Guid.NewGuid(), CompanyFileEventOperation.Open);
+            await manager.AddOrReplaceSubscriptionToFileEvents(id, Guid.NewGuid(), CompanyFileEventOperation.Open);
 
         Args.InvokeAction<Program>("QBFileEvents", "unsubscribe", "--subscriber-ids", $"{first},{second}");
 

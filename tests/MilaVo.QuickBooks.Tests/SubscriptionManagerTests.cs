@@ -23,8 +23,8 @@ public class SubscriptionManagerTests : IDisposable
         var manager = new SubscriptionManager(new TestSettings(), _connectionManager);
         var second = Guid.NewGuid();
 
-        await manager.AddOrReplaceSubcriptionToFileEvents(_subscriberId, Guid.NewGuid(), CompanyFileEventOperation.Close, CompanyFileEventOperation.Open);
-        Assert.Equal("0", await manager.AddOrReplaceSubcriptionToFileEvents(_subscriberId, second, CompanyFileEventOperation.Close, CompanyFileEventOperation.Open));
+        await manager.AddOrReplaceSubscriptionToFileEvents(_subscriberId, Guid.NewGuid(), CompanyFileEventOperation.Close, CompanyFileEventOperation.Open);
+        Assert.Equal("0", await manager.AddOrReplaceSubscriptionToFileEvents(_subscriberId, second, CompanyFileEventOperation.Close, CompanyFileEventOperation.Open));
 
         Assert.Equal(second.ToString("B"), (await QuerySubscription()).UIEventSubscriptionRet.COMCallbackInfo.Item);
     }

@@ -13,7 +13,7 @@ namespace DesktopAgents.QBW
         /// <summary>
         /// Returns the status code of the add, or "0" when an identical subscription already exists.
         /// </summary>
-        Task<string> AddOrReplaceSubcriptionToFileEvents(Guid subscriberId, Guid clsid, params CompanyFileEventOperation[] operations);
+        Task<string> AddOrReplaceSubscriptionToFileEvents(Guid subscriberId, Guid clsid, params CompanyFileEventOperation[] operations);
 
         Task<string> AddSubscriptionToFileEvents(Guid subscriberId, Guid clsid, params CompanyFileEventOperation[] operations);
 

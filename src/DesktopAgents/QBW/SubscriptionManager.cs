@@ -40,9 +40,9 @@ namespace DesktopAgents.QBW
 
         protected IQBAppSettings QBAppSettings { get; set; }
 
-        public async Task<string> AddOrReplaceSubcriptionToFileEvents(Guid subscriberId, Guid clsid, params CompanyFileEventOperation[] operations)
+        public async Task<string> AddOrReplaceSubscriptionToFileEvents(Guid subscriberId, Guid clsid, params CompanyFileEventOperation[] operations)
         {
-            var log = Logger.ForContext("MethodName", nameof(AddOrReplaceSubcriptionToFileEvents));
+            var log = Logger.ForContext("MethodName", nameof(AddOrReplaceSubscriptionToFileEvents));
 
             using var lc1 = Serilog.Context.LogContext.PushProperty("QBSubscriptionId", subscriberId);
             using var lc2 = Serilog.Context.LogContext.PushProperty("QBComClassId", clsid);
@@ -745,7 +745,7 @@ namespace DesktopAgents.QBW
 
         /// <summary>
         /// The AppName and COM class id written here are the values
-        /// AddOrReplaceSubcriptionToFileEvents later compares against.
+        /// AddOrReplaceSubscriptionToFileEvents later compares against.
         /// </summary>
         protected COMCallbackInfo GetCOMCallbackInfo(Guid clsid)
         {

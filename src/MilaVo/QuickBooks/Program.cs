@@ -198,7 +198,7 @@ namespace MilaVo.QuickBooks
                         
                         // Subscribes to both file close and file open under the configured
                         // subscriber id and CLSID, replacing any existing subscription.
-                        var result = await subscriptionManager.AddOrReplaceSubcriptionToFileEvents(
+                        var result = await subscriptionManager.AddOrReplaceSubscriptionToFileEvents(
                             config.SubscriberId,
                             config.CLSID,
                             CompanyFileEventOperation.Close,
