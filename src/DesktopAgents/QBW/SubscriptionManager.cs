@@ -104,8 +104,8 @@ namespace DesktopAgents.QBW
                     // otherwise remove it and create a new one.
                     if (
                         sp.UIEventSubscriptionRet.COMCallbackInfo.ItemElementName == COMIdType
-                        && Guid.TryParse(sp.UIEventSubscriptionRet?.COMCallbackInfo?.Item, out var spClid)
-                        && spClid == clsid
+                        && Guid.TryParse(sp.UIEventSubscriptionRet?.COMCallbackInfo?.Item, out var spClsid)
+                        && spClsid == clsid
                         &&
                             sp.UIEventSubscriptionRet.COMCallbackInfo.AppName.Equals(QBAppSettings.AppName, StringComparison.InvariantCultureIgnoreCase)
                         && sp
@@ -762,10 +762,10 @@ namespace DesktopAgents.QBW
         /// {fa2c3d28-fb36-4aa6-8f5d-48dd53f65590}. Every subscriber id and COM id sent by this
         /// class uses this form.
         /// </summary>
-        private string QBGuidToString(Guid subcriberId)
+        private string QBGuidToString(Guid guid)
         {
             // {FA2C3D28-FB36-4aa6-8F5D-48DD53F65590}
-            return subcriberId.ToString("B");
+            return guid.ToString("B");
         }
     }
 }
