@@ -65,13 +65,14 @@ public interface IRequestProcessor5 : IRequestProcessor4, IRequestProcessor3
     public new string[] QBXMLVersionsForSubscription { [DispId(14)] [return: MarshalAs(UnmanagedType.SafeArray, SafeArraySubType = VarEnum.VT_BSTR)] get; }
 
     /// <summary>
-    /// Ids 15 to 17 go past the inherited set; the native object must expose them or calls fail.
+    /// Ids 15 and 16 come from IRequestProcessor4 and 17 goes past the inherited set; the native
+    /// object must expose them or calls fail.
     /// </summary>
     [DispId(15)]
-    public void OpenConnection2([In, MarshalAs(UnmanagedType.BStr)] string appID, [In, MarshalAs(UnmanagedType.BStr)] string appName, [In] QBXMLRPConnectionType connPref);
+    public new void OpenConnection2([In, MarshalAs(UnmanagedType.BStr)] string appID, [In, MarshalAs(UnmanagedType.BStr)] string appName, [In] QBXMLRPConnectionType connPref);
 
     [DispId(16)]
-    public IAuthPreferences AuthPreferences { [DispId(16)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+    public new IAuthPreferences AuthPreferences { [DispId(16)] [return: MarshalAs(UnmanagedType.Interface)] get; }
 
     [DispId(17)]
     [return: MarshalAs(UnmanagedType.BStr)]
