@@ -8,11 +8,11 @@ namespace Strongbox
     {
         public static string CreateSafeLogHash(this string plaintext, bool caseSensitive = true) 
         {
-            using(var sha1 = new SHA256Managed())
+            using(var sha256 = new SHA256Managed())
             {
                 // With caseSensitive false, "Bob" and "bob" give the same hash; a null plaintext
                 // throws here.
-                return Convert.ToBase64String(sha1.ComputeHash(Encoding.UTF8.GetBytes(caseSensitive ? plaintext : plaintext.ToLowerInvariant())));
+                return Convert.ToBase64String(sha256.ComputeHash(Encoding.UTF8.GetBytes(caseSensitive ? plaintext : plaintext.ToLowerInvariant())));
             }
         }
     }
