@@ -60,11 +60,11 @@ namespace Strongbox
                 }
 
                 // Listens on loopback only, so nothing off-machine can connect.
-                builder.WebHost.UseKestrel(o =>
+                builder.WebHost.UseKestrel(options =>
                 {
-                    o.AddServerHeader = false;
-                    o.AllowSynchronousIO = true;
-                    o.Listen(IPAddress.Loopback, Port, o2 =>
+                    options.AddServerHeader = false;
+                    options.AllowSynchronousIO = true;
+                    options.Listen(IPAddress.Loopback, Port, listenOptions =>
                     {
                     });
                 });
