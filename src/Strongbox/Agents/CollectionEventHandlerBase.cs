@@ -188,7 +188,7 @@ namespace Strongbox.Agents
         protected virtual DataCollectionEvent CreateBaseEvent(DataCollectionRequest collectionRequest)
         {
             // JobRequestId is not copied from the request, so it stays Guid.Empty.
-            var newEvent = new DataCollectionEvent {
+            return new DataCollectionEvent {
                 Id = Guid.NewGuid(),
                 DatasourceId = collectionRequest.DatasourceId,
                 DatasetId = collectionRequest.DatasetId,
@@ -201,8 +201,6 @@ namespace Strongbox.Agents
                 JobConfigurationVersion = collectionRequest.JobConfigurationVersion,
                 Timestamp = DateTimeOffset.UtcNow
             };
-
-            return newEvent;
         }
 
         protected internal virtual ArtifactDescriptor Map(
