@@ -15,8 +15,7 @@ namespace Strongbox
 
             foreach (var key in collection.Keys)
             {
-                var value = collection[key];
-                retVal[key] = value;
+                retVal[key] = collection[key];
             }
 
             return retVal;
