@@ -161,12 +161,12 @@ namespace DesktopAgents.QBW
                             state.AddFailedArtifact(artifactId, item.ConfigurationItemId, item.ConfigurationItemName, item.OfferingId, item.OfferingName, item.NameId, item.Tags);
                             publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnArtifactError(artifactId, $"Failed to create a Stream for the QuickBooks response prior to upload during collection of '{item.ConfigurationItemName}'.", collectionRequest, state)));
                             return;
-                        case COMException e when e.HResult == -2147220480:
+                        case COMException e when e.GetHResult() == QBErrorCodes.ComHResults.XmlRequestParseError:
                             log.Error(e, "Invalid QBXML request. QuickBooks found an error when parsing the provided XML text stream.");
                             state.AddFailedArtifact(artifactId, item.ConfigurationItemId, item.ConfigurationItemName, item.OfferingId, item.OfferingName, item.NameId, item.Tags);
                             publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnArtifactError(artifactId, $"Failed to create artifact '{item.ConfigurationItemName}' because the QBXML SDK request was malformed or otherwise invalid.", collectionRequest, state)));
                             return;
-                        case COMException e when e.HResult == -2147220466:
+                        case COMException e when e.GetHResult() == QBErrorCodes.ComHResults.OutOfMemory:
                             log.Error(e, "QuickBooks has reported that there is not enough available memory to process the SDK request.");
                             state.AddFailedArtifact(artifactId, item.ConfigurationItemId, item.ConfigurationItemName, item.OfferingId, item.OfferingName, item.NameId, item.Tags);
                             // Unlike most other cases, this one is reported with OnArtifactResult
@@ -174,7 +174,7 @@ namespace DesktopAgents.QBW
                             // OnArtifactError.
                             publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnArtifactResult(artifactId, "ArtifactDatasourceError", $"Failed to create artifact '{item.ConfigurationItemName}' QuickBooks has reported that there is not enough available memory to process the SDK request.", collectionRequest, state)));
                             return;
-                        case COMException e when e.HResult == -2147220445 || e.HResult == -2147220440:
+                        case COMException e when e.GetHResult() == QBErrorCodes.ComHResults.QBXmlVersionNotSupportedOrInvalid || e.GetHResult() == QBErrorCodes.ComHResults.QBXmlVersionNotSupportedByRequestProcessor:
                             log.Error(e, "Invalid or unsupported SDK version for the SDK request.");
                             state.AddFailedArtifact(artifactId, item.ConfigurationItemId, item.ConfigurationItemName, item.OfferingId, item.OfferingName, item.NameId, item.Tags);
                             publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnArtifactResult(artifactId, "ArtifactDatasourceError", $"Failed to create artifact '{item.ConfigurationItemName}' because the SDK version used to make the request is invalid or not supported.", collectionRequest, state)));
@@ -474,10 +474,9 @@ namespace DesktopAgents.QBW
                             responseEnumerator.Complete();
 
                             var comException = responseEnumerator.Exception as COMException;
-                            // 0x8004040E in unsigned form is -2147220466 as a signed HResult, so
-                            // the rethrown exception lands in the out-of-memory catch below. That
+                            // The rethrown exception lands in the out-of-memory catch below. That
                             // aborts the whole job instead of just this artifact.
-                            if (comException != null && comException.GetHResult() == 0x8004040E)
+                            if (comException != null && comException.GetHResult() == QBErrorCodes.ComHResults.OutOfMemory)
                             {
                                 log.Warning(responseEnumerator.Exception, "QuickBooks ran out-of-memory while processing the Job. Skipping collection of remaining artifacts.");
                                 throw responseEnumerator.Exception;
@@ -488,7 +487,7 @@ namespace DesktopAgents.QBW
 
                 }
             }
-            catch (COMException e) when (e.HResult == -2147220454)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.AccessDenied)
             {
                 log.Warning(e, "The Job failed because the user explicitly denied access for our application.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("The Job failed because the user explicitly denied access for our application. User interaction required.", DataCollectionAbortedReasonCode.RequiresUserInteraction, collectionRequest, state)));
@@ -496,19 +495,19 @@ namespace DesktopAgents.QBW
                 // awaits the uploads and events before the exception leaves this method.
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220448)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.AccessNotGrantedFromUi)
             {
                 log.Warning(e, "The Job failed because the user opted not to grant access for our application at this time.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("The Job failed because the user opted not to grant access for our application at this time. User interaction required.", DataCollectionAbortedReasonCode.RequiresUserInteraction, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220456)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.QuickBooksAdminMustAuthorizeApplication)
             {
                 log.Warning(e, "The Job failed because our application has not yet been granted access to the company file. User interaction required.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("The Job failed because our application has not yet been granted access to the company file. User interaction required.", DataCollectionAbortedReasonCode.RequiresUserInteraction, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220451 || e.HResult == -2147220432 /* Unattended mode */)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.UnattendedModePermissionNotGranted || e.GetHResult() == QBErrorCodes.ComHResults.UnattendedModePermissionNotGranted2 /* Unattended mode */)
             {
                 log.Warning(e, "The Job failed because our application does not have permission to connect to the company file in unattended mode.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("The Job failed because our application does not have permission to connect to the company file in unattended mode. User interaction required.", DataCollectionAbortedReasonCode.RequiresUserInteraction, collectionRequest, state)));
@@ -516,25 +515,25 @@ namespace DesktopAgents.QBW
             }
 
             #region App Registration Errors
-            catch (COMException e) when (e.HResult == -2147220441)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.ApplicationNeedsToBeRegistered)
             {
                 log.Error(e, "QuickBooks is rejecting SDK requests with an error code indicating that our application needs to be registered.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("QuickBooks is rejecting SDK requests with an error code indicating that our application needs to be registered.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220455)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.ApplicationCertificateInvalid)
             {
                 log.Error(e, "QuickBooks is rejecting SDK requests because it has determined that our application certificate is invalid.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("QuickBooks is rejecting SDK requests because it has determined that our application certificate is invalid.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220450)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.ApplicationCertificateExpired)
             {
                 log.Error(e, "QuickBooks is rejecting SDK requests because it has determined that our application certificate has expired.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("QuickBooks is rejecting SDK requests because it has determined that our application certificate has expired.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220436)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.ApplicationCertificateRevoked)
             {
                 log.Error(e, "QuickBooks is rejecting SDK requests because it has determined that our application certificate has been revoked.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("QuickBooks is rejecting SDK requests because it has determined that our application certificate has been revoked.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
@@ -543,19 +542,19 @@ namespace DesktopAgents.QBW
             #endregion App Registration Errors
 
             #region Installation Errors
-            catch (COMException e) when (e.HResult == -2147220476 || e.HResult == -2147220449)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.XmlSdkNotSupported || e.GetHResult() == QBErrorCodes.ComHResults.QuickBooksBasicDoesNotSupportXmlRequests)
             {
                 log.Error(e, "The QuickBooks XML SDK is not available for this version of QuickBooks.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("The QuickBooks XML SDK is not available for this version of QuickBooks.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220475)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.XmlSdkComponentsNotInstalled)
             {
                 log.Error(e, "The QuickBooks XML SDK components are not installed on this machine.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("The QuickBooks XML SDK components are not installed on this machine.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220473)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.InstallationIncomplete)
             {
                 log.Warning(e, "QuickBooks does not appear to have installed properly or an installation is currently in progress.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("QuickBooks does not appear to have installed properly or an installation is currently in progress.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
@@ -564,55 +563,55 @@ namespace DesktopAgents.QBW
             #endregion Installation Errors
 
             #region Connection Errors
-            catch (COMException e) when (e.HResult == -2147220479)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.ConnectionFailed)
             {
                 log.Error(e, "Failed to open a connection to QuickBooks.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("Failed to open a connection to QuickBooks.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220472 || e.HResult == -2147220477)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.FailedToStartQuickBooks || e.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile)
             {
                 log.Warning(e, "Failed to start QuickBooks or the associated company file. See https://help.developer.intuit.com/s/article/Troubleshooting-Could-not-start-QuickBooks.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("Failed to start QuickBooks or the associated company file.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220466)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.OutOfMemory)
             {
                 log.Error(e, "QuickBooks has reported that there is not enough available memory to process requests.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("QuickBooks has reported that there is not enough available memory to process requests.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220474 || e.HResult == -2147220471)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.UnknownVersionForCompanyFileOrRequiresNewerVersionOfQuickBooks || e.GetHResult() == QBErrorCodes.ComHResults.CompanyFileCannotBeOpenedByInstalledVersionOfQuickBooks)
             {
                 log.Warning(e, "The installed version of QuickBooks cannot be used to open the requested company file. The company file version is either unrecognized or QuickBooks must be updated.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("The installed version of QuickBooks cannot be used to open the requested company file. The company file version is either unrecognized or QuickBooks must be updated.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220470)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_AnotherFileIsAlreadyOpen)
             {
                 log.Warning(e, "Unable to connect to the requested company file because another file is already open. User interaction required.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("Unable to connect to the requested company file because another file is already open. User interaction required.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220452 || e.HResult == -2147220478)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.QuickBooksErrorAccessingCompanyFile_CanReattempt || e.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt)
             {
                 log.Error(e, "An internal QuickBooks error occurred while trying to access the QuickBooks company data file.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("An internal QuickBooks error occurred while trying to access the QuickBooks company data file.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220444 || e.HResult == -2147220435)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt || e.GetHResult() == QBErrorCodes.ComHResults.UITimedOut)
             {
                 log.Warning(e, "Timed out waiting for QuickBooks to finish initializing.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("Timed out waiting for QuickBooks to finish initializing.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220453)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.FailedToLockCompanyFile_CanReattempt)
             {
                 log.Warning(e, "Failed to aquire a lock for the company file after multiple attempts.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("Failed to aquire a lock for the company file after multiple attempts.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
                 throw;
             }
-            catch (COMException e) when (e.HResult == -2147220458 || e.HResult == -2147220457)
+            catch (COMException e) when (e.GetHResult() == QBErrorCodes.ComHResults.QuickBooksNotRunningAndNoCompanyFileSpecified || e.GetHResult() == QBErrorCodes.ComHResults.NoCompanyFileOpenAndNoCompanyFileSpecified)
             {
                 log.Error(e, "No company file was specified and no company is currently open.");
                 publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnCollectionAborted("Cannot connect to a QuickBooks company file because no company file was specified and no company file is currently open.", DataCollectionAbortedReasonCode.UserActionMightBeRequired, collectionRequest, state)));
