@@ -56,119 +56,119 @@ namespace DesktopAgents.QBW
 
                 // 0 is success; 1 is also treated as success, so an empty result still produces an
                 // artifact.
-                case "0":
-                case "1":
+                case QBErrorCodes.StatusCodes.Ok:
+                case QBErrorCodes.StatusCodes.NoMatch:
                     eventName = "ArtifactAvailable";
                     eventDescription = $"The artifact '{requestedItem.ConfigurationItemName}' was created successfully.";
                     return true;
 
-                case "1000":
-                case "3320":
-                case "9005":
+                case QBErrorCodes.StatusCodes.InternalError:
+                case QBErrorCodes.StatusCodes.CouldNotCreateReport:
+                case QBErrorCodes.StatusCodes.UnableToStoreResponse:
                     eventName = "ArtifactDatasourceError";
                     eventDescription = $"Unable to create artifact '{requestedItem.ConfigurationItemName}' because of a QuickBooks error. XML Response StatusCode={statusCode}.";
                     break;
 
-                case "1010":
-                case "3175":
-                case "3176":
-                case "3162":
-                case "3231":
-                case "9000":
-                case "9003":
+                case QBErrorCodes.StatusCodes.SystemNotAvailable:
+                case QBErrorCodes.StatusCodes.ObjectInUse:
+                case QBErrorCodes.StatusCodes.RelatedObjectInUse:
+                case QBErrorCodes.StatusCodes.NotAllowedInMultiUserMode:
+                case QBErrorCodes.StatusCodes.StatusUnprocessed:
+                case QBErrorCodes.StatusCodes.HostProcessingRequestTryLater:
+                case QBErrorCodes.StatusCodes.ReinitializationProblem:
                     eventName = "ArtifactDatasourceUnavailable";
                     eventDescription = $"Unable to create artifact '{requestedItem.ConfigurationItemName}' because the QuickBooks service was unavailable. XML Response StatusCode={statusCode}.";
                     break;
 
-                case "2000":
-                case "2010":
-                case "3220":
-                case "3260":
-                case "3261":
-                case "3263":
+                case QBErrorCodes.StatusCodes.AuthenticationFailed:
+                case QBErrorCodes.StatusCodes.AccessNotAuthorized:
+                case QBErrorCodes.StatusCodes.NotAuthorizedToPerformThisAction:
+                case QBErrorCodes.StatusCodes.InsufficientPermissions:
+                case QBErrorCodes.StatusCodes.ApplicationNotGrantedAccessToSensitiveData:
+                case QBErrorCodes.StatusCodes.NotAuthorizedForWriteAccess:
                     eventName = "ArtifactAuthError";
                     eventDescription = $"Unable to create artifact '{requestedItem.ConfigurationItemName}' because of insufficient authorization for QuickBooks. XML Response StatusCode={statusCode}.";
                     break;
 
                 // Counted as no data, not as an error, since the company file lacks the payroll
                 // subscription.
-                case "3262":
+                case QBErrorCodes.StatusCodes.RequiresPayrollSubscription:
                     eventName = "ArtifactNoData";
                     eventDescription = $"The company data file has to be subscribed to the Intuit Payroll Service in order to produce the '{requestedItem.ConfigurationItemName}' artifact. XML Response StatusCode={statusCode}.";
                     break;
 
-                case "500":
-                case "501":
-                case "510":
-                case "530":
-                case "531":
-                case "550":
-                case "560":
-                case "570":
-                case "600":
-                case "1030":
-                case "1060":
-                case "3000":
-                case "3010":
-                case "3020":
-                case "3030":
-                case "3031":
-                case "3035":
-                case "3040":
-                case "3045":
-                case "3050":
-                case "3060":
-                case "3065":
-                case "3070":
-                case "3080":
-                case "3085":
-                case "3090":
-                case "3100":
-                case "3101":
-                case "3110":
-                case "3120":
-                case "3121":
-                case "3130":
-                case "3140":
-                case "3150":
-                case "3151":
-                case "3152":
-                case "3153":
-                case "3160":
-                case "3161":
-                case "3170":
-                case "3171":
-                case "3172":
-                case "3173":
-                case "3177":
-                case "3180":
-                case "3185":
-                case "3190":
-                case "3200":
-                case "3205":
-                case "3210":
-                case "3230":
-                case "3240":
-                case "3250":
-                case "3270":
-                case "3280":
-                case "3290":
-                case "3301":
-                case "3300":
-                case "3310":
-                case "3330":
-                case "3340":
-                case "3350":
-                case "3351":
-                case "3352":
-                case "3360":
-                case "9001":
-                case "9002":
-                case "9004":
-                case "9100":
-                case "9101":
-                case "9102":
-                case "9103":
+                case QBErrorCodes.StatusCodes.ObjectsNotFound:
+                case QBErrorCodes.StatusCodes.ObjectNotSupportedByQBXmlVersion:
+                case QBErrorCodes.StatusCodes.ObjectCannotBeReturned:
+                case QBErrorCodes.StatusCodes.UnsupportedField:
+                case QBErrorCodes.StatusCodes.UnsupportedEnumValue:
+                case QBErrorCodes.StatusCodes.UnableToSaveNotes:
+                case QBErrorCodes.StatusCodes.DeprecatedField:
+                case QBErrorCodes.StatusCodes.CannotLinkTransaction:
+                case QBErrorCodes.StatusCodes.ErrorRecoveryNoClearedState:
+                case QBErrorCodes.StatusCodes.UnsupportedMessage:
+                case QBErrorCodes.StatusCodes.InvalidRequestId:
+                case QBErrorCodes.StatusCodes.InvalidObjectId:
+                case QBErrorCodes.StatusCodes.InvalidBoolean:
+                case QBErrorCodes.StatusCodes.InvalidDate:
+                case QBErrorCodes.StatusCodes.InvalidDateRange:
+                case QBErrorCodes.StatusCodes.InvalidStringRange:
+                case QBErrorCodes.StatusCodes.InvalidTimeInterval:
+                case QBErrorCodes.StatusCodes.InvalidAmount:
+                case QBErrorCodes.StatusCodes.InvalidPrice:
+                case QBErrorCodes.StatusCodes.InvalidPercentage:
+                case QBErrorCodes.StatusCodes.InvalidQuantity:
+                case QBErrorCodes.StatusCodes.InvalidGuid:
+                case QBErrorCodes.StatusCodes.StringTooLong:
+                case QBErrorCodes.StatusCodes.InvalidString:
+                case QBErrorCodes.StatusCodes.InvalidNumber:
+                case QBErrorCodes.StatusCodes.InvalidObjectName:
+                case QBErrorCodes.StatusCodes.NameNotUnique:
+                case QBErrorCodes.StatusCodes.AmountTooLarge:
+                case QBErrorCodes.StatusCodes.InvalidEnumValue:
+                case QBErrorCodes.StatusCodes.ObjectNotFound:
+                case QBErrorCodes.StatusCodes.OwnerIDNotFound:
+                case QBErrorCodes.StatusCodes.ParentRefNotFound:
+                case QBErrorCodes.StatusCodes.RefNotFound:
+                case QBErrorCodes.StatusCodes.MissingRequiredElement:
+                case QBErrorCodes.StatusCodes.InvalidElementForRequest:
+                case QBErrorCodes.StatusCodes.InvalidEnumValueForRequest:
+                case QBErrorCodes.StatusCodes.ElementConflictInRequest:
+                case QBErrorCodes.StatusCodes.ObjectCannotBeDeleted:
+                case QBErrorCodes.StatusCodes.CannotDeleteBeforeClosingDate:
+                case QBErrorCodes.StatusCodes.ObjectCannotBeModified:
+                case QBErrorCodes.StatusCodes.CannotModifyBeforeClosingDate:
+                case QBErrorCodes.StatusCodes.CannotModifyPriorToLastCondense:
+                case QBErrorCodes.StatusCodes.RelatedObjectDeletedOrModified:
+                case QBErrorCodes.StatusCodes.DuplicateAppliedToTransactionIds:
+                case QBErrorCodes.StatusCodes.ObjectCannotBeAdded:
+                case QBErrorCodes.StatusCodes.ObjectCannotBeVoided:
+                case QBErrorCodes.StatusCodes.CannotClearRequiredElement:
+                case QBErrorCodes.StatusCodes.OutdatedEditSequence:
+                case QBErrorCodes.StatusCodes.InvalidAddress:
+                case QBErrorCodes.StatusCodes.OtherValidationError:
+                case QBErrorCodes.StatusCodes.StatusRollback:
+                case QBErrorCodes.StatusCodes.TimeCreationMismatch:
+                case QBErrorCodes.StatusCodes.FeatureNotEnabled:
+                case QBErrorCodes.StatusCodes.MissingPostingAccount:
+                case QBErrorCodes.StatusCodes.ItemTypeMismatch:
+                case QBErrorCodes.StatusCodes.ItemLineOutOfOrder:
+                case QBErrorCodes.StatusCodes.NotAllowedInUnattendedMode:
+                case QBErrorCodes.StatusCodes.CouldNotOpenTheWindowOrForm:
+                case QBErrorCodes.StatusCodes.FailedToSaveTimeTrackingTransaction:
+                case QBErrorCodes.StatusCodes.GuidInRequestInvalid:
+                case QBErrorCodes.StatusCodes.RequestCannotBeProcessedWithinEventCallback:
+                case QBErrorCodes.StatusCodes.CustomFieldListIsFull:
+                case QBErrorCodes.StatusCodes.InvalidTypeForCustomField:
+                case QBErrorCodes.StatusCodes.PreviouslyDefinedCustomFieldCannotBeReused:
+                case QBErrorCodes.StatusCodes.CallbackApplicationCannotBeFound:
+                case QBErrorCodes.StatusCodes.InvalidChecksum:
+                case QBErrorCodes.StatusCodes.NoStoredResponseFound:
+                case QBErrorCodes.StatusCodes.InvalidMessageId:
+                case QBErrorCodes.StatusCodes.MacroNameNotUnique:
+                case QBErrorCodes.StatusCodes.MacroNameTooLong:
+                case QBErrorCodes.StatusCodes.MacroNameInvalid:
+                case QBErrorCodes.StatusCodes.MacroSubstitutionFailed:
                     eventName = "ArtifactError";
                     eventDescription = $"An unexpected error occured when processing '{requestedItem.ConfigurationItemName}'. XML Response StatusCode={statusCode}.";
                     break;
