@@ -23,7 +23,7 @@ namespace DesktopAgents.QBW
 
         protected IArtifactsClient ArtifactsClient { get; set; }
 
-        public async Task Handle(IEnumerable<(string handlerName, Stream handler)> content, Guid jobId, Guid artifactId, Guid jobItemConfigId, string jobItemConfigName, CancellationToken cancellationToken = default)
+        public async Task Handle(IEnumerable<(string request, Stream response)> content, Guid jobId, Guid artifactId, Guid jobItemConfigId, string jobItemConfigName, CancellationToken cancellationToken = default)
         {
             var log = Logger.ForContext("MethodName", nameof(Handle));
 
@@ -39,12 +39,12 @@ namespace DesktopAgents.QBW
         /// </summary>
         private sealed class ConcatenatedStream : Stream
         {
-            private readonly IEnumerator<(string handlerName, Stream handler)> _responses;
+            private readonly IEnumerator<(string request, Stream response)> _responses;
             private readonly ILogger _log;
             private Stream _current;
             private bool _done;
 
-            public ConcatenatedStream(IEnumerator<(string handlerName, Stream handler)> responses, ILogger log)
+            public ConcatenatedStream(IEnumerator<(string request, Stream response)> responses, ILogger log)
             {
                 _responses = responses;
                 _log = log;
@@ -70,8 +70,8 @@ namespace DesktopAgents.QBW
                             _done = true;
                             break;
                         }
-                        _log.Verbose("Uploading the response to {qbXmlRequest}.", _responses.Current.handlerName);
-                        _current = _responses.Current.handler;
+                        _log.Verbose("Uploading the response to {qbXmlRequest}.", _responses.Current.request);
+                        _current = _responses.Current.response;
                         StreamCount++;
                     }
                     var read = _current.Read(buffer, offset, count);

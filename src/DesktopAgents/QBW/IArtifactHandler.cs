@@ -12,6 +12,6 @@ namespace DesktopAgents.QBW
     /// </summary>
     public interface IArtifactHandler
     {
-        Task Handle(IEnumerable<(string handlerName, Stream handler)> content, Guid jobId, Guid artifactId, Guid jobItemConfigId, string jobItemConfigName, CancellationToken cancellationToken = default);
+        Task Handle(IEnumerable<(string request, Stream response)> content, Guid jobId, Guid artifactId, Guid jobItemConfigId, string jobItemConfigName, CancellationToken cancellationToken = default);
     }
 }

@@ -12,10 +12,10 @@ using System.IO;
 namespace DesktopAgents.QBW
 {
     /// <summary>
-    /// Enumerates response streams by handler name while also reporting the validation outcome of
+    /// Enumerates response streams with their requests while also reporting the validation outcome of
     /// the responses seen.
     /// </summary>
-    internal interface IQBResponseEnumerator : IEnumerator<(string handlerName, Stream handler)>, IEnumerable<(string handlerName, Stream handler)>
+    internal interface IQBResponseEnumerator : IEnumerator<(string request, Stream response)>, IEnumerable<(string request, Stream response)>
     {
         RequestedItem RequestedItem { get; }
         string EventDescription { get; }
@@ -42,7 +42,7 @@ namespace DesktopAgents.QBW
             Guid artifactId,
             DataCollectionRequest collectionRequest,
             RequestedItem jobRequestItem,
-            IEnumerable<(string handlerName, BstrToUtf8Stream handler)> responseEnumerator,
+            IEnumerable<(string request, BstrToUtf8Stream response)> responseEnumerator,
             ILogger logger = null)
                 : this(artifactId, collectionRequest, jobRequestItem, responseEnumerator, new QBResponseValidator(logger), logger)
         {
@@ -52,7 +52,7 @@ namespace DesktopAgents.QBW
             Guid artifactId,
             DataCollectionRequest collectionRequest,
             RequestedItem jobRequestItem,
-            IEnumerable<(string handlerName, BstrToUtf8Stream handler)> responseEnumerator,
+            IEnumerable<(string request, BstrToUtf8Stream response)> responseEnumerator,
             IQBResponseValidator responseValidator,
             ILogger logger = null)
                 : base(logger)
@@ -66,7 +66,7 @@ namespace DesktopAgents.QBW
             ResponseValidator = responseValidator ?? throw new ArgumentNullException(nameof(responseValidator));
         }
 
-        public (string handlerName, Stream handler) Current { get; private set; }
+        public (string request, Stream response) Current { get; private set; }
         object IEnumerator.Current => Current;
 
         public string EventDescription { get; set; }
@@ -80,7 +80,7 @@ namespace DesktopAgents.QBW
         protected internal DataCollectionRequest CollectionRequest { get; set; }
 
         // We need to hold onto a copy of the enumerator so that we can detect when no more response streams are available.
-        protected internal IEnumerator<(string handlerName, BstrToUtf8Stream handler)> ResponseEnumerator { get; private set; }
+        protected internal IEnumerator<(string request, BstrToUtf8Stream response)> ResponseEnumerator { get; private set; }
 
         protected internal IQBResponseValidator ResponseValidator { get; set; }
 
@@ -90,7 +90,7 @@ namespace DesktopAgents.QBW
         /// Queue between the producing side (Initialize/Complete) and consumers of MoveNext; null
         /// after Dispose.
         /// </summary>
-        protected internal BlockingCollection<(string handlerName, Stream handler)> ReceivedResponses { get; private set; } = new BlockingCollection<(string handlerName, Stream handler)>();
+        protected internal BlockingCollection<(string request, Stream response)> ReceivedResponses { get; private set; } = new BlockingCollection<(string request, Stream response)>();
 
         /// <summary>
         /// Must always run after Initialize, even on failure, because MoveNext blocks until adding
@@ -149,7 +149,7 @@ namespace DesktopAgents.QBW
         /// <summary>
         /// The object is its own enumerator, so it can be enumerated only once and never reset.
         /// </summary>
-        public IEnumerator<(string handlerName, Stream handler)> GetEnumerator() => this;
+        public IEnumerator<(string request, Stream response)> GetEnumerator() => this;
         IEnumerator IEnumerable.GetEnumerator() => this;
 
         public void Initialize()
@@ -214,7 +214,7 @@ namespace DesktopAgents.QBW
                 using var validationOperation = logger
                     .ForContext("DependencyName", nameof(IQBResponseValidator))
                     .BeginTimedOperation($"Validating a QuickBooks XML response.", null, LogEventLevel.Information);
-                _errorResponse = !ResponseValidator.Validate(responseStreamItem.handler, RequestedItem, out var eventName, out var eventDescription);
+                _errorResponse = !ResponseValidator.Validate(responseStreamItem.response, RequestedItem, out var eventName, out var eventDescription);
                 EventName = eventName;
                 EventDescription = eventDescription;
                 logger.Information("Validation executed. XML response code indicates Success={success}.", ResponsesIndicateSuccess);
@@ -227,7 +227,7 @@ namespace DesktopAgents.QBW
                 Exception = new QbwValidationException("An exception occured when validating an artifact repsonse.", ex);
             }
 
-            ReceivedResponses.Add((responseStreamItem.handlerName, responseStreamItem.handler));
+            ReceivedResponses.Add((responseStreamItem.request, responseStreamItem.response));
         }
 
         protected internal bool TryEnumerateNextResponse()
