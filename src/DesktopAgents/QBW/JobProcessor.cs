@@ -151,8 +151,8 @@ namespace DesktopAgents.QBW
                     // stay ahead of the final Exception case, or they would never be reached.
                     switch (qbResponses.Exception)
                     {
-                        case QbwValidationException c:
-                            log.Error(c, "An error occured while validating the response from QuickBooks Desktop.");
+                        case QbwValidationException e:
+                            log.Error(e, "An error occured while validating the response from QuickBooks Desktop.");
                             state.AddFailedArtifact(artifactId, item.ConfigurationItemId, item.ConfigurationItemName, item.OfferingId, item.OfferingName, item.NameId, item.Tags);
                             publishEventTasks.Add(PublishEventToHandlers(eventHandlers, eventHandler => eventHandler.OnArtifactError(artifactId, $"Failed to validate the QuickBooks response for '{item.ConfigurationItemName}'.", collectionRequest, state)));
                             return;
