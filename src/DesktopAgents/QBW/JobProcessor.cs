@@ -695,7 +695,7 @@ namespace DesktopAgents.QBW
 
         /// <summary>
         /// Returns only the items that can be requested. Any item whose configuration cannot be
-        /// read, or whose request type is Unspecified, is marked failed here with an error event.
+        /// read, or whose request type is Unsupported, is marked failed here with an error event.
         /// Such an item never reaches the SDK.
         /// </summary>
         protected List<(QBArtifactRequest, RequestedItem)> ReadJobConfigurations(DataCollectionRequest collectionRequest, DataCollectionState state, IEnumerable<ICollectionEventHandler> eventHandlers, ConcurrentBag<Task> publishEventTasks, CompanyRet company, PreferencesRet preferences, (int Major, int Minor) sdkVersion)
