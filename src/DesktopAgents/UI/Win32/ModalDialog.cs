@@ -206,7 +206,7 @@ public class ModalDialog : ServiceBase, IModalDialog
             newClass.cbClsExtra = 0;
             newClass.cbWndExtra = 0;
             newClass.hInstance = HInstance;
-            newClass.hCursor = User32.LoadCursor(IntPtr.Zero, (uint)SystemCursors.IDC_ARROW);
+            newClass.hCursor = User32.LoadCursor(IntPtr.Zero, CursorResource.IDC_ARROW);
             newClass.hbrBackground = Gdi32.CreateSolidBrush(0xFFFFFF); // white background
         } while (User32.RegisterClassEx(in newClass) == 0 && tries < 50);
 

@@ -121,14 +121,6 @@ internal enum CursorResource : uint
     IDC_ARROW = 32512,
 }
 
-/// <summary>
-/// The same system cursor ids as CursorResource, under the name the dialog uses.
-/// </summary>
-internal enum SystemCursors : uint
-{
-    IDC_ARROW = 32512,
-}
-
 internal enum MonitorFromWindowFlags : uint
 {
     MONITOR_DEFAULTTOPRIMARY = 0x00000001,

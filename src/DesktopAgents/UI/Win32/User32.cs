@@ -78,9 +78,6 @@ internal static class User32
     [return: MarshalAs(UnmanagedType.Bool)]
     internal static extern bool GetMonitorInfo(IntPtr hMonitor, ref MONITORINFOEX lpmi);
 
-    internal static IntPtr LoadCursor(IntPtr hInstance, uint lpCursorName) =>
-        LoadCursorW(hInstance, (IntPtr)lpCursorName);
-
     internal static IntPtr LoadCursor(IntPtr hInstance, CursorResource lpCursorName) =>
         LoadCursorW(hInstance, (IntPtr)(uint)lpCursorName);
 
