@@ -65,7 +65,7 @@ public class MessageBox : ServiceBase, IMessageBox
             .Information("Showing error message Title={title} and Message={message}", title, text);
 
         // MB_OK | MB_ICON_HAND | MB_TOPMOST | MB_SETFOREGROUND
-        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, 0x50010);
+        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_ICON_HAND));
 
         return messageBoxResult;
     }
@@ -80,7 +80,7 @@ public class MessageBox : ServiceBase, IMessageBox
             .Information("Showing information message Title={title} and Message={message}", title, text);
 
         // MB_OK | MB_ICON_INFORMATION | MB_TOPMOST | MB_SETFOREGROUND
-        User32.MessageBox(IntPtr.Zero, text, title, 0x50040);
+        User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_ICON_INFORMATION));
     }
 
     /// <summary>
@@ -94,7 +94,7 @@ public class MessageBox : ServiceBase, IMessageBox
             .Information("Prompting with Ok/Cancel. Title={title} and Message={message}", title, text);
 
         // MB_OKCANCEL | MB_ICON_QUESTION | MB_TOPMOST | MB_SETFOREGROUND
-        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, 0x50021);
+        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_OKCANCEL | Flags.MB_ICON_QUESTION));
 
         // A failed call returns 0, which also maps to false.
         return messageBoxResult == (int)Button.OK;
@@ -110,13 +110,13 @@ public class MessageBox : ServiceBase, IMessageBox
             .Information("Prompting with Yes/No. Title={title} and Message={message}", title, text);
 
         // MB_YESNO | MB_ICON_QUESTION | MB_TOPMOST | MB_SETFOREGROUND
-        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, 0x50024);
+        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_YESNO | Flags.MB_ICON_QUESTION));
 
         return messageBoxResult == (int)Button.Yes;
     }
 
     /// <summary>
-    /// Same as Error except the icon; 0x50030 is 0x40000 | 0x10000 | 0x30.
+    /// Same as Error except the icon.
     /// </summary>
     public int Warning(string text, string title)
     {
@@ -125,7 +125,7 @@ public class MessageBox : ServiceBase, IMessageBox
             .Information("Showing warning message Title={title} and Message={message}", title, text);
 
         // MB_OK | MB_ICON_EXCLAMATION | MB_TOPMOST | MB_SETFOREGROUND
-        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, 0x50030);
+        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_ICON_EXCLAMATION));
 
         return messageBoxResult;
     }
