@@ -65,9 +65,7 @@ public class MessageBox : ServiceBase, IMessageBox
             .Information("Showing error message Title={title} and Message={message}", title, text);
 
         // MB_OK | MB_ICON_HAND | MB_TOPMOST | MB_SETFOREGROUND
-        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_ICON_HAND));
-
-        return messageBoxResult;
+        return User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_ICON_HAND));
     }
 
     /// <summary>
@@ -125,8 +123,6 @@ public class MessageBox : ServiceBase, IMessageBox
             .Information("Showing warning message Title={title} and Message={message}", title, text);
 
         // MB_OK | MB_ICON_EXCLAMATION | MB_TOPMOST | MB_SETFOREGROUND
-        var messageBoxResult = User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_ICON_EXCLAMATION));
-
-        return messageBoxResult;
+        return User32.MessageBox(IntPtr.Zero, text, title, (uint)(Flags.Defaults | Flags.MB_ICON_EXCLAMATION));
     }
 }
