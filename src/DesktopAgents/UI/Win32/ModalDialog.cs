@@ -80,7 +80,7 @@ public class ModalDialog : ServiceBase, IModalDialog
             throw new ArgumentOutOfRangeException(
                 "The set of integer ids for buttons and options must be distinct.");
 
-        // InvalidButton is returned if uninterrupted
+        // int.MaxValue is returned if uninterrupted
         var buttonChoice = int.MaxValue;
 
         int radioOptionChoice;
