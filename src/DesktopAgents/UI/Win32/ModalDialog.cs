@@ -185,7 +185,6 @@ public class ModalDialog : ServiceBase, IModalDialog
 
         // Register window class
         var tries = 0;
-        ushort registerResult;
         Guid newClassGuid;
         IntPtr newClassPointer;
         WNDCLASSEX newClass;
