@@ -343,14 +343,14 @@ public class ModalDialog : ServiceBase, IModalDialog
         if (options.Length > 0) nextRowHeight += 5;
 
         // radio buttons
-        for (var di = 0; di < options.Length; di++)
+        for (var i = 0; i < options.Length; i++)
         {
-            var o = options[di];
+            var o = options[i];
             var radioButton = User32.CreateWindowExW(WindowStylesEx.WS_EX_NONE, "BUTTON", o.Label,
                 // grouping is required for radio buttons to function if writing my own message loop.
                 // otherwise the DefWindowProc and DefDialogProc handles grouping behavior.
                 // https://stackoverflow.com/a/3745721/7254915
-                (di == 0
+                (i == 0
                     ? WindowStyles.WS_GROUP
                     : WindowStyles.WS_NONE) | controlProperties | WindowStyles.BS_AUTORADIOBUTTON,
                 Margin, nextRowHeight, windowDimensions.width - RowHeight, RowHeight, windowHandle, o.Id,
