@@ -368,21 +368,21 @@ public class ModalDialog : ServiceBase, IModalDialog
         nextRowHeight += 20;
 
         // dialog buttons
-        var nextLeftButtonLeft = windowDimensions.width - Margin;
-        var nextRightButtonLeft = Margin;
+        var nextRightButtonLeft = windowDimensions.width - Margin;
+        var nextLeftButtonLeft = Margin;
         for (var i = 0; i < buttons.Length; i++)
         {
             var buttonOption = buttons[i];
 
             // Decremented only for right-aligned buttons, so the others don't shift them.
             if (buttonOption.Alignment.HasFlag(DialogButtonAlignment.Right))
-                nextLeftButtonLeft -= buttonOption.Width;
+                nextRightButtonLeft -= buttonOption.Width;
 
             // Right-aligned buttons fill from the right edge inward in array order; others fill
             // from the left margin.
             var nextButtonLeft = buttonOption.Alignment.HasFlag(DialogButtonAlignment.Right)
-                ? nextLeftButtonLeft
-                : nextRightButtonLeft;
+                ? nextRightButtonLeft
+                : nextLeftButtonLeft;
 
             // buttons
             var button = User32.CreateWindowExW(WindowStylesEx.WS_EX_NONE, "BUTTON", null,
@@ -395,9 +395,9 @@ public class ModalDialog : ServiceBase, IModalDialog
             User32.SetWindowText(button, buttonOption.Label);
 
             if (buttonOption.Alignment.HasFlag(DialogButtonAlignment.Right))
-                nextLeftButtonLeft -= Margin;
+                nextRightButtonLeft -= Margin;
             else
-                nextRightButtonLeft += buttonOption.Width + Margin;
+                nextLeftButtonLeft += buttonOption.Width + Margin;
         }
     }
 
