@@ -13,7 +13,7 @@ public class ContextMenuOption : Button
     }
 
     /// <summary>
-    /// An action delegate with a parameter of HMENU (windows menu container for which option was clicked) and a string value of label text.
+    /// An action delegate with a parameter of the id of the option that was clicked and a string value of label text.
     /// </summary>
     public Action<int, string> OnClick { get; set; }
     /// <summary>
