@@ -80,7 +80,7 @@ public class ModalDialog : ServiceBase, IModalDialog
             throw new ArgumentOutOfRangeException(
                 "The set of integer ids for buttons and options must be distinct.");
 
-        // InvalidButton is returned if uninterrupted
+        // int.MaxValue is returned if uninterrupted
         var buttonChoice = int.MaxValue;
 
         int radioOptionChoice;
@@ -185,7 +185,6 @@ public class ModalDialog : ServiceBase, IModalDialog
 
         // Register window class
         var tries = 0;
-        ushort registerResult;
         Guid newClassGuid;
         IntPtr newClassPointer;
         WNDCLASSEX newClass;
@@ -206,7 +205,7 @@ public class ModalDialog : ServiceBase, IModalDialog
             newClass.cbClsExtra = 0;
             newClass.cbWndExtra = 0;
             newClass.hInstance = HInstance;
-            newClass.hCursor = User32.LoadCursor(IntPtr.Zero, (uint)SystemCursors.IDC_ARROW);
+            newClass.hCursor = User32.LoadCursor(IntPtr.Zero, CursorResource.IDC_ARROW);
             newClass.hbrBackground = Gdi32.CreateSolidBrush(0xFFFFFF); // white background
         } while (User32.RegisterClassEx(in newClass) == 0 && tries < 50);
 
@@ -344,14 +343,14 @@ public class ModalDialog : ServiceBase, IModalDialog
         if (options.Length > 0) nextRowHeight += 5;
 
         // radio buttons
-        for (var di = 0; di < options.Length; di++)
+        for (var i = 0; i < options.Length; i++)
         {
-            var o = options[di];
+            var o = options[i];
             var radioButton = User32.CreateWindowExW(WindowStylesEx.WS_EX_NONE, "BUTTON", o.Label,
                 // grouping is required for radio buttons to function if writing my own message loop.
                 // otherwise the DefWindowProc and DefDialogProc handles grouping behavior.
                 // https://stackoverflow.com/a/3745721/7254915
-                (di == 0
+                (i == 0
                     ? WindowStyles.WS_GROUP
                     : WindowStyles.WS_NONE) | controlProperties | WindowStyles.BS_AUTORADIOBUTTON,
                 Margin, nextRowHeight, windowDimensions.width - RowHeight, RowHeight, windowHandle, o.Id,
@@ -369,21 +368,21 @@ public class ModalDialog : ServiceBase, IModalDialog
         nextRowHeight += 20;
 
         // dialog buttons
-        var nextLeftButtonLeft = windowDimensions.width - Margin;
-        var nextRightButtonLeft = Margin;
+        var nextRightButtonLeft = windowDimensions.width - Margin;
+        var nextLeftButtonLeft = Margin;
         for (var i = 0; i < buttons.Length; i++)
         {
             var buttonOption = buttons[i];
 
             // Decremented only for right-aligned buttons, so the others don't shift them.
             if (buttonOption.Alignment.HasFlag(DialogButtonAlignment.Right))
-                nextLeftButtonLeft -= buttonOption.Width;
+                nextRightButtonLeft -= buttonOption.Width;
 
             // Right-aligned buttons fill from the right edge inward in array order; others fill
             // from the left margin.
             var nextButtonLeft = buttonOption.Alignment.HasFlag(DialogButtonAlignment.Right)
-                ? nextLeftButtonLeft
-                : nextRightButtonLeft;
+                ? nextRightButtonLeft
+                : nextLeftButtonLeft;
 
             // buttons
             var button = User32.CreateWindowExW(WindowStylesEx.WS_EX_NONE, "BUTTON", null,
@@ -396,9 +395,9 @@ public class ModalDialog : ServiceBase, IModalDialog
             User32.SetWindowText(button, buttonOption.Label);
 
             if (buttonOption.Alignment.HasFlag(DialogButtonAlignment.Right))
-                nextLeftButtonLeft -= Margin;
+                nextRightButtonLeft -= Margin;
             else
-                nextRightButtonLeft += buttonOption.Width + Margin;
+                nextLeftButtonLeft += buttonOption.Width + Margin;
         }
     }
 
