@@ -60,9 +60,7 @@ namespace DesktopAgents
 
 		public bool IsEmpty
 		{
-			// The object cast forces a reference comparison, so an overloaded == on the request
-			// type is never called.
-			get { return (object)this.Request == null; }
+			get { return this.Request == null; }
 		}
 
 		public DataCollectionRequest Request { get; set; }
