@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Threading;
@@ -47,9 +48,9 @@ namespace DesktopAgents
 					}
 
 					var message = $"The web service answered {method} {relativeUrl} with status {status}.";
-					if (status == 400 && TryRead<BadRequest>(body, out var badRequest))
+					if (status == (int)HttpStatusCode.BadRequest && TryRead<BadRequest>(body, out var badRequest))
 						throw new NexusException<BadRequest>(message, status, body, badRequest, null);
-					if (status == 404 && TryRead<NotFound>(body, out var notFound))
+					if (status == (int)HttpStatusCode.NotFound && TryRead<NotFound>(body, out var notFound))
 						throw new NexusException<NotFound>(message, status, body, notFound, null);
 					throw new NexusException(message, status, body, null);
 				}
