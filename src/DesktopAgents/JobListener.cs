@@ -32,7 +32,7 @@ public class JobListener : ServiceBase, IJobListener
 
     public async Task<QueueItemResult> PollForWorkAsync(ConnectionAuthorization connectionAuth, TimeSpan maximumWaitTime = default(TimeSpan), CancellationToken cancellationToken = default(CancellationToken))
     {
-        var log = Logger.ForContext("MethodName", $"{nameof(PollForWorkAsync)}");
+        var log = Logger.ForContext("MethodName", nameof(PollForWorkAsync));
         using var ctx = LogContext.PushProperty("ConnectionId", connectionAuth.ConnectionId);
         // This is the reference point for maximumWaitTime. It is taken once, so retries and sleeps
         // all count against the same deadline.
@@ -40,7 +40,7 @@ public class JobListener : ServiceBase, IJobListener
         log.Information("Starting listener.");
 
         var workQueueClient = ClientFactory.CreateClient<IConnectionsClient>(string.Empty, "Bearer");
-        ((INexusApiClient)workQueueClient).SetAuthorization(((Strongbox.AuthToken)connectionAuth).AccessToken, "Bearer");
+        ((INexusApiClient)workQueueClient).SetAuthorization(connectionAuth.AccessToken, "Bearer");
 
         while (true)
         {
@@ -60,7 +60,7 @@ public class JobListener : ServiceBase, IJobListener
                     log.Debug("No new work to do yet.");
                 }
             }
-            catch (OperationCanceledException ex)
+            catch (OperationCanceledException)
             {
                 // Only the caller's token counts as termination. Any other cancellation, such as a
                 // client-side timeout, is retried without a pause.
