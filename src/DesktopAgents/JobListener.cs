@@ -48,8 +48,8 @@ public class JobListener : ServiceBase, IJobListener
             {
                 using (log.BeginTimedOperation("Requesting work related to the connection from API."))
                 {
-                    using var linkedCancellationToken = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
-                    var result = await workQueueClient.LongPollWorkQueueAsync(connectionAuth.ConnectionId, linkedCancellationToken.Token);
+                    using var linkedTokenSource = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
+                    var result = await workQueueClient.LongPollWorkQueueAsync(connectionAuth.ConnectionId, linkedTokenSource.Token);
                     // An empty result means the long poll ended without work, so the loop asks
                     // again.
                     if (!result.Result.IsEmpty)
