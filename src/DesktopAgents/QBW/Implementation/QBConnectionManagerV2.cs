@@ -57,9 +57,9 @@ namespace DesktopAgents.QBW.Implementation
             {
                 return (new RequestProcessor3Class(), null);
             }
-            catch (Exception except)
+            catch (Exception ex)
             {
-                log.Warning(except, "Failed to construct RequestProcessor3Class. Failling back on RequestProcessor2Class.");
+                log.Warning(ex, "Failed to construct RequestProcessor3Class. Failling back on RequestProcessor2Class.");
                 var requestProcessor = new RequestProcessor2Class();
                 return (null, requestProcessor);
             }
@@ -157,11 +157,11 @@ namespace DesktopAgents.QBW.Implementation
                             ? this.RequestProcessor4.AuthPreferences.WasAuthPreferencesObeyed(this.Ticket)
                             : this.RequestProcessor5.AuthPreferences.WasAuthPreferencesObeyed(this.Ticket);
                     }
-                    catch (COMException dx) when (dx.HResult == -2147220448)
+                    catch (COMException ex) when (ex.HResult == -2147220448)
                     {
                         log.Warning("The QuickBooks user was presented with the authorization dialog and chose not to authorize the application.");
                     }
-                    catch (COMException dx) when (dx.HResult == -2147220454)
+                    catch (COMException ex) when (ex.HResult == -2147220454)
                     {
                         log.Warning("The QuickBooks user has previously denied access for the application. Consequently, they were not prompted to authorize the application and must grant access via the 'Integrated Applications' preferences.");
                     }
@@ -174,9 +174,9 @@ namespace DesktopAgents.QBW.Implementation
                         this.TryEndSession(preserveState: false);
                     }
                 }
-                catch (Exception dx)
+                catch (Exception ex)
                 {
-                    log.Warning(dx, "Failed to authorize the application due to an unexpected error.");
+                    log.Warning(ex, "Failed to authorize the application due to an unexpected error.");
                 }
                 finally
                 {
@@ -1157,12 +1157,12 @@ namespace DesktopAgents.QBW.Implementation
                                     entry.result.Response = responseStream;
                                     entry.result.Exception = null;
                                 }
-                                catch (Exception ex1)
+                                catch (Exception ex)
                                 {
-                                    log.Warning(ex1, "There was an error when making an SDK subscription request. Handling.");
+                                    log.Warning(ex, "There was an error when making an SDK subscription request. Handling.");
                                     entry.result.Success = false;
                                     entry.result.Response = null;
-                                    entry.result.Exception = ex1;
+                                    entry.result.Exception = ex;
                                 }
                                 finally
                                 {
@@ -1174,12 +1174,12 @@ namespace DesktopAgents.QBW.Implementation
                             }
                         }
                     }
-                    catch (Exception ex0)
+                    catch (Exception ex)
                     {
-                        log.Warning(ex0, "QB SDK subscription thread ending due to an exception.");
+                        log.Warning(ex, "QB SDK subscription thread ending due to an exception.");
                         // This exception is what UseConnection rethrows when the worker ends
                         // before becoming ready.
-                        this.QuickBooksSdkException = ex0;
+                        this.QuickBooksSdkException = ex;
                     }
                     finally
                     {
@@ -1252,12 +1252,12 @@ namespace DesktopAgents.QBW.Implementation
                                             entry.result.Response = responseStream;
                                             entry.result.Exception = null;
                                         }
-                                        catch (Exception ex1)
+                                        catch (Exception ex)
                                         {
-                                            log.Warning(ex1, "There was an error when making an SDK request. Handling.");
+                                            log.Warning(ex, "There was an error when making an SDK request. Handling.");
                                             entry.result.Success = false;
                                             entry.result.Response = null;
-                                            entry.result.Exception = ex1;
+                                            entry.result.Exception = ex;
                                         }
                                     }
                                     finally
@@ -1281,10 +1281,10 @@ namespace DesktopAgents.QBW.Implementation
                             }
                         }
                     }
-                    catch (Exception ex0)
+                    catch (Exception ex)
                     {
-                        log.Warning(ex0, "QB SDK thread ending due to an exception.");
-                        this.QuickBooksSdkException = ex0;
+                        log.Warning(ex, "QB SDK thread ending due to an exception.");
+                        this.QuickBooksSdkException = ex;
                     }
                     finally
                     {
