@@ -157,11 +157,11 @@ namespace DesktopAgents.QBW.Implementation
                             ? this.RequestProcessor4.AuthPreferences.WasAuthPreferencesObeyed(this.Ticket)
                             : this.RequestProcessor5.AuthPreferences.WasAuthPreferencesObeyed(this.Ticket);
                     }
-                    catch (COMException ex) when (ex.HResult == -2147220448)
+                    catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.AccessNotGrantedFromUi)
                     {
                         log.Warning("The QuickBooks user was presented with the authorization dialog and chose not to authorize the application.");
                     }
-                    catch (COMException ex) when (ex.HResult == -2147220454)
+                    catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.AccessDenied)
                     {
                         log.Warning("The QuickBooks user has previously denied access for the application. Consequently, they were not prompted to authorize the application and must grant access via the 'Integrated Applications' preferences.");
                     }
@@ -381,7 +381,7 @@ namespace DesktopAgents.QBW.Implementation
                         // them. Any failure of the fallback attempt propagates.
                         this.Ticket = RobustBeginSession(this.CompanyFilePath, QBFileMode.qbFileOpenSingleUser);
                     }
-                    catch (COMException ex) when (ex.HResult == -2147220464 || ex.HResult == -2147220446)
+                    catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_AlreadyOpenWithWrongFileMode_ReattemptWithFileModeDoNotCare || ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_CannotOpenCompanyFileInSingleUserMode_ReattemptWithFileModeDoNotCare)
                     {
                         //QB_ERROR_WHEN_PRODUCT_FLAVOR_MISMATCH, QB_ERROR_WHEN_FILENAME_ERROR
                         log.Warning("Failed to connect to the QuickBooks company using QBFileMode={attemptedFileMode}. Attempting to connect using QBFileMode={fallbackFileMode}", QBFileMode.qbFileOpenSingleUser, QBFileMode.qbFileOpenDoNotCare);
@@ -408,7 +408,7 @@ namespace DesktopAgents.QBW.Implementation
                                 ? this.RequestProcessor4.GetCurrentCompanyFileName(this.Ticket)
                                 : this.RequestProcessor5.GetCurrentCompanyFileName(this.Ticket);
                         }
-                        catch (COMException ex) when (ex.HResult == -2147220467)
+                        catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.SessionTicketInvalid)
                         {
                             //QB_ERROR_WHEN_PARAMETER
                             log.Warning(ex, "The session ticket parameter is invalid.");
@@ -418,13 +418,13 @@ namespace DesktopAgents.QBW.Implementation
                             // file.
                             throw;
                         }
-                        catch (COMException ex) when (ex.HResult == -2147220466)
+                        catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.OutOfMemory)
                         {
                             //QB_OUT_OF_MEMORY_ERROR
                             log.Warning(ex, "There is not enough memory to complete the request.");
                             throw;
                         }
-                        catch (COMException ex) when (ex.HResult == -2147220469)
+                        catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToGetNameOfCurrentCompanyDataFile)
                         {
                             //QB_NOT_DETERMINED
                             log.Warning(ex, "Could not get the name of the current QuickBooks company data file.");
@@ -540,7 +540,7 @@ namespace DesktopAgents.QBW.Implementation
                     ? this.RequestProcessor4.BeginSession(companyFilePath, fileMode)
                     : this.RequestProcessor5.BeginSession(companyFilePath, fileMode);
             }
-            catch (COMException ex) when (ex.HResult == -2147220464 || ex.HResult == -2147220446)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_AlreadyOpenWithWrongFileMode_ReattemptWithFileModeDoNotCare || ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_CannotOpenCompanyFileInSingleUserMode_ReattemptWithFileModeDoNotCare)
             {
                 // QB_ERROR_WHEN_PRODUCT_FLAVOR_MISMATCH, QB_ERROR_WHEN_FILENAME_ERROR
                 throw;
@@ -555,7 +555,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.SetRequestProcessor();
                 return this.RobustBeginSession(companyFilePath, fileMode, comNullReferenceAttempts: comNullReferenceAttempts + 1, noConnectionAttempts: noConnectionAttempts, existingSessionAttempts: existingSessionAttempts, sessionStartErrorAttempts: sessionStartErrorAttempts, faultHandlerAttempts: faultHandlerAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220465)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
             {
                 //Error No open connection
                 if (noConnectionAttempts > 0) throw;
@@ -564,7 +564,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.Connect(this.ConnectionType);
                 return this.RobustBeginSession(companyFilePath, fileMode, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts + 1, existingSessionAttempts: existingSessionAttempts, sessionStartErrorAttempts: sessionStartErrorAttempts, faultHandlerAttempts: faultHandlerAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220463)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToStartSession_MustTerminateExistingSessionFirst)
             {
                 //Error multiple connections not allowed
                 log.Error(ex, "An attempt was made to start a session, but a session was already started!");
@@ -576,7 +576,7 @@ namespace DesktopAgents.QBW.Implementation
 
                 return RobustBeginSession(companyFilePath, fileMode, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts, existingSessionAttempts: existingSessionAttempts + 1, sessionStartErrorAttempts: sessionStartErrorAttempts, faultHandlerAttempts: faultHandlerAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220444)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt)
             {
                 // Err QBIsBusy: QBBusy, QuickBooks Busy
                 if (quickBooksInitializingAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 2000);
@@ -589,11 +589,11 @@ namespace DesktopAgents.QBW.Implementation
                 return this.RobustBeginSession(companyFilePath, fileMode, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts, existingSessionAttempts: existingSessionAttempts, sessionStartErrorAttempts: sessionStartErrorAttempts, faultHandlerAttempts: faultHandlerAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts + 1);
             }
             catch (COMException ex) when (
-                ex.HResult == -2147220477 ||
-                ex.HResult == -2147220470 ||
-                ex.HResult == -2147220453 ||
-                ex.HResult == -2147220452 || // Error when invalid ticket
-                ex.HResult == -2147220478
+                ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile ||
+                ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_AnotherFileIsAlreadyOpen ||
+                ex.GetHResult() == QBErrorCodes.ComHResults.FailedToLockCompanyFile_CanReattempt ||
+                ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksErrorAccessingCompanyFile_CanReattempt || // Error when invalid ticket
+                ex.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt
             )
             {
                 //Error when setting up QBSession, the fault handler may resolve the issue on QB (ex. Abort trasaction in progress)
@@ -653,7 +653,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.SetRequestProcessor();
                 this.RobustConnect(appId, appName, connectionType, comNullReferenceAttempts: comNullReferenceAttempts + 1, connectionAlreadyOpenAttempts: connectionAlreadyOpenAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts, connectErrorAttempts: connectErrorAttempts, faultHandlerAttempts: faultHandlerAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220462)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenConnection_MustCloseExistingConnectionFirst)
             {
                 //Err Connection Already Open Error Code
                 if (connectionAlreadyOpenAttempts > 0) throw;
@@ -663,7 +663,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.RobustDisconnect(true);
                 this.RobustConnect(appId, appName, connectionType, comNullReferenceAttempts: comNullReferenceAttempts, connectionAlreadyOpenAttempts: connectionAlreadyOpenAttempts + 1, quickBooksInitializingAttempts: quickBooksInitializingAttempts, connectErrorAttempts: connectErrorAttempts, faultHandlerAttempts: faultHandlerAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220444)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt)
             {
                 // Err QBIsBusy: QBBusy, QuickBooks Busy
                 if (quickBooksInitializingAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 2000);
@@ -674,7 +674,7 @@ namespace DesktopAgents.QBW.Implementation
                 log.Warning(ex, "QuickBooks is still initializing. Reattempting to open the connection after delay.");
                 this.RobustConnect(appId, appName, connectionType, comNullReferenceAttempts: comNullReferenceAttempts, connectionAlreadyOpenAttempts: connectionAlreadyOpenAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts + 1, connectErrorAttempts: connectErrorAttempts, faultHandlerAttempts: faultHandlerAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220479 || ex.HResult == -2147220478)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.ConnectionFailed || ex.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt)
             {
                 //Error when setting up connection, the fault handler may resolve the issue on QB (ex. Abort trasaction in progress)
                 if (connectErrorAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 250);
@@ -725,7 +725,7 @@ namespace DesktopAgents.QBW.Implementation
                         this.FaultHandler = null;
                     }
                 }
-                catch (COMException ex) when (ex.HResult == -2147220465)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
                 {
                     //Err No Connection Open
                     if (!preserveState)
@@ -809,7 +809,7 @@ namespace DesktopAgents.QBW.Implementation
                     this.SetRequestProcessor();
                     this.RobustEndSession(preserveState, nullReferenceAttempts: nullReferenceAttempts + 1, noConnectionAttempts: noConnectionAttempts, generalErrorAttempts: generalErrorAttempts);
                 }
-                catch (COMException ex) when (ex.HResult == -2147220465)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
                 {
                     //Err No open connection
                     if (noConnectionAttempts > 0) throw;
@@ -819,23 +819,23 @@ namespace DesktopAgents.QBW.Implementation
                     this.Connect(this.ConnectionType);
                     this.RobustEndSession(preserveState, nullReferenceAttempts: nullReferenceAttempts, noConnectionAttempts: noConnectionAttempts + 1, generalErrorAttempts: generalErrorAttempts);
                 }
-                catch (COMException ex) when (ex.HResult == -2147220466)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.OutOfMemory)
                 {
                     //Err Out of Memory
                     throw;
                 }
-                catch (COMException ex) when (ex.HResult == -2147220468)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.BeginSessionNotInvokedOrFailed)
                 {
                     //Err Invalid Session Error Code
                     throw;
                 }
-                catch (COMException ex) when (ex.HResult == -2147220467)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.SessionTicketInvalid)
                 {
                     //Err Invalid Parameter passed in
                     log.Warning(ex, "Failed to properly end the QuickBooks SDK session because the session ticket is invalid. Not making another attempt to end the session. {qbLastError}", this.TryGetLastQBError());
                     throw;
                 }
-                catch (COMException ex) when (ex.HResult == -2147023174)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.RPCServerUnavailable)
                 {
                     //Err RPC Server Unavailable
                     log.Warning(ex, "Failed to properly end the QuickBooks SDK session (RPC Server Unavailable). {qbLastError}", this.TryGetLastQBError());
@@ -893,7 +893,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.SetRequestProcessor();
                 return this.RobustProcessRequest(request, comNullReferenceAttempts: comNullReferenceAttempts + 1, quickBooksInitializingAttempts: quickBooksInitializingAttempts, noConnectionAttempts: noConnectionAttempts, invalidSessionAttempts: invalidSessionAttempts, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220465)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
             {
                 //Error No Open Connection
                 if (noConnectionAttempts > 0) throw;
@@ -901,7 +901,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.Connect(this.ConnectionType);
                 return this.RobustProcessRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts, noConnectionAttempts: noConnectionAttempts + 1, invalidSessionAttempts: invalidSessionAttempts, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220468 || ex.HResult == -2147220467)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.BeginSessionNotInvokedOrFailed || ex.GetHResult() == QBErrorCodes.ComHResults.SessionTicketInvalid)
             {
                 //Invalid Session, Invalid Session Code, Invalid Param: Reattempting to start a session first may correct this.
                 if (invalidSessionAttempts > 0) throw;
@@ -911,7 +911,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.BeginSession(this.CompanyFilePath);
                 return this.RobustProcessRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts, noConnectionAttempts: noConnectionAttempts, invalidSessionAttempts: invalidSessionAttempts + 1, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220444)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt)
             {
                 // Err QBIsBusy: QBBusy, QuickBooks Busy
                 if (quickBooksInitializingAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 2000);
@@ -923,9 +923,9 @@ namespace DesktopAgents.QBW.Implementation
                 return this.RobustProcessRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts + 1, noConnectionAttempts: noConnectionAttempts, invalidSessionAttempts: invalidSessionAttempts, generalErrorAttempts: generalErrorAttempts);
             }
             catch (COMException ex) when (
-                ex.HResult == -2147220478 || // Error when setting up request
-                ex.HResult == -2147220453 ||
-                ex.HResult == -2147220452
+                ex.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt || // Error when setting up request
+                ex.GetHResult() == QBErrorCodes.ComHResults.FailedToLockCompanyFile_CanReattempt ||
+                ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksErrorAccessingCompanyFile_CanReattempt
             )
             {
                 //Error when setting up request, the fault handler may resolve the issue on QB (ex. Abort trasaction in progress)
@@ -960,7 +960,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.SetRequestProcessor();
                 return this.RobustProcessSubscriptionRequest(request, comNullReferenceAttempts: comNullReferenceAttempts + 1, noConnectionAttempts: noConnectionAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220465)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
             {
                 //Error No Open Connection
                 if (noConnectionAttempts > 0) throw;
@@ -968,7 +968,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.Connect(this.ConnectionType);
                 return this.RobustProcessSubscriptionRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts + 1, quickBooksInitializingAttempts: quickBooksInitializingAttempts, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220444)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt)
             {
                 // Err QBIsBusy: QBBusy, QuickBooks Busy
                 if (quickBooksInitializingAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 2000);
@@ -978,7 +978,7 @@ namespace DesktopAgents.QBW.Implementation
                 log.Warning(ex, "QuickBooks is still initializing. Reattempting the SDK subscription request after delay.");
                 return this.RobustProcessSubscriptionRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts + 1, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220478)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt)
             {
                 // Error when setting up request
                 if (generalErrorAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 250);
