@@ -213,7 +213,7 @@ namespace DesktopAgents.QBW.Implementation
         )
         {
             var log = Logger.ForContext("MethodName", nameof(UseConnection));
-            var readyEvent = new ManualResetEvent(false);
+            var doneEvent = new ManualResetEvent(false);
             var cancellation = new CancellationTokenSource();
             var requestQueue = new BlockingCollection<(ManualResetEventSlim, string, QBXmlRequestResult)>();
 
@@ -221,13 +221,13 @@ namespace DesktopAgents.QBW.Implementation
             {
                 using (log.ForContext("DependencyName", "ThreadStart").BeginTimedOperation("Creating dedicated thread to interact with the QuickBooks SDK."))
                 {
-                    var doneEvent = new ManualResetEvent(false);
-                    // The two events are passed in the order (doneEvent, readyEvent), which
-                    // matches the worker's parameter order (readyEvent, doneEvent). As a result,
-                    // index 0 below is the event the worker sets once connected, and index 1 is
-                    // the one it sets only in its finally block when it ends.
+                    var readyEvent = new ManualResetEvent(false);
+                    // The two events are passed in the worker's parameter order (readyEvent,
+                    // doneEvent). As a result, index 0 below is the event the worker sets once
+                    // connected, and index 1 is the one it sets only in its finally block when it
+                    // ends.
                     var thread = new Thread(HandleQuickBooksConnection(
-                        QBXMLRPConnectionType.localQBD, doneEvent, readyEvent, requestQueue, cancellation.Token, faultHandler
+                        QBXMLRPConnectionType.localQBD, readyEvent, doneEvent, requestQueue, cancellation.Token, faultHandler
                     ).Invoke)
                     { IsBackground = false };
                     
@@ -236,7 +236,7 @@ namespace DesktopAgents.QBW.Implementation
                     // or the one-minute timeout. Its stored exception is then rethrown, with a
                     // generic exception used if none was recorded. The one-minute limit also covers
                     // time spent waiting on the static lock behind another connection.
-                    var signalled = WaitHandle.WaitAny(new[] { doneEvent, readyEvent }, TimeSpan.FromMinutes(1));
+                    var signalled = WaitHandle.WaitAny(new[] { readyEvent, doneEvent }, TimeSpan.FromMinutes(1));
                     if (signalled != 0) throw this.QuickBooksSdkException ?? new ApplicationException("Failed to connect to the QuickBooks SDK.");
                 }
 
@@ -259,7 +259,7 @@ namespace DesktopAgents.QBW.Implementation
                 // This waits, for at most one minute, on the event the worker sets at the end of
                 // its finally block. The caller usually returns only after the worker has
                 // disconnected and released the lock.
-                readyEvent.WaitOne(TimeSpan.FromMinutes(1));
+                doneEvent.WaitOne(TimeSpan.FromMinutes(1));
             }
         }
 
@@ -276,7 +276,7 @@ namespace DesktopAgents.QBW.Implementation
         )
         {
             var log = Logger.ForContext("MethodName", nameof(UseSession));
-            var readyEvent = new ManualResetEvent(false);
+            var doneEvent = new ManualResetEvent(false);
             var cancellation = new CancellationTokenSource();
             var requestQueue = new BlockingCollection<(ManualResetEventSlim, string, QBXmlRequestResult)>();
 
@@ -284,16 +284,16 @@ namespace DesktopAgents.QBW.Implementation
             {
                 using (log.ForContext("DependencyName", "ThreadStart").BeginTimedOperation("Creating dedicated thread to interact with the QuickBooks SDK."))
                 {
-                    var doneEvent = new ManualResetEvent(false);
-                    // As in UseConnection, doneEvent and readyEvent are passed in swapped
-                    // positions. Index 1 of the WaitAny below is the worker's end-of-thread event.
+                    var readyEvent = new ManualResetEvent(false);
+                    // As in UseConnection, index 1 of the WaitAny below is the worker's
+                    // end-of-thread event.
                     var thread = new Thread(HandleQuickBooksSession(
-                        QBXMLRPConnectionType.localQBD, companyFilePath, doneEvent, readyEvent, requestQueue, cancellation.Token, faultHandler
+                        QBXMLRPConnectionType.localQBD, companyFilePath, readyEvent, doneEvent, requestQueue, cancellation.Token, faultHandler
                     ).Invoke)
                     { IsBackground = false };
 
                     thread.Start();
-                    var signalled = WaitHandle.WaitAny(new[] { doneEvent, readyEvent }, TimeSpan.FromMinutes(1));
+                    var signalled = WaitHandle.WaitAny(new[] { readyEvent, doneEvent }, TimeSpan.FromMinutes(1));
                     // A session start that fails inside the worker ends the thread, and one that
                     // takes over a minute times out. The failure is then rethrown here on the
                     // caller's thread.
@@ -316,7 +316,7 @@ namespace DesktopAgents.QBW.Implementation
                 requestQueue.CompleteAdding();
                 // This waits, for at most one minute, on the worker's end-of-thread event, so the
                 // session is normally ended and the connection closed before the method returns.
-                readyEvent.WaitOne(TimeSpan.FromMinutes(1));
+                doneEvent.WaitOne(TimeSpan.FromMinutes(1));
             }
         }
 
