@@ -60,8 +60,7 @@ namespace DesktopAgents.QBW.Implementation
             catch (Exception ex)
             {
                 log.Warning(ex, "Failed to construct RequestProcessor3Class. Failling back on RequestProcessor2Class.");
-                var requestProcessor = new RequestProcessor2Class();
-                return (null, requestProcessor);
+                return (null, new RequestProcessor2Class());
             }
         };
 
@@ -445,11 +444,10 @@ namespace DesktopAgents.QBW.Implementation
 
                 try
                 {
-                    // The RequestProcessor4 indexer needs an explicit cast to a string array. A
-                    // failure leaves SessionSdkVersions at its previous value, which may be null
+                    // A failure leaves SessionSdkVersions at its previous value, which may be null
                     // after an earlier end-session.
                     this.SessionSdkVersions = this.RequestProcessor5 == null
-                        ? (String[])this.RequestProcessor4.get_QBXMLVersionsForSession(this.Ticket)
+                        ? this.RequestProcessor4.get_QBXMLVersionsForSession(this.Ticket)
                         : this.RequestProcessor5.get_QBXMLVersionsForSession(this.Ticket);
 
                     log.Information("XML SDK Versions available to session are: {@SDKVersions}", this.SessionSdkVersions);
