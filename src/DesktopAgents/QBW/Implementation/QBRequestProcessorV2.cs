@@ -75,7 +75,7 @@ namespace DesktopAgents.QBW.Implementation
             // A null version falls back to DefaultSdkVersion, so Value below never fails.
             sdkVersion = sdkVersion ?? DefaultSdkVersion;
 
-            ((IQBMessageRequest)request).requestID = request.requestID ?? Guid.NewGuid().ToString();
+            request.requestID = request.requestID ?? Guid.NewGuid().ToString();
 
             // These properties reach every log event written inside this block, including those of
             // the blocking ProcessRequest, when the logger enriches from LogContext.
