@@ -46,7 +46,7 @@ namespace DesktopAgents.QBW
         /// <summary>
         /// Raw subscription qbXML. The returned stream must be disposed by the caller.
         /// </summary>
-        BstrStream ProcessRequest(string xmlSubstriptionRequest);
+        BstrStream ProcessRequest(string xmlSubscriptionRequest);
         ResponseT ProcessRequest<RequestT, ResponseT>(RequestT request, (int Major, int Minor)? sdkVersion = null)
             where RequestT : class, IQBSubscriptionRequest
             where ResponseT : class, IQBSubscriptionResponse;
