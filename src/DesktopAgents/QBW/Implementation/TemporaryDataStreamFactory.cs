@@ -59,7 +59,7 @@ namespace DesktopAgents.QBW.Implementation
                     if (!_tempDirectoryInitialized)
                     {
                         Stream stream;
-                        if (TryInitalizeTemporaryFiles(out stream))
+                        if (TryInitializeTemporaryFiles(out stream))
                         {
                             return stream;
                         }
@@ -90,9 +90,9 @@ namespace DesktopAgents.QBW.Implementation
         /// Overrides must set _tempDirectoryInitialized. Otherwise every call probes again under
         /// the lock.
         /// </summary>
-        protected internal virtual bool TryInitalizeTemporaryFiles(out Stream tempFileStream)
+        protected internal virtual bool TryInitializeTemporaryFiles(out Stream tempFileStream)
         {
-            var logger = Logger.ForContext("MethodName", nameof(TryInitalizeTemporaryFiles));
+            var logger = Logger.ForContext("MethodName", nameof(TryInitializeTemporaryFiles));
             try
             {
                 logger.Information("Attempting to create a temporary file stream using well-known windows directories.");
