@@ -66,12 +66,12 @@ namespace DesktopAgents.QBW.Implementation
                     }
                 }
             }
-            Stream providerResponseAsBlob;
+            Stream tempFileStream;
             // If probing failed, _tempDirectory is null and every later call gets a MemoryStream.
-            if (_tempDirectory != null && TryCreateTempFileStream(CreateNewTemporaryFilePath(_tempDirectory), out providerResponseAsBlob))
+            if (_tempDirectory != null && TryCreateTempFileStream(CreateNewTemporaryFilePath(_tempDirectory), out tempFileStream))
             {
                 logger.Information("Saving utf8 encoded data to temporary file on disk.");
-                return providerResponseAsBlob;
+                return tempFileStream;
             }
 
             logger.Warning("Unable to save utf8 encoded data to temporary file on disk. Falling back on memory stream.");
@@ -156,16 +156,16 @@ namespace DesktopAgents.QBW.Implementation
         {
             logger ??= Serilog.Core.Logger.None;
 
-            var logger2 = logger.ForContext("MethodName", nameof(CreateTempFileStream));
+            var log = logger.ForContext("MethodName", nameof(CreateTempFileStream));
             try
             {
                 var result = CreateTempFileStream(tempFilePath, true);
-                logger2.Information("Successfully created encrypted temporary file stream.");
+                log.Information("Successfully created encrypted temporary file stream.");
                 return result;
             }
             catch (UnauthorizedAccessException noEncryptionSupport)
             {
-                logger2.Warning(noEncryptionSupport, "Failed to create temporary file with the 'Encrypted' attribute, which is not supported in some computing environments. Attempting to create the temporary file without the 'Encrypted' attribute.");
+                log.Warning(noEncryptionSupport, "Failed to create temporary file with the 'Encrypted' attribute, which is not supported in some computing environments. Attempting to create the temporary file without the 'Encrypted' attribute.");
                 return CreateTempFileStream(tempFilePath, false);
             }
         }
