@@ -57,11 +57,10 @@ namespace DesktopAgents.QBW.Implementation
             {
                 return (new RequestProcessor3Class(), null);
             }
-            catch (Exception except)
+            catch (Exception ex)
             {
-                log.Warning(except, "Failed to construct RequestProcessor3Class. Failling back on RequestProcessor2Class.");
-                var requestProcessor = new RequestProcessor2Class();
-                return (null, requestProcessor);
+                log.Warning(ex, "Failed to construct RequestProcessor3Class. Failling back on RequestProcessor2Class.");
+                return (null, new RequestProcessor2Class());
             }
         };
 
@@ -157,11 +156,11 @@ namespace DesktopAgents.QBW.Implementation
                             ? this.RequestProcessor4.AuthPreferences.WasAuthPreferencesObeyed(this.Ticket)
                             : this.RequestProcessor5.AuthPreferences.WasAuthPreferencesObeyed(this.Ticket);
                     }
-                    catch (COMException dx) when (dx.HResult == -2147220448)
+                    catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.AccessNotGrantedFromUi)
                     {
                         log.Warning("The QuickBooks user was presented with the authorization dialog and chose not to authorize the application.");
                     }
-                    catch (COMException dx) when (dx.HResult == -2147220454)
+                    catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.AccessDenied)
                     {
                         log.Warning("The QuickBooks user has previously denied access for the application. Consequently, they were not prompted to authorize the application and must grant access via the 'Integrated Applications' preferences.");
                     }
@@ -174,9 +173,9 @@ namespace DesktopAgents.QBW.Implementation
                         this.TryEndSession(preserveState: false);
                     }
                 }
-                catch (Exception dx)
+                catch (Exception ex)
                 {
-                    log.Warning(dx, "Failed to authorize the application due to an unexpected error.");
+                    log.Warning(ex, "Failed to authorize the application due to an unexpected error.");
                 }
                 finally
                 {
@@ -213,7 +212,7 @@ namespace DesktopAgents.QBW.Implementation
         )
         {
             var log = Logger.ForContext("MethodName", nameof(UseConnection));
-            var readyEvent = new ManualResetEvent(false);
+            var doneEvent = new ManualResetEvent(false);
             var cancellation = new CancellationTokenSource();
             var requestQueue = new BlockingCollection<(ManualResetEventSlim, string, QBXmlRequestResult)>();
 
@@ -221,13 +220,13 @@ namespace DesktopAgents.QBW.Implementation
             {
                 using (log.ForContext("DependencyName", "ThreadStart").BeginTimedOperation("Creating dedicated thread to interact with the QuickBooks SDK."))
                 {
-                    var doneEvent = new ManualResetEvent(false);
-                    // The two events are passed in the order (doneEvent, readyEvent), which
-                    // matches the worker's parameter order (readyEvent, doneEvent). As a result,
-                    // index 0 below is the event the worker sets once connected, and index 1 is
-                    // the one it sets only in its finally block when it ends.
+                    var readyEvent = new ManualResetEvent(false);
+                    // The two events are passed in the worker's parameter order (readyEvent,
+                    // doneEvent). As a result, index 0 below is the event the worker sets once
+                    // connected, and index 1 is the one it sets only in its finally block when it
+                    // ends.
                     var thread = new Thread(HandleQuickBooksConnection(
-                        QBXMLRPConnectionType.localQBD, doneEvent, readyEvent, requestQueue, cancellation.Token, faultHandler
+                        QBXMLRPConnectionType.localQBD, readyEvent, doneEvent, requestQueue, cancellation.Token, faultHandler
                     ).Invoke)
                     { IsBackground = false };
                     
@@ -236,7 +235,7 @@ namespace DesktopAgents.QBW.Implementation
                     // or the one-minute timeout. Its stored exception is then rethrown, with a
                     // generic exception used if none was recorded. The one-minute limit also covers
                     // time spent waiting on the static lock behind another connection.
-                    var signalled = WaitHandle.WaitAny(new[] { doneEvent, readyEvent }, TimeSpan.FromMinutes(1));
+                    var signalled = WaitHandle.WaitAny(new[] { readyEvent, doneEvent }, TimeSpan.FromMinutes(1));
                     if (signalled != 0) throw this.QuickBooksSdkException ?? new ApplicationException("Failed to connect to the QuickBooks SDK.");
                 }
 
@@ -259,7 +258,7 @@ namespace DesktopAgents.QBW.Implementation
                 // This waits, for at most one minute, on the event the worker sets at the end of
                 // its finally block. The caller usually returns only after the worker has
                 // disconnected and released the lock.
-                readyEvent.WaitOne(TimeSpan.FromMinutes(1));
+                doneEvent.WaitOne(TimeSpan.FromMinutes(1));
             }
         }
 
@@ -276,7 +275,7 @@ namespace DesktopAgents.QBW.Implementation
         )
         {
             var log = Logger.ForContext("MethodName", nameof(UseSession));
-            var readyEvent = new ManualResetEvent(false);
+            var doneEvent = new ManualResetEvent(false);
             var cancellation = new CancellationTokenSource();
             var requestQueue = new BlockingCollection<(ManualResetEventSlim, string, QBXmlRequestResult)>();
 
@@ -284,16 +283,16 @@ namespace DesktopAgents.QBW.Implementation
             {
                 using (log.ForContext("DependencyName", "ThreadStart").BeginTimedOperation("Creating dedicated thread to interact with the QuickBooks SDK."))
                 {
-                    var doneEvent = new ManualResetEvent(false);
-                    // As in UseConnection, doneEvent and readyEvent are passed in swapped
-                    // positions. Index 1 of the WaitAny below is the worker's end-of-thread event.
+                    var readyEvent = new ManualResetEvent(false);
+                    // As in UseConnection, index 1 of the WaitAny below is the worker's
+                    // end-of-thread event.
                     var thread = new Thread(HandleQuickBooksSession(
-                        QBXMLRPConnectionType.localQBD, companyFilePath, doneEvent, readyEvent, requestQueue, cancellation.Token, faultHandler
+                        QBXMLRPConnectionType.localQBD, companyFilePath, readyEvent, doneEvent, requestQueue, cancellation.Token, faultHandler
                     ).Invoke)
                     { IsBackground = false };
 
                     thread.Start();
-                    var signalled = WaitHandle.WaitAny(new[] { doneEvent, readyEvent }, TimeSpan.FromMinutes(1));
+                    var signalled = WaitHandle.WaitAny(new[] { readyEvent, doneEvent }, TimeSpan.FromMinutes(1));
                     // A session start that fails inside the worker ends the thread, and one that
                     // takes over a minute times out. The failure is then rethrown here on the
                     // caller's thread.
@@ -316,7 +315,7 @@ namespace DesktopAgents.QBW.Implementation
                 requestQueue.CompleteAdding();
                 // This waits, for at most one minute, on the worker's end-of-thread event, so the
                 // session is normally ended and the connection closed before the method returns.
-                readyEvent.WaitOne(TimeSpan.FromMinutes(1));
+                doneEvent.WaitOne(TimeSpan.FromMinutes(1));
             }
         }
 
@@ -381,7 +380,7 @@ namespace DesktopAgents.QBW.Implementation
                         // them. Any failure of the fallback attempt propagates.
                         this.Ticket = RobustBeginSession(this.CompanyFilePath, QBFileMode.qbFileOpenSingleUser);
                     }
-                    catch (COMException ex) when (ex.HResult == -2147220464 || ex.HResult == -2147220446)
+                    catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_AlreadyOpenWithWrongFileMode_ReattemptWithFileModeDoNotCare || ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_CannotOpenCompanyFileInSingleUserMode_ReattemptWithFileModeDoNotCare)
                     {
                         //QB_ERROR_WHEN_PRODUCT_FLAVOR_MISMATCH, QB_ERROR_WHEN_FILENAME_ERROR
                         log.Warning("Failed to connect to the QuickBooks company using QBFileMode={attemptedFileMode}. Attempting to connect using QBFileMode={fallbackFileMode}", QBFileMode.qbFileOpenSingleUser, QBFileMode.qbFileOpenDoNotCare);
@@ -408,7 +407,7 @@ namespace DesktopAgents.QBW.Implementation
                                 ? this.RequestProcessor4.GetCurrentCompanyFileName(this.Ticket)
                                 : this.RequestProcessor5.GetCurrentCompanyFileName(this.Ticket);
                         }
-                        catch (COMException ex) when (ex.HResult == -2147220467)
+                        catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.SessionTicketInvalid)
                         {
                             //QB_ERROR_WHEN_PARAMETER
                             log.Warning(ex, "The session ticket parameter is invalid.");
@@ -418,13 +417,13 @@ namespace DesktopAgents.QBW.Implementation
                             // file.
                             throw;
                         }
-                        catch (COMException ex) when (ex.HResult == -2147220466)
+                        catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.OutOfMemory)
                         {
                             //QB_OUT_OF_MEMORY_ERROR
                             log.Warning(ex, "There is not enough memory to complete the request.");
                             throw;
                         }
-                        catch (COMException ex) when (ex.HResult == -2147220469)
+                        catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToGetNameOfCurrentCompanyDataFile)
                         {
                             //QB_NOT_DETERMINED
                             log.Warning(ex, "Could not get the name of the current QuickBooks company data file.");
@@ -445,11 +444,10 @@ namespace DesktopAgents.QBW.Implementation
 
                 try
                 {
-                    // The RequestProcessor4 indexer needs an explicit cast to a string array. A
-                    // failure leaves SessionSdkVersions at its previous value, which may be null
+                    // A failure leaves SessionSdkVersions at its previous value, which may be null
                     // after an earlier end-session.
                     this.SessionSdkVersions = this.RequestProcessor5 == null
-                        ? (String[])this.RequestProcessor4.get_QBXMLVersionsForSession(this.Ticket)
+                        ? this.RequestProcessor4.get_QBXMLVersionsForSession(this.Ticket)
                         : this.RequestProcessor5.get_QBXMLVersionsForSession(this.Ticket);
 
                     log.Information("XML SDK Versions available to session are: {@SDKVersions}", this.SessionSdkVersions);
@@ -540,7 +538,7 @@ namespace DesktopAgents.QBW.Implementation
                     ? this.RequestProcessor4.BeginSession(companyFilePath, fileMode)
                     : this.RequestProcessor5.BeginSession(companyFilePath, fileMode);
             }
-            catch (COMException ex) when (ex.HResult == -2147220464 || ex.HResult == -2147220446)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_AlreadyOpenWithWrongFileMode_ReattemptWithFileModeDoNotCare || ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_CannotOpenCompanyFileInSingleUserMode_ReattemptWithFileModeDoNotCare)
             {
                 // QB_ERROR_WHEN_PRODUCT_FLAVOR_MISMATCH, QB_ERROR_WHEN_FILENAME_ERROR
                 throw;
@@ -555,7 +553,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.SetRequestProcessor();
                 return this.RobustBeginSession(companyFilePath, fileMode, comNullReferenceAttempts: comNullReferenceAttempts + 1, noConnectionAttempts: noConnectionAttempts, existingSessionAttempts: existingSessionAttempts, sessionStartErrorAttempts: sessionStartErrorAttempts, faultHandlerAttempts: faultHandlerAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220465)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
             {
                 //Error No open connection
                 if (noConnectionAttempts > 0) throw;
@@ -564,7 +562,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.Connect(this.ConnectionType);
                 return this.RobustBeginSession(companyFilePath, fileMode, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts + 1, existingSessionAttempts: existingSessionAttempts, sessionStartErrorAttempts: sessionStartErrorAttempts, faultHandlerAttempts: faultHandlerAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220463)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToStartSession_MustTerminateExistingSessionFirst)
             {
                 //Error multiple connections not allowed
                 log.Error(ex, "An attempt was made to start a session, but a session was already started!");
@@ -576,7 +574,7 @@ namespace DesktopAgents.QBW.Implementation
 
                 return RobustBeginSession(companyFilePath, fileMode, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts, existingSessionAttempts: existingSessionAttempts + 1, sessionStartErrorAttempts: sessionStartErrorAttempts, faultHandlerAttempts: faultHandlerAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220444)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt)
             {
                 // Err QBIsBusy: QBBusy, QuickBooks Busy
                 if (quickBooksInitializingAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 2000);
@@ -589,11 +587,11 @@ namespace DesktopAgents.QBW.Implementation
                 return this.RobustBeginSession(companyFilePath, fileMode, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts, existingSessionAttempts: existingSessionAttempts, sessionStartErrorAttempts: sessionStartErrorAttempts, faultHandlerAttempts: faultHandlerAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts + 1);
             }
             catch (COMException ex) when (
-                ex.HResult == -2147220477 ||
-                ex.HResult == -2147220470 ||
-                ex.HResult == -2147220453 ||
-                ex.HResult == -2147220452 || // Error when invalid ticket
-                ex.HResult == -2147220478
+                ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile ||
+                ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenCompanyFile_AnotherFileIsAlreadyOpen ||
+                ex.GetHResult() == QBErrorCodes.ComHResults.FailedToLockCompanyFile_CanReattempt ||
+                ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksErrorAccessingCompanyFile_CanReattempt || // Error when invalid ticket
+                ex.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt
             )
             {
                 //Error when setting up QBSession, the fault handler may resolve the issue on QB (ex. Abort trasaction in progress)
@@ -653,7 +651,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.SetRequestProcessor();
                 this.RobustConnect(appId, appName, connectionType, comNullReferenceAttempts: comNullReferenceAttempts + 1, connectionAlreadyOpenAttempts: connectionAlreadyOpenAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts, connectErrorAttempts: connectErrorAttempts, faultHandlerAttempts: faultHandlerAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220462)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.FailedToOpenConnection_MustCloseExistingConnectionFirst)
             {
                 //Err Connection Already Open Error Code
                 if (connectionAlreadyOpenAttempts > 0) throw;
@@ -663,7 +661,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.RobustDisconnect(true);
                 this.RobustConnect(appId, appName, connectionType, comNullReferenceAttempts: comNullReferenceAttempts, connectionAlreadyOpenAttempts: connectionAlreadyOpenAttempts + 1, quickBooksInitializingAttempts: quickBooksInitializingAttempts, connectErrorAttempts: connectErrorAttempts, faultHandlerAttempts: faultHandlerAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220444)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt)
             {
                 // Err QBIsBusy: QBBusy, QuickBooks Busy
                 if (quickBooksInitializingAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 2000);
@@ -674,7 +672,7 @@ namespace DesktopAgents.QBW.Implementation
                 log.Warning(ex, "QuickBooks is still initializing. Reattempting to open the connection after delay.");
                 this.RobustConnect(appId, appName, connectionType, comNullReferenceAttempts: comNullReferenceAttempts, connectionAlreadyOpenAttempts: connectionAlreadyOpenAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts + 1, connectErrorAttempts: connectErrorAttempts, faultHandlerAttempts: faultHandlerAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220479 || ex.HResult == -2147220478)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.ConnectionFailed || ex.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt)
             {
                 //Error when setting up connection, the fault handler may resolve the issue on QB (ex. Abort trasaction in progress)
                 if (connectErrorAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 250);
@@ -725,7 +723,7 @@ namespace DesktopAgents.QBW.Implementation
                         this.FaultHandler = null;
                     }
                 }
-                catch (COMException ex) when (ex.HResult == -2147220465)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
                 {
                     //Err No Connection Open
                     if (!preserveState)
@@ -809,7 +807,7 @@ namespace DesktopAgents.QBW.Implementation
                     this.SetRequestProcessor();
                     this.RobustEndSession(preserveState, nullReferenceAttempts: nullReferenceAttempts + 1, noConnectionAttempts: noConnectionAttempts, generalErrorAttempts: generalErrorAttempts);
                 }
-                catch (COMException ex) when (ex.HResult == -2147220465)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
                 {
                     //Err No open connection
                     if (noConnectionAttempts > 0) throw;
@@ -819,23 +817,23 @@ namespace DesktopAgents.QBW.Implementation
                     this.Connect(this.ConnectionType);
                     this.RobustEndSession(preserveState, nullReferenceAttempts: nullReferenceAttempts, noConnectionAttempts: noConnectionAttempts + 1, generalErrorAttempts: generalErrorAttempts);
                 }
-                catch (COMException ex) when (ex.HResult == -2147220466)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.OutOfMemory)
                 {
                     //Err Out of Memory
                     throw;
                 }
-                catch (COMException ex) when (ex.HResult == -2147220468)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.BeginSessionNotInvokedOrFailed)
                 {
                     //Err Invalid Session Error Code
                     throw;
                 }
-                catch (COMException ex) when (ex.HResult == -2147220467)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.SessionTicketInvalid)
                 {
                     //Err Invalid Parameter passed in
                     log.Warning(ex, "Failed to properly end the QuickBooks SDK session because the session ticket is invalid. Not making another attempt to end the session. {qbLastError}", this.TryGetLastQBError());
                     throw;
                 }
-                catch (COMException ex) when (ex.HResult == -2147023174)
+                catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.RPCServerUnavailable)
                 {
                     //Err RPC Server Unavailable
                     log.Warning(ex, "Failed to properly end the QuickBooks SDK session (RPC Server Unavailable). {qbLastError}", this.TryGetLastQBError());
@@ -893,7 +891,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.SetRequestProcessor();
                 return this.RobustProcessRequest(request, comNullReferenceAttempts: comNullReferenceAttempts + 1, quickBooksInitializingAttempts: quickBooksInitializingAttempts, noConnectionAttempts: noConnectionAttempts, invalidSessionAttempts: invalidSessionAttempts, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220465)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
             {
                 //Error No Open Connection
                 if (noConnectionAttempts > 0) throw;
@@ -901,7 +899,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.Connect(this.ConnectionType);
                 return this.RobustProcessRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts, noConnectionAttempts: noConnectionAttempts + 1, invalidSessionAttempts: invalidSessionAttempts, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220468 || ex.HResult == -2147220467)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.BeginSessionNotInvokedOrFailed || ex.GetHResult() == QBErrorCodes.ComHResults.SessionTicketInvalid)
             {
                 //Invalid Session, Invalid Session Code, Invalid Param: Reattempting to start a session first may correct this.
                 if (invalidSessionAttempts > 0) throw;
@@ -911,7 +909,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.BeginSession(this.CompanyFilePath);
                 return this.RobustProcessRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts, noConnectionAttempts: noConnectionAttempts, invalidSessionAttempts: invalidSessionAttempts + 1, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220444)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt)
             {
                 // Err QBIsBusy: QBBusy, QuickBooks Busy
                 if (quickBooksInitializingAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 2000);
@@ -923,9 +921,9 @@ namespace DesktopAgents.QBW.Implementation
                 return this.RobustProcessRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts + 1, noConnectionAttempts: noConnectionAttempts, invalidSessionAttempts: invalidSessionAttempts, generalErrorAttempts: generalErrorAttempts);
             }
             catch (COMException ex) when (
-                ex.HResult == -2147220478 || // Error when setting up request
-                ex.HResult == -2147220453 ||
-                ex.HResult == -2147220452
+                ex.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt || // Error when setting up request
+                ex.GetHResult() == QBErrorCodes.ComHResults.FailedToLockCompanyFile_CanReattempt ||
+                ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksErrorAccessingCompanyFile_CanReattempt
             )
             {
                 //Error when setting up request, the fault handler may resolve the issue on QB (ex. Abort trasaction in progress)
@@ -960,7 +958,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.SetRequestProcessor();
                 return this.RobustProcessSubscriptionRequest(request, comNullReferenceAttempts: comNullReferenceAttempts + 1, noConnectionAttempts: noConnectionAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220465)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.NoOpenConnection)
             {
                 //Error No Open Connection
                 if (noConnectionAttempts > 0) throw;
@@ -968,7 +966,7 @@ namespace DesktopAgents.QBW.Implementation
                 this.Connect(this.ConnectionType);
                 return this.RobustProcessSubscriptionRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts + 1, quickBooksInitializingAttempts: quickBooksInitializingAttempts, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220444)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.QuickBooksStillInitializing_CanReattempt)
             {
                 // Err QBIsBusy: QBBusy, QuickBooks Busy
                 if (quickBooksInitializingAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 2000);
@@ -978,7 +976,7 @@ namespace DesktopAgents.QBW.Implementation
                 log.Warning(ex, "QuickBooks is still initializing. Reattempting the SDK subscription request after delay.");
                 return this.RobustProcessSubscriptionRequest(request, comNullReferenceAttempts: comNullReferenceAttempts, noConnectionAttempts: noConnectionAttempts, quickBooksInitializingAttempts: quickBooksInitializingAttempts + 1, generalErrorAttempts: generalErrorAttempts);
             }
-            catch (COMException ex) when (ex.HResult == -2147220478)
+            catch (COMException ex) when (ex.GetHResult() == QBErrorCodes.ComHResults.UnexpectedError_CanReattempt)
             {
                 // Error when setting up request
                 if (generalErrorAttempts == 0) Thread.Sleep(this.DisableRetryDelays ? 0 : 250);
@@ -1157,12 +1155,12 @@ namespace DesktopAgents.QBW.Implementation
                                     entry.result.Response = responseStream;
                                     entry.result.Exception = null;
                                 }
-                                catch (Exception ex1)
+                                catch (Exception ex)
                                 {
-                                    log.Warning(ex1, "There was an error when making an SDK subscription request. Handling.");
+                                    log.Warning(ex, "There was an error when making an SDK subscription request. Handling.");
                                     entry.result.Success = false;
                                     entry.result.Response = null;
-                                    entry.result.Exception = ex1;
+                                    entry.result.Exception = ex;
                                 }
                                 finally
                                 {
@@ -1174,12 +1172,12 @@ namespace DesktopAgents.QBW.Implementation
                             }
                         }
                     }
-                    catch (Exception ex0)
+                    catch (Exception ex)
                     {
-                        log.Warning(ex0, "QB SDK subscription thread ending due to an exception.");
+                        log.Warning(ex, "QB SDK subscription thread ending due to an exception.");
                         // This exception is what UseConnection rethrows when the worker ends
                         // before becoming ready.
-                        this.QuickBooksSdkException = ex0;
+                        this.QuickBooksSdkException = ex;
                     }
                     finally
                     {
@@ -1252,12 +1250,12 @@ namespace DesktopAgents.QBW.Implementation
                                             entry.result.Response = responseStream;
                                             entry.result.Exception = null;
                                         }
-                                        catch (Exception ex1)
+                                        catch (Exception ex)
                                         {
-                                            log.Warning(ex1, "There was an error when making an SDK request. Handling.");
+                                            log.Warning(ex, "There was an error when making an SDK request. Handling.");
                                             entry.result.Success = false;
                                             entry.result.Response = null;
-                                            entry.result.Exception = ex1;
+                                            entry.result.Exception = ex;
                                         }
                                     }
                                     finally
@@ -1281,10 +1279,10 @@ namespace DesktopAgents.QBW.Implementation
                             }
                         }
                     }
-                    catch (Exception ex0)
+                    catch (Exception ex)
                     {
-                        log.Warning(ex0, "QB SDK thread ending due to an exception.");
-                        this.QuickBooksSdkException = ex0;
+                        log.Warning(ex, "QB SDK thread ending due to an exception.");
+                        this.QuickBooksSdkException = ex;
                     }
                     finally
                     {
