@@ -26,12 +26,12 @@ namespace Strongbox.QBW
         {
             // Matches by local name, ignoring case and namespace, and takes the first match
             // anywhere in the document.
-            XElement m = XDocument.Parse(xmlEvent).Descendants().Where(e => e.Name.LocalName.Equals("QBXMLEvents", StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
-            if (m == null)
+            XElement qbxmlEvents = XDocument.Parse(xmlEvent).Descendants().Where(e => e.Name.LocalName.Equals("QBXMLEvents", StringComparison.InvariantCultureIgnoreCase)).FirstOrDefault();
+            if (qbxmlEvents == null)
             {
                 throw new FormatException("Failed to find the expected XML node called 'QBXMLEvents'.");
             }
-            var eventElements = m.Elements();
+            var eventElements = qbxmlEvents.Elements();
             // Zero events and several events are both rejected, since only one object can be
             // returned.
             if (eventElements.Count() != 1) throw new FormatException("Expected exactly one event in XML.");
@@ -177,11 +177,11 @@ namespace Strongbox.QBW
                     // yields version="13.0".
                     writer.WriteProcessingInstruction("xml", "version=\"1.0\" encoding=\"utf-8\"");
                     writer.WriteProcessingInstruction("qbxml", $"version=\"{sdkVersion.VersionMajor}.{sdkVersion.VersionMinor}\"");
-                    var s = new XmlSerializerNamespaces();
+                    var namespaces = new XmlSerializerNamespaces();
                     // An empty prefix and namespace keep the serializer from adding xmlns:xsi and
                     // xmlns:xsd to the root.
-                    s.Add(string.Empty, string.Empty);
-                    Serializer.Serialize(writer, qbxml, s);
+                    namespaces.Add(string.Empty, string.Empty);
+                    Serializer.Serialize(writer, qbxml, namespaces);
                     writer.Flush();
                     // Rewinds after the flush so the reader starts at the first byte written
                     // rather than at the end.
@@ -201,8 +201,8 @@ namespace Strongbox.QBW
         /// <summary>
         /// Encodes explicit and high ascii characters as XML character references.
         /// </summary>
-        public QBXmlTextWriter(MemoryStream s, System.Text.Encoding encoding)
-            : base(s, encoding)
+        public QBXmlTextWriter(MemoryStream stream, System.Text.Encoding encoding)
+            : base(stream, encoding)
         {
         }
 
