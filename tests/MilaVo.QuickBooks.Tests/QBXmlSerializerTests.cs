@@ -44,7 +44,7 @@ public class QBXmlSerializerTests
             UIEventSubscriptionAdd = new UIEventSubscriptionAdd
             {
                 SubscriberID = "{s}",
-                COMCallbackInfo = new COMCallbackInfo { AppName = "App", Item = "{c}", ItemElementName = ItemChoiceType.COMIdClassId },
+                COMCallbackInfo = new COMCallbackInfo { AppName = "App", Item = "{c}", ItemElementName = ItemChoiceType.CLSID },
                 DeliveryPolicy = DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile,
                 CompanyFileEventSubscription = new[] { CompanyFileEventOperation.Open, CompanyFileEventOperation.Close },
             },
@@ -66,7 +66,7 @@ public class QBXmlSerializerTests
             "<SubscriberID>{s}</SubscriberID><COMCallbackInfo><AppName>App</AppName><CLSID>{c}</CLSID></COMCallbackInfo><DeliveryPolicy>DeliverAlways</DeliveryPolicy>" +
             "<CompanyFileEventSubscription><CompanyFileEventOperation>Close</CompanyFileEventOperation></CompanyFileEventSubscription>" +
             "</UIEventSubscriptionRet></UIEventSubscriptionQueryRs></QBXMLSubscriptionMsgsRs></QBXML>").UIEventSubscriptionRet;
-        Assert.Equal((ItemChoiceType.COMIdClassId, "{c}"), (ret.COMCallbackInfo.ItemElementName, ret.COMCallbackInfo.Item));
+        Assert.Equal((ItemChoiceType.CLSID, "{c}"), (ret.COMCallbackInfo.ItemElementName, ret.COMCallbackInfo.Item));
         Assert.Equal(DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile, ret.DeliveryPolicy);
         Assert.Equal(new[] { CompanyFileEventOperation.Close }, ret.CompanyFileEventSubscription);
     }

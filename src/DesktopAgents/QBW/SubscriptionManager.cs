@@ -18,10 +18,10 @@ namespace DesktopAgents.QBW
         internal static readonly ValueTuple<int, int> SdkVersion = (3, 0);
         /// <summary>
         /// This is the comparison target for existing callbacks. GetCOMCallbackInfo writes
-        /// ItemChoiceType.COMIdClassId directly, so the two must stay the same value, or an
+        /// ItemChoiceType.CLSID directly, so the two must stay the same value, or an
         /// unchanged subscription would always be replaced.
         /// </summary>
-        internal const ItemChoiceType COMIdType = ItemChoiceType.COMIdClassId;
+        internal const ItemChoiceType COMIdType = ItemChoiceType.CLSID;
         /// <summary>
         /// Used both when adding subscriptions and when deciding whether an existing one matches.
         /// </summary>
@@ -80,7 +80,7 @@ namespace DesktopAgents.QBW
                 //    <SubscriberID>GE-1382302430</SubscriberID>
                 //    <COMCallbackInfo>
                 //        <AppName>Desktop Agents</AppName>
-                //        <COMId>{80138D86-EF5C-4213-8109-002B48B94CCF}</COMId>
+                //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
                 //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
@@ -251,7 +251,7 @@ namespace DesktopAgents.QBW
             //      <SubscriberID>GE-1382413347</SubscriberID>
             //      <COMCallbackInfo>
             //            <AppName>Desktop Agents</AppName>
-            //            <COMId>{80138D86-EF5C-4213-8109-002B48B94CCF}</COMId>
+            //            <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
             //      </COMCallbackInfo>
             //      <MenuExtensionSubscription>
             //          <AddToMenu>Customers</AddToMenu>
@@ -325,7 +325,7 @@ namespace DesktopAgents.QBW
                 //    <SubscriberID>GE-1382302430</SubscriberID>
                 //    <COMCallbackInfo>
                 //        <AppName>Desktop Agents</AppName>
-                //        <COMId>{80138D86-EF5C-4213-8109-002B48B94CCF}</COMId>
+                //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
                 //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
@@ -701,7 +701,7 @@ namespace DesktopAgents.QBW
                 //    <SubscriberID>GE-1382302430</SubscriberID>
                 //    <COMCallbackInfo>
                 //        <AppName>Desktop Agents</AppName>
-                //        <COMId>{80138D86-EF5C-4213-8109-002B48B94CCF}</COMId>
+                //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
                 //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
@@ -753,7 +753,7 @@ namespace DesktopAgents.QBW
             {
                 AppName = QBAppSettings.AppName,
                 Item = QBGuidToString(clsid),
-                ItemElementName = ItemChoiceType.COMIdClassId
+                ItemElementName = ItemChoiceType.CLSID
             };
         }
 

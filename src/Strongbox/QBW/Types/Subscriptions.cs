@@ -94,8 +94,7 @@ public class COMCallbackInfo
 [XmlType(IncludeInSchema = false)]
 public enum ItemChoiceType
 {
-    [XmlEnum("CLSID")]
-    COMIdClassId,
+    CLSID,
     ProgID,
 }
 
