@@ -45,7 +45,7 @@ public class QBXmlSerializerTests
             {
                 SubscriberID = "{s}",
                 COMCallbackInfo = new COMCallbackInfo { AppName = "App", Item = "{c}", ItemElementName = ItemChoiceType.CLSID },
-                DeliveryPolicy = DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile,
+                DeliveryPolicy = DeliveryPolicy.DeliverAlways,
                 CompanyFileEventSubscription = new[] { CompanyFileEventOperation.Open, CompanyFileEventOperation.Close },
             },
         };
@@ -67,7 +67,7 @@ public class QBXmlSerializerTests
             "<CompanyFileEventSubscription><CompanyFileEventOperation>Close</CompanyFileEventOperation></CompanyFileEventSubscription>" +
             "</UIEventSubscriptionRet></UIEventSubscriptionQueryRs></QBXMLSubscriptionMsgsRs></QBXML>").UIEventSubscriptionRet;
         Assert.Equal((ItemChoiceType.CLSID, "{c}"), (ret.COMCallbackInfo.ItemElementName, ret.COMCallbackInfo.Item));
-        Assert.Equal(DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile, ret.DeliveryPolicy);
+        Assert.Equal(DeliveryPolicy.DeliverAlways, ret.DeliveryPolicy);
         Assert.Equal(new[] { CompanyFileEventOperation.Close }, ret.CompanyFileEventSubscription);
     }
 

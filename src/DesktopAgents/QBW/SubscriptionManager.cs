@@ -25,7 +25,7 @@ namespace DesktopAgents.QBW
         /// <summary>
         /// Used both when adding subscriptions and when deciding whether an existing one matches.
         /// </summary>
-        internal const DeliveryPolicy DeliveryPolicyFileEvents = DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile;
+        internal const DeliveryPolicy DeliveryPolicyFileEvents = DeliveryPolicy.DeliverAlways;
 
         public SubscriptionManager(IQBAppSettings qbAppsettings, IQBConnectionManager connectionManager, ILogger logger = null)
             : base(logger)
@@ -82,7 +82,7 @@ namespace DesktopAgents.QBW
                 //        <AppName>Desktop Agents</AppName>
                 //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
-                //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
+                //    <DeliveryPolicy>DeliverAlways</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>close</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>createClosed</CompanyFileEventSubscription>
@@ -327,7 +327,7 @@ namespace DesktopAgents.QBW
                 //        <AppName>Desktop Agents</AppName>
                 //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
-                //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
+                //    <DeliveryPolicy>DeliverAlways</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>close</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>createClosed</CompanyFileEventSubscription>
@@ -703,7 +703,7 @@ namespace DesktopAgents.QBW
                 //        <AppName>Desktop Agents</AppName>
                 //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
-                //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
+                //    <DeliveryPolicy>DeliverAlways</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>close</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>createClosed</CompanyFileEventSubscription>

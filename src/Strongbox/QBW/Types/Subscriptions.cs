@@ -102,8 +102,7 @@ public enum ItemChoiceType
 public enum DeliveryPolicy
 {
     /// <summary>QuickBooks starts the subscriber for the event even when it is not running.</summary>
-    [XmlEnum("DeliverAlways")]
-    workEvenWhenNoUserLoggedInToCompanyFile,
+    DeliverAlways,
     DeliverOnlyIfRunning,
 }
 
