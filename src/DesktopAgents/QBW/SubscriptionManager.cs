@@ -127,7 +127,7 @@ namespace DesktopAgents.QBW
                         log.Information("An existing UI subscription was found but needs to be replaced. Attempting to remove the existing subscription now...");
 
                         //  <SubscriptionDelRq> 
-                        //    <SubscriptionType>SUBSCRIPTION_UI_EVENT</SubscriptionType> 
+                        //    <SubscriptionType>UI</SubscriptionType> 
                         //    <SubscriberID>GE-13442345</SubscriberID> 
                         //    <SubscriberVendorID>GE-1334567</SubscriberVendorID> 
                         //  </SubscriptionDelRq>
@@ -135,7 +135,7 @@ namespace DesktopAgents.QBW
                         {
                             requestID = Guid.NewGuid().ToString(),
                             SubscriberID = sid,
-                            SubscriptionType = SubscriptionType.SUBSCRIPTION_UI_EVENT
+                            SubscriptionType = SubscriptionType.UI
                         };
 
                         // The old subscription must be deleted before the new one is added. If the
@@ -465,7 +465,7 @@ namespace DesktopAgents.QBW
                     {
                         requestID = Guid.NewGuid().ToString(),
                         SubscriberID = sid,
-                        SubscriptionType = SubscriptionType.SUBSCRIPTION_UI_EXTENSION
+                        SubscriptionType = SubscriptionType.UIExtension
                     };
 
                     var delRs = s.ProcessRequest(delRequest, SdkVersion);
@@ -720,7 +720,7 @@ namespace DesktopAgents.QBW
                     log.Information("An existing UI subscription was found. Attempting to remove...");
 
                     //  <SubscriptionDelRq> 
-                    //    <SubscriptionType>SUBSCRIPTION_UI_EVENT</SubscriptionType> 
+                    //    <SubscriptionType>UI</SubscriptionType> 
                     //    <SubscriberID>GE-13442345</SubscriberID> 
                     //    <SubscriberVendorID>GE-1334567</SubscriberVendorID> 
                     //  </SubscriptionDelRq>
@@ -728,7 +728,7 @@ namespace DesktopAgents.QBW
                     {
                         requestID = Guid.NewGuid().ToString(),
                         SubscriberID = sid,
-                        SubscriptionType = SubscriptionType.SUBSCRIPTION_UI_EVENT
+                        SubscriptionType = SubscriptionType.UI
                     };
 
                     // The result is only logged, not checked, as with the menu removal.

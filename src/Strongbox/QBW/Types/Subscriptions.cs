@@ -110,10 +110,8 @@ public enum DeliveryPolicy
 public enum SubscriptionType
 {
     Data,
-    [XmlEnum("UI")]
-    SUBSCRIPTION_UI_EVENT,
-    [XmlEnum("UIExtension")]
-    SUBSCRIPTION_UI_EXTENSION,
+    UI,
+    UIExtension,
 }
 
 [System.Serializable]
