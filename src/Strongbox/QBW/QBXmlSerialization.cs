@@ -35,10 +35,10 @@ namespace Strongbox.QBW
             // Zero events and several events are both rejected, since only one object can be
             // returned.
             if (eventElements.Count() != 1) throw new FormatException("Expected exactly one event in XML.");
-            XElement xElement = eventElements.Single();
+            XElement eventElement = eventElements.Single();
             XmlSerializer xmlSerializer;
             // Upper-cased so element names differing only in case pick the same event type.
-            switch (xElement.Name.LocalName.ToUpperInvariant())
+            switch (eventElement.Name.LocalName.ToUpperInvariant())
             {
                 case "DATAEVENT":
                     xmlSerializer = new XmlSerializer(typeof(DataEvent));
@@ -50,9 +50,9 @@ namespace Strongbox.QBW
                     xmlSerializer = new XmlSerializer(typeof(UIExtensionEvent));
                     break;
                 default:
-                    throw new NotImplementedException($"Unexpected event type={xElement}");
+                    throw new NotImplementedException($"Unexpected event type={eventElement}");
             }
-            using (XmlReader reader = xElement.CreateReader())
+            using (XmlReader reader = eventElement.CreateReader())
             {
                 // Yields null if the deserialized object does not implement IQBEvent.
                 return xmlSerializer.Deserialize(reader) as IQBEvent;
