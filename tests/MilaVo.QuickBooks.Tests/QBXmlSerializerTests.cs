@@ -44,8 +44,8 @@ public class QBXmlSerializerTests
             UIEventSubscriptionAdd = new UIEventSubscriptionAdd
             {
                 SubscriberID = "{s}",
-                COMCallbackInfo = new COMCallbackInfo { AppName = "App", Item = "{c}", ItemElementName = ItemChoiceType.COMIdClassId },
-                DeliveryPolicy = DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile,
+                COMCallbackInfo = new COMCallbackInfo { AppName = "App", Item = "{c}", ItemElementName = ItemChoiceType.CLSID },
+                DeliveryPolicy = DeliveryPolicy.DeliverAlways,
                 CompanyFileEventSubscription = new[] { CompanyFileEventOperation.Open, CompanyFileEventOperation.Close },
             },
         };
@@ -66,8 +66,8 @@ public class QBXmlSerializerTests
             "<SubscriberID>{s}</SubscriberID><COMCallbackInfo><AppName>App</AppName><CLSID>{c}</CLSID></COMCallbackInfo><DeliveryPolicy>DeliverAlways</DeliveryPolicy>" +
             "<CompanyFileEventSubscription><CompanyFileEventOperation>Close</CompanyFileEventOperation></CompanyFileEventSubscription>" +
             "</UIEventSubscriptionRet></UIEventSubscriptionQueryRs></QBXMLSubscriptionMsgsRs></QBXML>").UIEventSubscriptionRet;
-        Assert.Equal((ItemChoiceType.COMIdClassId, "{c}"), (ret.COMCallbackInfo.ItemElementName, ret.COMCallbackInfo.Item));
-        Assert.Equal(DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile, ret.DeliveryPolicy);
+        Assert.Equal((ItemChoiceType.CLSID, "{c}"), (ret.COMCallbackInfo.ItemElementName, ret.COMCallbackInfo.Item));
+        Assert.Equal(DeliveryPolicy.DeliverAlways, ret.DeliveryPolicy);
         Assert.Equal(new[] { CompanyFileEventOperation.Close }, ret.CompanyFileEventSubscription);
     }
 

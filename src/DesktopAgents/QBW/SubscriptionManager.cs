@@ -18,14 +18,14 @@ namespace DesktopAgents.QBW
         internal static readonly ValueTuple<int, int> SdkVersion = (3, 0);
         /// <summary>
         /// This is the comparison target for existing callbacks. GetCOMCallbackInfo writes
-        /// ItemChoiceType.COMIdClassId directly, so the two must stay the same value, or an
+        /// ItemChoiceType.CLSID directly, so the two must stay the same value, or an
         /// unchanged subscription would always be replaced.
         /// </summary>
-        internal const ItemChoiceType COMIdType = ItemChoiceType.COMIdClassId;
+        internal const ItemChoiceType COMIdType = ItemChoiceType.CLSID;
         /// <summary>
         /// Used both when adding subscriptions and when deciding whether an existing one matches.
         /// </summary>
-        internal const DeliveryPolicy DeliveryPolicyFileEvents = DeliveryPolicy.workEvenWhenNoUserLoggedInToCompanyFile;
+        internal const DeliveryPolicy DeliveryPolicyFileEvents = DeliveryPolicy.DeliverAlways;
 
         public SubscriptionManager(IQBAppSettings qbAppsettings, IQBConnectionManager connectionManager, ILogger logger = null)
             : base(logger)
@@ -80,9 +80,9 @@ namespace DesktopAgents.QBW
                 //    <SubscriberID>GE-1382302430</SubscriberID>
                 //    <COMCallbackInfo>
                 //        <AppName>Desktop Agents</AppName>
-                //        <COMId>{80138D86-EF5C-4213-8109-002B48B94CCF}</COMId>
+                //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
-                //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
+                //    <DeliveryPolicy>DeliverAlways</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>close</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>createClosed</CompanyFileEventSubscription>
@@ -127,7 +127,7 @@ namespace DesktopAgents.QBW
                         log.Information("An existing UI subscription was found but needs to be replaced. Attempting to remove the existing subscription now...");
 
                         //  <SubscriptionDelRq> 
-                        //    <SubscriptionType>SUBSCRIPTION_UI_EVENT</SubscriptionType> 
+                        //    <SubscriptionType>UI</SubscriptionType> 
                         //    <SubscriberID>GE-13442345</SubscriberID> 
                         //    <SubscriberVendorID>GE-1334567</SubscriberVendorID> 
                         //  </SubscriptionDelRq>
@@ -135,7 +135,7 @@ namespace DesktopAgents.QBW
                         {
                             requestID = Guid.NewGuid().ToString(),
                             SubscriberID = sid,
-                            SubscriptionType = SubscriptionType.SUBSCRIPTION_UI_EVENT
+                            SubscriptionType = SubscriptionType.UI
                         };
 
                         // The old subscription must be deleted before the new one is added. If the
@@ -251,7 +251,7 @@ namespace DesktopAgents.QBW
             //      <SubscriberID>GE-1382413347</SubscriberID>
             //      <COMCallbackInfo>
             //            <AppName>Desktop Agents</AppName>
-            //            <COMId>{80138D86-EF5C-4213-8109-002B48B94CCF}</COMId>
+            //            <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
             //      </COMCallbackInfo>
             //      <MenuExtensionSubscription>
             //          <AddToMenu>Customers</AddToMenu>
@@ -325,9 +325,9 @@ namespace DesktopAgents.QBW
                 //    <SubscriberID>GE-1382302430</SubscriberID>
                 //    <COMCallbackInfo>
                 //        <AppName>Desktop Agents</AppName>
-                //        <COMId>{80138D86-EF5C-4213-8109-002B48B94CCF}</COMId>
+                //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
-                //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
+                //    <DeliveryPolicy>DeliverAlways</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>close</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>createClosed</CompanyFileEventSubscription>
@@ -465,7 +465,7 @@ namespace DesktopAgents.QBW
                     {
                         requestID = Guid.NewGuid().ToString(),
                         SubscriberID = sid,
-                        SubscriptionType = SubscriptionType.SUBSCRIPTION_UI_EXTENSION
+                        SubscriptionType = SubscriptionType.UIExtension
                     };
 
                     var delRs = s.ProcessRequest(delRequest, SdkVersion);
@@ -701,9 +701,9 @@ namespace DesktopAgents.QBW
                 //    <SubscriberID>GE-1382302430</SubscriberID>
                 //    <COMCallbackInfo>
                 //        <AppName>Desktop Agents</AppName>
-                //        <COMId>{80138D86-EF5C-4213-8109-002B48B94CCF}</COMId>
+                //        <CLSID>{80138D86-EF5C-4213-8109-002B48B94CCF}</CLSID>
                 //    </COMCallbackInfo>
-                //    <DeliveryPolicy>workEvenWhenNoUserLoggedInToCompanyFile</DeliveryPolicy>
+                //    <DeliveryPolicy>DeliverAlways</DeliveryPolicy>
                 //    <CompanyFileEventSubscription>createOpen</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>close</CompanyFileEventSubscription>
                 //    <CompanyFileEventSubscription>createClosed</CompanyFileEventSubscription>
@@ -720,7 +720,7 @@ namespace DesktopAgents.QBW
                     log.Information("An existing UI subscription was found. Attempting to remove...");
 
                     //  <SubscriptionDelRq> 
-                    //    <SubscriptionType>SUBSCRIPTION_UI_EVENT</SubscriptionType> 
+                    //    <SubscriptionType>UI</SubscriptionType> 
                     //    <SubscriberID>GE-13442345</SubscriberID> 
                     //    <SubscriberVendorID>GE-1334567</SubscriberVendorID> 
                     //  </SubscriptionDelRq>
@@ -728,7 +728,7 @@ namespace DesktopAgents.QBW
                     {
                         requestID = Guid.NewGuid().ToString(),
                         SubscriberID = sid,
-                        SubscriptionType = SubscriptionType.SUBSCRIPTION_UI_EVENT
+                        SubscriptionType = SubscriptionType.UI
                     };
 
                     // The result is only logged, not checked, as with the menu removal.
@@ -753,7 +753,7 @@ namespace DesktopAgents.QBW
             {
                 AppName = QBAppSettings.AppName,
                 Item = QBGuidToString(clsid),
-                ItemElementName = ItemChoiceType.COMIdClassId
+                ItemElementName = ItemChoiceType.CLSID
             };
         }
 

@@ -94,8 +94,7 @@ public class COMCallbackInfo
 [XmlType(IncludeInSchema = false)]
 public enum ItemChoiceType
 {
-    [XmlEnum("CLSID")]
-    COMIdClassId,
+    CLSID,
     ProgID,
 }
 
@@ -103,8 +102,7 @@ public enum ItemChoiceType
 public enum DeliveryPolicy
 {
     /// <summary>QuickBooks starts the subscriber for the event even when it is not running.</summary>
-    [XmlEnum("DeliverAlways")]
-    workEvenWhenNoUserLoggedInToCompanyFile,
+    DeliverAlways,
     DeliverOnlyIfRunning,
 }
 
@@ -112,10 +110,8 @@ public enum DeliveryPolicy
 public enum SubscriptionType
 {
     Data,
-    [XmlEnum("UI")]
-    SUBSCRIPTION_UI_EVENT,
-    [XmlEnum("UIExtension")]
-    SUBSCRIPTION_UI_EXTENSION,
+    UI,
+    UIExtension,
 }
 
 [System.Serializable]
