@@ -339,9 +339,9 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                     Store.Dispatch(new JobConnectionCancelled());
                     return; // work has been enqueued but can't be processed
                 }
-                catch (TimeoutException te)
+                catch (TimeoutException timeout)
                 {
-                    log.Error(te, "Polling for work failed after timing out.");
+                    log.Error(timeout, "Polling for work failed after timing out.");
                     Store.Dispatch(new JobConnectingFailed(JobConnectingFailed.ConnectFailureReason.TimedOut));
 
                     // Work has been enqueued but can't be processed
