@@ -608,40 +608,40 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
         var log = Logger.ForContext("MethodName", nameof(HandleQuickBooksError));
 
         // The HRESULT is read through the GetHResult extension, so the case labels compare as the
-        // unsigned values written here rather than as negative ints.
+        // unsigned values of QBErrorCodes.ComHResults rather than as negative ints.
         switch (comException.GetHResult())
         {
-            case 0x80040408:
+            case QBErrorCodes.ComHResults.FailedToStartQuickBooks:
                 log.Warning(comException, "Failed to access company/file information due to a QuickBooks error or limitation.");
 
                 MessageBox.Error("Sorry, but QuickBooks can't connect us to your company file.\n\nThis is most likely because more than one person is using the company file, or more than one company file is open at a time.", Settings.AppName);
                 break;
 
-            case 0x80040407:
+            case QBErrorCodes.ComHResults.InstallationIncomplete:
                 log.Warning(comException, "Failed to access company/file information because QuickBooks has not finished updating.");
 
                 MessageBox.Error("Sorry, but we can't connect to your company file because there are pending updates for QuickBooks.\n\nPlease finish installing all updates for QuickBooks, restart your computer, and then try again.", Settings.AppName);
                 break;
 
-            case 0x80040416:
+            case QBErrorCodes.ComHResults.QuickBooksNotRunningAndNoCompanyFileSpecified:
                 log.Warning(comException, "Failed to access company/file information because QuickBooks doesn't appear to be running anymore.");
 
                 MessageBox.Error("Sorry, but we couldn't connect to your company file because QuickBooks is no longer running.\n\nPlease re-open your company file and try again.", Settings.AppName);
                 break;
 
-            case 0x80040417:
+            case QBErrorCodes.ComHResults.NoCompanyFileOpenAndNoCompanyFileSpecified:
                 log.Warning(comException, "Failed to access company/file information because QuickBooks is reporting that no file is currently open.");
 
                 MessageBox.Error("Sorry, but we couldn't connect to your QuickBooks company file because it doesn't appear to be open anymore.\n\nPlease re-open your company file and try again.", Settings.AppName);
                 break;
 
-            case 0x80040418:
+            case QBErrorCodes.ComHResults.QuickBooksAdminMustAuthorizeApplication:
                 log.Warning(comException, "Failed to access company/file information because access has not yet been granted to our application.");
 
                 MessageBox.Error($"Sorry, but we can't connect to your company file because a QuickBooks administrator user must first grant access to {Settings.AppName}.\n\nPlease have a QuickBooks administrator grant access and then try again.", Settings.AppName);
                 break;
 
-            case 0x8004041A:
+            case QBErrorCodes.ComHResults.AccessDenied:
                 log.Warning(comException, "Failed to access company/file information because the user has explicitly denied access for our application");
 
                 MessageBox.Error($"Sorry, but we can't connect to your company file because {Settings.AppName} does not have the necessary permissions.\n\nPlease have a QuickBooks administrator grant access and then try again.", Settings.AppName);
@@ -656,43 +656,43 @@ public class ConnectOrSyncService : ServiceBase, IConnectOrSyncService, IHaveFea
                 MessageBox.Error($"Your {Settings.AppName} installation is out-of-date.\n\nPlease install our latest update and try again.", Settings.AppName);
                 break;
 
-            case 0x8004041F:
+            case QBErrorCodes.ComHResults.QuickBooksBasicDoesNotSupportXmlRequests:
                 log.Warning(comException, "Failed to access company/file information because the the legacy product QuickBooks Basic is being used.");
 
                 MessageBox.Error("QuickBooks Basic is not supported.\n\nPlease upgrade QuickBooks and try again.", Settings.AppName);
                 break;
 
-            case 0x80040414:
+            case QBErrorCodes.ComHResults.ModalDialogMustBeDismissedByUser:
                 log.Warning(comException, "Failed to access company/file information because the user has more than one company file open (a 'secondary' file).");
                 break;
 
             // Both this code and the one above are described as a secondary company file being
             // open. Only this one shows a message to the user.
-            case 0x80040438:
+            case QBErrorCodes.ComHResults.MultipleInstancesOfQuickBooksRunningNotSupported:
                 log.Warning(comException, "Failed to access company/file information because the user has more than one company file open (a 'secondary' file).");
 
                 MessageBox.Information($"Unfortunately we can't connect to your company file because a secondary file is also open.\n\nPlease close all open company files, then re-open the company file that you want to connect to and try again.", Settings.AppName);
                 break;
 
-            case 0x80040420:
+            case QBErrorCodes.ComHResults.AccessNotGrantedFromUi:
                 log.Warning(comException, "Failed to access company/file information because the user did not grant access when prompted just a moment ago.");
 
                 MessageBox.Error($"Sorry, but we can't connect to your company file because {Settings.AppName} does not have the necessary permissions.\n\nPlease have a QuickBooks administrator grant access and then try again.", Settings.AppName);
                 break;
 
-            case 0x8004040E:
+            case QBErrorCodes.ComHResults.OutOfMemory:
                 log.Warning(comException, "Failed to access company/file information because QuickBooks is reporting that it ran out of memory.");
 
                 MessageBox.Error("QuickBooks has run out of memory.\n\nPlease restart QuickBooks and try again.", Settings.AppName);
                 break;
 
-            case 0x80040405:
+            case QBErrorCodes.ComHResults.XmlSdkComponentsNotInstalled:
                 log.Warning(comException, "Failed to access company/file information because QuickBooks XML SDK components are not installed.");
 
                 MessageBox.Error("Sorry, but we couldn't connect to your company file because your QuickBooks installation is missing required components.\n\nPlease upgrade QuickBooks to the latest version and then try again.", Settings.AppName);
                 break;
 
-            case 0x8004042D:
+            case QBErrorCodes.ComHResults.UITimedOut:
                 log.Warning(comException, "Failed to access company/file information because QuickBooks is reporting that it timed out starting up.");
 
                 MessageBox.Error("Sorry, but we can't connect to your company file at the moment because QuickBooks has reported that it did not start up correctly.\n\nPlease restart QuickBooks and try again.", Settings.AppName);
