@@ -30,7 +30,7 @@ namespace MilaVo.QuickBooks.Handlers
 
             // This HRESULT means a modal window in QuickBooks is blocking the connection. Other
             // COM errors are reported as unhandled.
-            if ((uint) exception.GetHResult() == 0x80040414)
+            if (exception.GetHResult() == QBErrorCodes.ComHResults.ModalDialogMustBeDismissedByUser)
             {
                 log.Warning(
                     "Unable to connect to QuickBooks because there is a UI modal that needs to be dismissed by the user. Prompting the user to resolve the issue now.");
