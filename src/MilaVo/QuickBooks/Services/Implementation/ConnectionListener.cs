@@ -791,9 +791,9 @@ namespace MilaVo.QuickBooks.Services.Implementation
                         break;
                 }
             }
-            catch (Exception ox)
+            catch (Exception ex)
             {
-                log.Error(ox, "An error occurred when handling a request.");
+                log.Error(ex, "An error occurred when handling a request.");
 
                 context.Response.StatusCode = 500;
             }
