@@ -25,7 +25,7 @@ namespace DesktopAgents.Services.Implementation
 
         public void Start(String serverId, Func<Object, Object> messageResponder)
         {
-            var log1 = this.Logger.ForContext("MethodName", "Start");
+            var log = this.Logger.ForContext("MethodName", "Start");
 
             // Start is single-shot: the flag is never reset, so a second call throws even after
             // Stop or Dispose.
@@ -54,7 +54,7 @@ namespace DesktopAgents.Services.Implementation
             var result = WaitHandle.WaitAny(handles, RESPONSE_TIMEOUT_MS);
             if (result == 0)
             {
-                log1.Information("Successfully started background thread.");
+                log.Information("Successfully started background thread.");
             }
             else
             {
@@ -77,7 +77,7 @@ namespace DesktopAgents.Services.Implementation
             ManualResetEvent threadStartExceptionEvent,
             Func<Object, Object> messageHandler)
         {
-            var log1 = this.Logger.ForContext("MethodName", "MessageThread");
+            var log = this.Logger.ForContext("MethodName", "MessageThread");
 
 
             return () =>
@@ -95,7 +95,7 @@ namespace DesktopAgents.Services.Implementation
                         // Signalled only after shared memory and all three named events open, so
                         // any failure there reaches the outer catch instead.
                         threadStartedEvent.Set();
-                        log1.Information("Background thread for server is running.");
+                        log.Information("Background thread for server is running.");
 
                         Boolean continueLooping = true;
                         do
@@ -105,36 +105,36 @@ namespace DesktopAgents.Services.Implementation
                                 // Auto-reset, so each set announces readiness for exactly one
                                 // client message.
                                 var result = serverListeningEvent.Set();
-                                log1.Information("The server is ready to receive a new message {result}.", result);
+                                log.Information("The server is ready to receive a new message {result}.", result);
                                 // WaitAny returns the lowest signalled index, so a pending message
                                 // is served before cancellation.
                                 WaitHandle[] handles = new EventWaitHandle[] { chunkWrittenEvent, _threadCancelledEvent };
                                 var waitResult = WaitHandle.WaitAny(handles);
                                 if (waitResult == 0)
                                 {
-                                    log1.Information("The server has received a message.");
+                                    log.Information("The server has received a message.");
                                     var message = this.ReadChunks<Object>(sharedMemory, chunkWrittenEvent, chunkReadEvent);
 
-                                    log1.Verbose("The server has read the message.");
+                                    log.Verbose("The server has read the message.");
 
                                     var response = messageHandler(message);
 
-                                    log1.Verbose("The server has created a response.");
+                                    log.Verbose("The server has created a response.");
 
                                     this.WriteChunks(response, sharedMemory, chunkWrittenEvent, chunkReadEvent);
 
-                                    log1.Information("The server has written a response.");
+                                    log.Information("The server has written a response.");
                                 }
                                 else
                                 {
-                                    log1.Information("The server background thread has been cancelled.");
+                                    log.Information("The server background thread has been cancelled.");
                                     continueLooping = false;
                                 }
                             }
                             catch (Exception e)
                             {
                                 // A failed request is only logged; the loop keeps serving.
-                                log1.Error(e, "An exception occurred when attempting to receive new messages.");
+                                log.Error(e, "An exception occurred when attempting to receive new messages.");
                             }
                         } while (continueLooping);
                     }                
@@ -143,12 +143,12 @@ namespace DesktopAgents.Services.Implementation
                 {
                     // Setting the exception event here lets Start stop waiting and throw; the
                     // exception ends here, because one escaping this thread would end the process.
-                    log1.Warning(e, "An exception occurred when attempting to run the server background thread {result}.", threadStartExceptionEvent.Set());
+                    log.Warning(e, "An exception occurred when attempting to run the server background thread {result}.", threadStartExceptionEvent.Set());
                 }
                 finally
                 {
                     // Releases Stop, which waits on this event.
-                    log1.Information("Server background thread has ended {result}", _threadEndedEvent.Set());
+                    log.Information("Server background thread has ended {result}", _threadEndedEvent.Set());
                 }
             };
         }
