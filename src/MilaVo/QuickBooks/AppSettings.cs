@@ -12,7 +12,7 @@ namespace MilaVo.QuickBooks
     /// The program's settings, read from appsettings.json beside the program; each property has the
     /// name of its entry there. The image paths in it are relative to the program's folder.
     /// </summary>
-    public class AppSettings : IAppInfo, IQBConnectionSettings, IBrowserLaunchSettings, IConnectionListenerConfig,
+    public class AppSettings : IAppInfo, IQBConnectionSettings, IBrowserLaunchSettings,
         Services.IConnectionListenerConfig, IRemindersConfig, IStatusIconSettings, IQBSubscriptionConfig, INexusSettings, IConnectOrSyncConfig,
         IQBDataExtConfig
     {

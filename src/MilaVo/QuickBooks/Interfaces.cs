@@ -47,16 +47,6 @@ namespace MilaVo.QuickBooks
         Task SyncAsync(ConnectionAuthorization authorizedConnection, ConnectionMetadata<QBConnectionMeta> connectionMeta);
     }
 
-    public interface IConnectionListenerConfig
-    {
-        List<string> CorsOriginPatterns { get; }
-        /// <summary>
-        /// Port used when PreferredPort cannot be taken.
-        /// </summary>
-        int FallbackPort { get; }
-        int PreferredPort { get; }
-    }
-
     public interface IHaveFeatureConfig
     {
         bool IsFeatureEnabled(string featureName);

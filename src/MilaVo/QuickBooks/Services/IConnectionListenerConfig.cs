@@ -4,6 +4,9 @@ namespace MilaVo.QuickBooks.Services
 {
     public interface IConnectionListenerConfig
     {
+        /// <summary>
+        /// Port used when PreferredPort cannot be taken.
+        /// </summary>
         int FallbackPort { get; }
         int PreferredPort { get; }
         /// <summary>
