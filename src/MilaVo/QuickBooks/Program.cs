@@ -111,7 +111,7 @@ namespace MilaVo.QuickBooks
                 {
                     var settings = servicesScope.Resolve<IQBAppSettings>();
                     var ipcClient = servicesScope.Resolve<IIPCClient>();
-                    var mb = servicesScope.Resolve<IMessageBox>();
+                    var messageBox = servicesScope.Resolve<IMessageBox>();
 
                     ConnectionRequestMessageResponse response = null;
 
@@ -121,7 +121,7 @@ namespace MilaVo.QuickBooks
                     {
                         log.Warning("Unable to communicate with the local server application. Prompting the user to open a quickbooks company file so it will be launched.");
 
-                        if (mb.QuestionOkCancel(
+                        if (messageBox.QuestionOkCancel(
                             "We weren't able to connect to your QuickBooks company file.\n\n" +
                             "Please open the company file that you would like to connect and then click Ok.\n\n" +
                             "If the issue persists, please reach out to our support team for help.",
