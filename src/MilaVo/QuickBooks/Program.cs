@@ -206,7 +206,7 @@ namespace MilaVo.QuickBooks
 
                         // The status code comes back as a string, and only "0" is treated as
                         // success.
-                        if (result == "0")
+                        if (result == QBErrorCodes.StatusCodes.Ok)
                         {
                             log.Information("Successfully subscribed to QuickBooks file events.");
                         }
