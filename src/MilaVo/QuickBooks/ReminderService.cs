@@ -82,7 +82,7 @@ namespace MilaVo.QuickBooks
         {
             get
             {
-                var dialog = (
+                return (
                     "Sync your company file with LorraVan?",
                     new[]
                     {
@@ -91,7 +91,6 @@ namespace MilaVo.QuickBooks
                         new DialogButton(ReminderSettingsFromReminderDialog, "Reminder Settings", 140,
                             DialogButtonAlignment.Right),
                     });
-                return dialog;
             }
         }
 
@@ -99,7 +98,7 @@ namespace MilaVo.QuickBooks
         {
             get
             {
-                var dialog = (
+                return (
                     "When would you like to be reminded to sync?",
                     new[]
                     {
@@ -108,8 +107,6 @@ namespace MilaVo.QuickBooks
                     },
                     RadioOptions
                 );
-
-                return dialog;
             }
         }
 
