@@ -35,8 +35,7 @@ namespace MilaVo.QuickBooks.Crypto
             using var sha256Hasher = new SHA256Managed();
             var urlSafeBase64Encoder = new UrlSafeBase64Encoder(null);
             var hashedBytes = sha256Hasher.ComputeHash(bytes);
-            var result = urlSafeBase64Encoder.Encode(hashedBytes);
-            return result;
+            return urlSafeBase64Encoder.Encode(hashedBytes);
         }
     }
 }
