@@ -32,9 +32,9 @@ namespace MilaVo.QuickBooks.Redux
 		/// </summary>
 		public void Start()
 		{
-			foreach (var r in Observers ?? new List<IObserver<ApplicationState>>())
+			foreach (var observer in Observers ?? new List<IObserver<ApplicationState>>())
 			{
-				Store.Subscribe(r);
+				Store.Subscribe(observer);
 			}
 		}
 	}
