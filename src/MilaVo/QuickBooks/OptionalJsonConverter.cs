@@ -22,7 +22,7 @@ namespace MilaVo.QuickBooks
             // token must be a JSON object; a scalar token fails this cast.
             if (reader.TokenType == JsonToken.Null) return null;
             var o = (JObject)JToken.ReadFrom(reader);
-            var result = typeof(Optional<>)
+            var optionalType = typeof(Optional<>)
                 .MakeGenericType(objectType.GetGenericArguments());
             var value = o
                 .Properties()
@@ -30,8 +30,8 @@ namespace MilaVo.QuickBooks
                 .Select(p => p.Value)
                 .FirstOrDefault();
             // Without a Value property the Optional is built from a single null argument.
-            if (value == null) return Activator.CreateInstance(result, new object[] { null });
-            return Activator.CreateInstance(result, value.ToObject(objectType.GetGenericArguments()[0], serializer));
+            if (value == null) return Activator.CreateInstance(optionalType, new object[] { null });
+            return Activator.CreateInstance(optionalType, value.ToObject(objectType.GetGenericArguments()[0], serializer));
         }
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
