@@ -25,23 +25,15 @@ namespace MilaVo.QuickBooks.Services
         /// </summary>
         /// <param name="cancellationToken"></param>
         /// <exception cref="TaskCanceledException"></exception>
-        /// <exception cref="ConnectException"></exception>
         /// <returns></returns>
         Task<ConnectionAuthorization> ConnectAsync(string datasetId, CompanyRet companyProfile = null, CancellationToken cancellationToken = default);
 
         /// <summary>
-        /// Stores and sends <paramref name="connectionData"/> as metadata
-        /// for the dataset.
-        /// Will throw an exception if <paramref name="connectionData"/> is null.
-        /// Will throw an exception if dataset cannot be added to listening dataset list
-        /// or if <paramref name="connectionData"/> cannot be serialized.
-        /// Will throw an exception if metadata cannot be sent in 3 tries or authorization is revoked.
+        /// Stores and sends <paramref name="datasetId"/>, <paramref name="datasetName"/> and
+        /// <paramref name="listenerState"/> as metadata for the dataset.
+        /// Will throw an exception if metadata cannot be sent or authorization is revoked.
         /// </summary>
         /// <returns></returns>
-        /// <exception cref="ArgumentNullException"></exception>
-        /// <exception cref="ListenerException"></exception>
-        /// <exception cref="AuthenticationException"></exception>
-        /// <exception cref="ConnectException"></exception>
         Task<ConnectionMetadata<T>> UpdateConnection<T>(ConnectionAuthorization connectionAuth, string datasetId, string datasetName, ConnectionListenerState listenerState);
 
         /// <summary>
