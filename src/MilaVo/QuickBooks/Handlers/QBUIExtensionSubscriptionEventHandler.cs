@@ -43,7 +43,7 @@ namespace MilaVo.QuickBooks.Handlers
                     log.Information("Handling a UIExtensionEvent Event= {@event}", uiExtensionEvent);
 
                     // Tag matching is exact and case-sensitive.
-                    if (uiExtensionEvent.EventTag == "connect")
+                    if (uiExtensionEvent.EventTag == QuickBooksEvents.Tags.ConnectOrSync)
                     {
                         if (ConnectOrSyncIsDebounced())
                         {
